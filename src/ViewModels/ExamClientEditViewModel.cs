@@ -1,0 +1,95 @@
+using Enums=IS.DaldeNia.Platform.Core.Data.Enum;
+using System;
+using IS.DaldeNia.UI.Common.ViewModels;
+using IS.DaldeNia.Platform.Core.Data;
+using IS.DaldeNia.Core.Data;
+using IS.DaldeNia.DAL.Exam;
+using IS.DaldeNia.Platform.DAL.Common;
+using IS.DaldeNia.UI.Common;
+using System.Windows;
+
+namespace IS.DaldeNia.UI.Exam.ViewModels
+{
+    public class ExamClientEditViewModel :
+        AbstractEditViewModel<Exam_ExamClient, Exam_ExamClientDAO, IEditView>
+    {
+        public ExamClientEditViewModel(Enums.ExecuteType executeType, Exam_ExamClient item, IEditView view)
+            : base(executeType, item, view)
+        {
+            if (executeType == Enums.ExecuteType.Insert)
+            {
+                var password = ExamineeEditViewModel.GeneratePassword(new Random(), true);
+
+                Model.BeginDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+                Model.UsersCount = 0;
+                Model.IsActive = true;
+                Model.Password = password;
+
+                if (Current.RegionCode == 71)
+                {
+                    var eclients = GetDAO<Exam_ExamClientDAO>().GetAll();
+                    var rand = 0;
+                    foreach (var ec in eclients)
+                    {
+                        var ending = "";
+                        var s = ec.Name;
+                        int id;
+
+                        if (!int.TryParse(s, out id))
+                        {
+                            int temp;
+                            while (int.TryParse(s.Substring(s.Length - 1, 1), out temp))
+                            {
+                                ending = s.Substring(s.Length - 1, 1) + ending;
+                                s = s.Substring(0, s.Length - 1);
+                            }
+                        }
+                        else
+                        {
+                            ending = id.ToString();
+                        }
+
+                        if (ending != "" && Convert.ToInt32(ending) > rand)
+                        {
+                            rand = Convert.ToInt32(ending);
+                        }
+                    }
+
+                    rand++;
+                    Model.Name = "Inspection" + rand.ToString();
+                }
+            }
+        }
+
+        protected override bool IsValidate()
+        {
+            if (string.IsNullOrEmpty(Model.FullName))
+            {
+                MdiManager.ShowMessage(
+                    string.Format("Не заполнено название"),
+                    "Внимание!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
+
+            if (!GetDAO<Exam_ExamClientDAO>().IsNameAllowed(Model.Id, Model.Name))
+            {
+                MdiManager.ShowMessage(
+                    string.Format("Логин {0} уже используется или использовался в системе. Введите другой логин.", Model.Name),
+                    "Внимание!", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return false;
+            }
+
+            return base.IsValidate();
+        }
+
+        protected override void SaveChanges()
+        {
+            base.SaveChanges();
+
+            if (ExecuteType == Enums.ExecuteType.Insert)
+            {
+                GetDAO<Exam_ExamClientDAO>().CreateDefaultRoles(Model.Id, Model.BeginDate);
+            }
+        }
+    }
+}
