@@ -1,9 +1,7 @@
 using System.Windows;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Exam;
-using IS.DaldeNia.Platform.BLL;
 using IS.DaldeNia.UI.Common.ViewModels;
-using IS.DaldeNia.UI.Common.Managers;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.Platform.DAL.Common;
 

@@ -18,13 +18,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
     /// </summary>
     public partial class ExamProtocolReportManager
     {
-        private const string NotEvenPassedString = "не сдавал";
-
-        private const string NotAllowed = "не допущен";
-
-        private const string IsPassed = "сдан";
-
-        private const string IsNotPassed = "не сдан";
 
         #region v2 experiment
         /// <summary>

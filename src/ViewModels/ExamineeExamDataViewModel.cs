@@ -46,11 +46,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         private MyParentCommand _printExamineeExamDEM;
         private MyParentCommand _printExamineeExamDBE;
         private MyParentCommand _printExamineeExamEEM;
-        private MyParentCommand _printExamineeExamEBE;
-        private MyParentCommand _printExamineeExamFEM;
-        private MyParentCommand _printExamineeExamFBE;
-        private MyParentCommand _printExamineeExamTM;
-        private MyParentCommand _printExamineeExamPDD;
         private MyParentCommand _printLoginsCommand;
         private MyParentCommand _printExamCommand;
         private MyParentCommand _printEmptyPracticeTemplate;
