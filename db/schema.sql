@@ -31,7 +31,8 @@ create table InspectorSet (
     FullName text not null,
     InitialsName text,
     Post text,
-    Inspectorate_Id bigint not null references InspectorateSet (Id)
+    Inspectorate_Id bigint not null references InspectorateSet (Id),
+    Rights text
 );
 
 create table EducationalInstitutionTypeSet (

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data;
 
@@ -13,6 +15,11 @@ namespace IS.DaldeNia.Platform.DAL.Common
         public static long Inspectorate_Id { get; set; }
         public static Inspector Inspector { get; set; }
         public static Inspectorate Inspectorate { get; set; }
+
+        /// <summary>
+        /// Codes of the current inspector's rights.
+        /// </summary>
+        public static List<string> UserRights { get; set; } = new List<string>();
 
         /// <summary>
         /// Code of the inspectorate; 0 is the main office.
@@ -44,6 +51,7 @@ namespace IS.DaldeNia.Platform.DAL.Common
                 }
                 Inspectorate = new InspectorateDAO(unitOfWork).GetById(Inspector.Inspectorate_Id);
             }
+            UserRights = (Inspector.Rights ?? string.Empty).Split(',').Select(code => code.Trim()).Where(code => code.Length > 0).ToList();
             RegionCode = regionCode;
             Inspector_Id = inspectorId;
             Inspectorate_Id = Inspector.Inspectorate_Id;

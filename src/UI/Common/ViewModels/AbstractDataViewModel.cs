@@ -56,6 +56,11 @@ namespace IS.DaldeNia.UI.Common.ViewModels
 
         public event EventHandler ToolbarCreated;
 
+        /// <summary>
+        /// The list asks the screen that hosts it to refresh.
+        /// </summary>
+        public event EventHandler RefreshParent;
+
         public TView View
         {
             get { return _view; }
@@ -124,6 +129,19 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             bar.Commands.Add(DeleteCommand);
             bar.Commands.Add(ShowCommand);
             bar.Commands.Add(RefreshCommand);
+        }
+
+        protected void OnRefreshParent()
+        {
+            RefreshParent?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Whether the current inspector holds the right with this code.
+        /// </summary>
+        protected bool UserHasRights(string rightCode)
+        {
+            return Current.UserRights.Contains(rightCode);
         }
 
         protected void OnToolbarCreated()
