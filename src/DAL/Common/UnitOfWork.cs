@@ -88,6 +88,14 @@ namespace IS.DaldeNia.DAL.Common
         }
 
         /// <summary>
+        /// The entities of type <paramref name="type"/> whose column <paramref name="column"/> holds <paramref name="id"/>.
+        /// </summary>
+        public IEnumerable<DomainObject> FindBy(Type type, string column, long id)
+        {
+            return Load(type, "select * from " + GetMap(type).Table + " where " + column + " = @p0 order by id", id);
+        }
+
+        /// <summary>
         /// Raw SQL whose {0}, {1} … are the arguments, passed as parameters (null allowed). A class T
         /// is filled from the columns of the same name, ignoring case; a simple T is the first column.
         /// </summary>
@@ -133,6 +141,10 @@ namespace IS.DaldeNia.DAL.Common
 
         public void SaveChanges()
         {
+            foreach (var entity in _added.Concat(_snapshots.Keys).ToList())
+            {
+                AddNewRelated(entity);
+            }
             var inserted = new List<DomainObject>();
             using (var transaction = Connection.BeginTransaction())
             {
@@ -179,6 +191,21 @@ namespace IS.DaldeNia.DAL.Common
             foreach (var entity in _snapshots.Keys.Concat(inserted).ToList())
             {
                 _snapshots[entity] = GetMap(entity.GetType()).Snapshot(entity);
+            }
+        }
+
+        /// <summary>
+        /// New entities assigned to a navigation property or put into a collection of an entity of this
+        /// unit of work are attached too, so they are inserted with it.
+        /// </summary>
+        private void AddNewRelated(DomainObject entity)
+        {
+            var related = GetMap(entity.GetType()).References.Keys.Select(entity.GetAssignedReference)
+                .Concat(GetMap(entity.GetType()).Collections.SelectMany(c => entity.GetAssignedCollection(c.Name)));
+            foreach (var item in related.Where(r => r != null && r.Id == 0 && !_added.Contains(r)).ToList())
+            {
+                Add(item);
+                AddNewRelated(item);
             }
         }
 
@@ -351,6 +378,7 @@ namespace IS.DaldeNia.DAL.Common
             public readonly string Table;
             public readonly PropertyInfo[] Columns;
             public readonly Dictionary<string, PropertyInfo> References;
+            public readonly PropertyInfo[] Collections;
 
             public EntityMap(Type type)
             {
@@ -364,6 +392,9 @@ namespace IS.DaldeNia.DAL.Common
                     .Select(p => new { p.Name, Key = Columns.FirstOrDefault(c => c.Name == p.Name + "_Id") })
                     .Where(r => r.Key != null)
                     .ToDictionary(r => r.Name, r => r.Key);
+                Collections = properties.Where(p => p.PropertyType.IsGenericType
+                    && p.PropertyType.GetGenericTypeDefinition() == typeof(ICollection<>)
+                    && typeof(DomainObject).IsAssignableFrom(p.PropertyType.GetGenericArguments()[0])).ToArray();
             }
 
             public object[] Snapshot(DomainObject entity)

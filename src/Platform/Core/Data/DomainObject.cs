@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -11,6 +12,11 @@ namespace IS.DaldeNia.Platform.Core.Data
     public interface IEntityResolver
     {
         DomainObject Find(Type type, long id);
+
+        /// <summary>
+        /// The entities of type <paramref name="type"/> whose column <paramref name="column"/> holds <paramref name="id"/>.
+        /// </summary>
+        IEnumerable<DomainObject> FindBy(Type type, string column, long id);
     }
 
     /// <summary>
@@ -72,6 +78,29 @@ namespace IS.DaldeNia.Platform.Core.Data
             return reference;
         }
 
+        /// <summary>
+        /// The entities of type T that point to this one through their <paramref name="foreignKey"/> column: the
+        /// collection assigned to the property, else the one the unit of work loads (empty for a new entity).
+        /// Entities added to it are saved by whoever adds them to the unit of work.
+        /// </summary>
+        protected ICollection<T> GetCollection<T>(string foreignKey, [CallerMemberName] string name = null) where T : DomainObject
+        {
+            var collection = Get<ICollection<T>>(name);
+            if (collection == null)
+            {
+                collection = new List<T>();
+                if (Id != 0 && Context != null)
+                {
+                    foreach (var item in Context.FindBy(typeof(T), foreignKey, Id))
+                    {
+                        collection.Add((T)item);
+                    }
+                }
+                _values[name] = collection;
+            }
+            return collection;
+        }
+
         protected void SetReference<T>(T value, [CallerMemberName] string name = null) where T : DomainObject
         {
             _values[name] = value;
@@ -85,6 +114,17 @@ namespace IS.DaldeNia.Platform.Core.Data
         {
             object value;
             return _values.TryGetValue(name, out value) ? value as DomainObject : null;
+        }
+
+        /// <summary>
+        /// The items of a collection property that has been read or assigned, without loading it.
+        /// </summary>
+        public IEnumerable<DomainObject> GetAssignedCollection(string name)
+        {
+            object value;
+            return _values.TryGetValue(name, out value) && value is System.Collections.IEnumerable
+                ? ((System.Collections.IEnumerable)value).OfType<DomainObject>()
+                : Enumerable.Empty<DomainObject>();
         }
 
         protected void OnPropertyChanged(string name)
