@@ -74,17 +74,26 @@ insert into RegionOptionSet (Id, Name, ValueData) values
     (221, 'Данные идентификатора плательщика ГИС ГМП', '1'),
     (226, 'Предупреждения при сохранении экзаменуемого', '1');
 
+insert into PhysicalPersonTypeSet (Id, Name) values
+    (1, 'Частное лицо'),
+    (2, 'Индивидуальный предприниматель');
+
+insert into ActivityTypeSet (Id, Name) values
+    (1, 'Сельское хозяйство'),
+    (2, 'Строительство'),
+    (99, 'Прочие организации');
+
 insert into AddressSet (Id, ZipCode, RegionName, Region_Id, RegionDistrict, City, Street, HouseNumber, ApartmentNumber) values
     (1, '142100', 'Московская обл.', 50, 'Подольский р-н', 'г. Подольск', 'ул. Кирова', '12', '45'),
     (2, '142110', 'Московская обл.', 50, 'Подольский р-н', 'г. Подольск', 'ул. Садовая', '3', '7');
 
 insert into PhysicalPersonSet (Id, Surname, Firstname, Middlename, BirthDate, Birthplace, Sex, Number, Version, IsActive, HasNoGostax,
-        Citizenship_Id, IdentityDocumentType_Id, IdentityDocumentNumber, IdentityDocumentIssued, IdentityDocumentIssueDate,
+        PhysicalPersonType_Id, ActivityType_Id, Citizenship_Id, IdentityDocumentType_Id, IdentityDocumentNumber, IdentityDocumentIssued, IdentityDocumentIssueDate,
         EmpoweredIdentityDocumentType_Id, Address_Id, Inspectorate_Id, CreatedInspectorate_Id) values
     (1, 'Смирнов', 'Дмитрий', 'Сергеевич', '1998-04-17', 'г. Подольск Московской обл.', true, 5000101, 1, true, false,
-        643, 1, '4618 123456', 'ГУ МВД России по Московской области', '2018-05-10', 1, 1, 2, 2),
+        1, 99, 643, 1, '4618 123456', 'ГУ МВД России по Московской области', '2018-05-10', 1, 1, 2, 2),
     (2, 'Васильева', 'Ольга', 'Игоревна', '2001-09-02', 'г. Климовск Московской обл.', false, 5000102, 1, true, false,
-        643, 1, '4621 654321', 'ГУ МВД России по Московской области', '2021-10-01', 1, 2, 2, 2);
+        1, 99, 643, 1, '4621 654321', 'ГУ МВД России по Московской области', '2021-10-01', 1, 2, 2, 2);
 
 insert into GibddDeprivationSet (Surname, Firstname, Middlename, BirthDate, DeprivationDate, DeprivationEndDate) values
     ('Смирнов', 'Дмитрий', 'Сергеевич', '1998-04-17', '2023-06-01', '2025-06-01');
@@ -124,6 +133,119 @@ insert into ExamineeSet (Id, FirstName, Name, LastName, BirthDate, BirthPlace, R
 insert into ExamineeEducationDocumentSet (Type, Serie, Number, IssueDate, Issued, Qualification, Categories, IsActive, Examinee_Id) values
     ('Диплом о среднем профессиональном образовании', '115024', '0012345', '2018-06-30', 'ГБПОУ МО «Подольский колледж»', 'Тракторист-машинист сельскохозяйственного производства', 'B, C, E', true, 1),
     ('Свидетельство о профессии рабочего, должности служащего', '50', '004512', '2024-01-31', 'ГБПОУ МО «Подольский колледж»', 'Водитель погрузчика', 'D', true, 2);
+
+-- Exam types: Groupp 1 theory of a category ("Эксплуатация машин"; for A and ТМ, Эл.пр. the one theory exam;
+-- 101 and 108 the other ticket sets of AI and AIII) and its safety exam ("Безопасная эксплуатация"),
+-- 2 the road rules, 3 the practical exams.
+insert into TypeExamSet (Id, Name, Groupp) values
+    (1, 'AI', '1'),
+    (2, 'B (Безопасная эксплуатация)', '1'),
+    (3, 'C (Безопасная эксплуатация)', '1'),
+    (4, 'D (Безопасная эксплуатация)', '1'),
+    (5, 'E (Безопасная эксплуатация)', '1'),
+    (6, 'ПДД', '2'),
+    (7, 'AII', '1'),
+    (8, 'AIII', '1'),
+    (9, 'AIV', '1'),
+    (10, 'F (Безопасная эксплуатация)', '1'),
+    (11, 'B (Эксплуатация машин)', '1'),
+    (12, 'C (Эксплуатация машин)', '1'),
+    (13, 'D (Эксплуатация машин)', '1'),
+    (14, 'E (Эксплуатация машин)', '1'),
+    (15, 'F (Эксплуатация машин)', '1'),
+    (16, 'AI(Пр)', '3'),
+    (17, 'AII(Пр)', '3'),
+    (18, 'AIII(Пр)', '3'),
+    (19, 'AIV(Пр)', '3'),
+    (20, 'B(Пр)', '3'),
+    (21, 'C(Пр)', '3'),
+    (22, 'D(Пр)', '3'),
+    (23, 'E(Пр)', '3'),
+    (24, 'F(Пр)', '3'),
+    (25, 'Эл.пр.', '1'),
+    (26, 'Эл.пр.(Пр)', '3'),
+    (27, 'ТМ', '1'),
+    (28, 'ТМ(Пр)', '3'),
+    (101, 'AI', '1'),
+    (108, 'AIII', '1');
+
+-- Operation types: 11, 13, 17, 19 and 38 issue a certificate (OperationTypeValue, the reports count them).
+insert into OperationTypeSet (Id, Name) values
+    (11, 'Выдача удостоверения взамен утраченного (похищенного)'),
+    (13, 'Замена удостоверения в связи с истечением срока действия'),
+    (17, 'Замена удостоверения в связи с изменением сведений, указанных в нём'),
+    (19, 'Выдача удостоверения тракториста-машиниста (тракториста)'),
+    (30, 'Приём экзаменов на право управления самоходными машинами (комплекс)'),
+    (38, 'Выдача удостоверения на основании иностранного удостоверения'),
+    (40, 'Выдача временного удостоверения'),
+    (41, 'Выдача временного удостоверения в связи с изменением сведений');
+
+insert into SpecialDocumentTypeSet (Id, Name) values
+    (1, 'Бланк удостоверения тракториста-машиниста (тракториста)'),
+    (2, 'Ламинационный пакет');
+
+insert into ActionTypeSet (Id, Name, SpecialDocumentType_Id) values
+    (1, 'Выдача удостоверения тракториста-машиниста (тракториста)', 1),
+    (2, 'Выдача ламинационного пакета', 2);
+
+insert into PaymentGroupSet (Id, Name) values
+    (1, 'Плата за бланк'),
+    (2, 'Прочие платежи'),
+    (3, 'Государственная пошлина');
+
+insert into PaidActionTypeSet (Id, Name, Price, KBK, ActionType_Id, PaymentGroup_Id, IsActive) values
+    (1, 'Госпошлина за выдачу удостоверения тракториста-машиниста', 2000.00, '81810807142011000110', 1, 3, true),
+    (2, 'Стоимость бланка удостоверения', 500.00, '81811302992020000130', 1, 1, true),
+    (3, 'Стоимость ламинационного пакета', 30.00, '81811302992020000130', 2, 2, true);
+
+insert into SubtypeSet (Id, Name, SpecialDocumentType_Id) values
+    (13, 'Удостоверение тракториста-машиниста (тракториста) образца 2015 года', 1),
+    (14, 'Удостоверение тракториста-машиниста (тракториста) образца 1999 года', 1),
+    (20, 'Ламинационный пакет 80 мкм', 2);
+
+insert into SpecialDocumentBlockSet (Id, Serie, Subtype_Id, SpecialDocumentType_Id, Inspectorate_Id) values
+    (1, '50 СА', 13, 1, 2),
+    (2, 'ЛП', 20, 2, 2);
+
+insert into SpecialDocumentSet (Number, SpecialDocumentBlock_Id) values
+    (120, 1), (121, 1), (122, 1), (123, 1), (124, 1),
+    (1, 2), (2, 2), (3, 2);
+
+insert into EPGUServiceTypeSet (Name, ServiceCode, ServiceGroup, RegionCode) values
+    ('Выдача удостоверения тракториста-машиниста (тракториста)', 'CertificateIssueNew', 4, 50),
+    ('Замена удостоверения тракториста-машиниста (тракториста)', 'CertificateReplace', 4, 50),
+    ('Выдача удостоверения тракториста-машиниста (тракториста)', 'CertificateIssueNew', 4, 71);
+
+-- A protocol of the college with its two examinees; the first passed everything, the second failed practice.
+insert into ExamSet (Id, ProtocolDate, ProtocolNumber, InspectorateName, InspectorFIO, InspectorPost, IsActive, ExamDate, ExamPlace,
+        Status, Inspectorate_Id, Inspector_Id, ExamClient_Id) values
+    (1, '2024-03-15', '1', 'Государственная инспекция гостехнадзора г. Подольска', 'Кузнецов Алексей Николаевич', 'Инспектор', true,
+        '2024-03-15', 'г. Подольск, ул. Кирова, 65', 'Экзамен завершен', 2, 2, 1);
+
+insert into ExamineeExamSet (Examinee_Id, Exam_Id, TypeExam_Id, Category, IsActive, ExamineePassword, StartDate, EndDate, TicketNumber,
+        Answers, RightAnswers, Resale, Passed, HandMadePassed, IsNotEnded, HasStarted, MarkedForSpending, Allowed) values
+    (1, 1, 6, 'ПДД', true, '27419305', '2024-03-15 10:00', '2024-03-15 10:20', 4, '1,2,3,1,2,1,3,2,1,1', '1,2,3,1,2,1,3,2,1,2', 'Первично', true, null, false, true, true, true),
+    (1, 1, 11, 'B', true, '27419305', '2024-03-15 10:30', '2024-03-15 10:50', 7, '2,2,1,3,1,2,2,1,3,1', '2,2,1,3,1,2,2,1,3,1', 'Первично', true, null, false, true, true, true),
+    (1, 1, 20, 'B', true, '27419305', null, null, null, null, null, 'Первично', null, true, null, null, null, true),
+    (2, 1, 6, 'ПДД', true, '63028417', '2024-03-15 11:00', '2024-03-15 11:25', 9, '3,1,2,2,1,1,3,2,2,1', '3,1,2,2,1,1,3,2,2,1', 'Первично', true, null, false, true, true, true),
+    (2, 1, 22, 'D', true, '63028417', null, null, null, null, null, 'Первично', null, false, null, null, null, true);
+
+-- A certificate issued to the first person card.
+insert into OperationSet (Id, OperationType_Id, Person_Id, OperationDate, Inspector_Id, Inspectorate_Id, EndDate, B, C, E, Note) values
+    (1, 19, 1, '2019-07-02', 2, 2, '2029-07-02', true, true, true, 'Выдано по результатам экзамена');
+
+insert into EPGUCertificateIssueStatementSet (Id, PguId, CustomClaimNumber, StatementDate, IssueReason, PhysicalSurname, PhysicalFirstname,
+        PhysicalMiddlename, PhysicalBirthDate, EducationInstitushionId, Inspectorate_Id) values
+    (1, '3118742905', '50-2024-000731', '2024-04-02 09:41', 'Первичное получение', 'Орлов', 'Никита', 'Андреевич', '2006-02-11', 1, 2);
+
+insert into EPGUEducationDocumentSet (Type, Serie, Number, IssueDate, Issued, Qualification, Categories, EPGUCertificateIssueStatement_Id) values
+    ('Свидетельство о профессии рабочего, должности служащего', '50', '004598', '2024-03-29', 'ГБПОУ МО «Подольский колледж»', 'Тракторист категории C', 'C', 1);
+
+insert into EPGUStatementStatusSet (Object_Id, StatusCode, StatusChangeDate, Note, Inspector) values
+    ('3118742905', 3, '2024-04-02 10:15', 'Заявление принято к рассмотрению', 2);
+
+insert into DbVersionSet (Guid, Version) values
+    ('6f1c2d3e-4a5b-4c6d-8e7f-901a2b3c4d5e', 1);
 
 -- Identity values continue after the ids given above.
 do $$

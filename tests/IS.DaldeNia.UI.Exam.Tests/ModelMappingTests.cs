@@ -25,15 +25,17 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 .Where(t => t.IsClass && !t.IsAbstract && typeof(DomainObject).IsAssignableFrom(t))
                 .Where(t => relations.ContainsKey(TableOf(t)))
                 .ToList();
-            Assert.True(types.Count >= 15, "only " + types.Count + " entity types have a table or view");
+            Assert.True(types.Count >= 45, "only " + types.Count + " entity types have a table or view");
 
-            var missing = new List<string>();
+            var missing = types.SelectMany(t => ColumnProperties(t)
+                .Where(p => !relations[TableOf(t)].Columns.ContainsKey(p.Name.ToLowerInvariant()))
+                .Select(p => t.Name + "." + p.Name)).ToList();
+            Assert.Empty(missing);
+
             var load = typeof(UnitOfWork).GetMethod("DbSet");
             foreach (var type in types)
             {
                 var relation = relations[TableOf(type)];
-                missing.AddRange(ColumnProperties(type).Where(p => !relation.Columns.ContainsKey(p.Name.ToLowerInvariant()))
-                    .Select(p => type.Name + "." + p.Name));
                 using (var unitOfWork = new UnitOfWork())
                 {
                     var rows = ((IEnumerable<DomainObject>)load.MakeGenericMethod(type).Invoke(unitOfWork, null)).ToList();
@@ -48,7 +50,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
                     }
                 }
             }
-            Assert.Empty(missing);
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace IS.DaldeNia.Core.Data
     /// <summary>
     /// An examinee card. FirstName holds the surname, Name the given name and LastName the patronymic.
     /// </summary>
-    public class Examinee : DomainObject, IInspectorateDomainObject
+    public class Examinee : DomainObject
     {
         public string FirstName { get { return Get<string>(); } set { Set(value); } }
         public string Name { get { return Get<string>(); } set { Set(value); } }

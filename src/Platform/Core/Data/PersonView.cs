@@ -7,7 +7,7 @@ namespace IS.DaldeNia.Platform.Core.Data
     /// A row of the person register: a person card with its register number, inspectorate and
     /// whether a licence of the person is withdrawn.
     /// </summary>
-    public class PersonView : DomainObject, IInspectorateDomainObject
+    public class PersonView : DomainObject
     {
         [DisplayName("Фамилия")]
         public string Surname { get { return Get<string>(); } set { Set(value); } }
