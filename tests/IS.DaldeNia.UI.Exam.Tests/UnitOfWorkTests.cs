@@ -63,7 +63,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
             using (var unitOfWork = new UnitOfWork())
             {
                 const string sql = "select count(*) from EducationalInstitutionTypeSet where Name = isnull({0}, Name) and Id <= {1}";
-                Assert.Equal(3L, unitOfWork.ExecuteQuery<long>(sql, null, 3L).Single());
+                Assert.Equal(3, unitOfWork.ExecuteQuery<int>(sql, null, 3L).Single());
                 Assert.Equal(1L, unitOfWork.ExecuteQuery<long>(sql, "Колледж, техникум", 3L).Single());
                 Assert.Null(unitOfWork.ExecuteQuery<long?>("select max(Id) from EducationalInstitutionTypeSet where Name = {0}", "нет такого").Single());
             }

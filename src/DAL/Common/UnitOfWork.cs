@@ -106,10 +106,13 @@ namespace IS.DaldeNia.DAL.Common
             {
                 using (var reader = command.ExecuteReader())
                 {
-                    var parse = reader.GetRowParser<T>();
+                    var scalar = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+                    var parse = EntityMap.IsSimple(scalar) ? null : reader.GetRowParser<T>();
                     while (reader.Read())
                     {
-                        rows.Add(parse(reader));
+                        // A simple T is the first column, converted: count(*) is bigint here.
+                        rows.Add(parse != null ? parse(reader) : reader.IsDBNull(0) ? default(T)
+                            : (T)(scalar.IsEnum ? Enum.ToObject(scalar, reader.GetValue(0)) : Convert.ChangeType(reader.GetValue(0), scalar)));
                     }
                 }
             });
@@ -425,7 +428,7 @@ namespace IS.DaldeNia.DAL.Common
                 }
             }
 
-            private static bool IsSimple(Type type)
+            public static bool IsSimple(Type type)
             {
                 type = Nullable.GetUnderlyingType(type) ?? type;
                 return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
