@@ -1,5 +1,5 @@
 using System;
-using System.Data.SqlClient;
+using IS.DaldeNia.Stubs.SqlServer;
 using System.Linq;
 using System.IO;
 using System.Text;

@@ -9,7 +9,7 @@ using IS.DaldeNia.Platform.SyncDB;
 using DevExpress.XtraLayout.Utils;
 using IS.DaldeNia.Platform.Common;
 using System.IO;
-using System.Data.SqlClient;
+using IS.DaldeNia.Stubs.SqlServer;
 using System.Data;
 using IS.DaldeNia.DAL.Common;
 

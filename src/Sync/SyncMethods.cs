@@ -5,7 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Data;
-using System.Data.SqlClient;
+using IS.DaldeNia.Stubs.SqlServer;
 using System.Xml;
 using System.Data.ProviderBase;
 using System.Windows.Forms;

@@ -15,6 +15,11 @@ namespace IS.DaldeNia.Platform.DAL.Common
         public static Inspectorate Inspectorate { get; set; }
 
         /// <summary>
+        /// Kilobytes sent to the sync web service in this session.
+        /// </summary>
+        public static long TrafficUpload { get; set; }
+
+        /// <summary>
         /// Code of the inspectorate; 0 is the main office.
         /// </summary>
         public static int InspectorateCode
