@@ -350,3 +350,40 @@ create view vwPersonCommon as
 select p.Id, concat_ws(' ', p.Surname, p.Firstname, p.Middlename) as Name, p.BirthDate, p.Inspectorate_Id
 from PhysicalPersonSet p
 where p.IsActive;
+
+-- === sync ===
+-- What the sync classes' SQL (SyncFile, SyncFileManager, Sync/SyncMethods) reads beyond the model's tables.
+
+-- This database in the file exchange: its Guid, and the version of the exchange protocol that a file
+-- must carry to be imported (vwExamSyncVersion).
+create table DbVersionSet (
+    Id uuid primary key default gen_random_uuid(),
+    SyncVersion integer not null
+);
+
+create view vwExamSyncVersion as
+select SyncVersion from DbVersionSet;
+
+-- rowversion: one counter for the database (@@DBTS); the rows of the tables sent to the sync web
+-- service take its next value whenever they are written.
+create sequence RowVersionSequence;
+
+create or replace function stamp_rowversion() returns trigger
+    language plpgsql as $$
+begin
+    new.RowVersion := nextval('RowVersionSequence');
+    return new;
+end $$;
+
+alter table ExamSet add column RowVersion bigint;
+alter table ExamineeSet add column RowVersion bigint;
+alter table ExamineeExamSet add column RowVersion bigint;
+create trigger ExamSet_RowVersion before insert or update on ExamSet for each row execute function stamp_rowversion();
+create trigger ExamineeSet_RowVersion before insert or update on ExamineeSet for each row execute function stamp_rowversion();
+create trigger ExamineeExamSet_RowVersion before insert or update on ExamineeExamSet for each row execute function stamp_rowversion();
+
+-- MIN_ACTIVE_ROWVERSION(): the lowest rowversion not yet committed. The counter is not transactional,
+-- so this is the next value (@@DBTS + 1), which SQL Server gives when no write is in progress.
+create or replace function min_active_rowversion() returns bigint
+    language sql volatile as
+    'select case when is_called then last_value + 1 else last_value end from RowVersionSequence';

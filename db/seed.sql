@@ -135,3 +135,7 @@ begin
         execute format('select setval(pg_get_serial_sequence(%L, ''id''), coalesce((select max(id) from %I), 0) + 1, false)', t.table_name, t.table_name);
     end loop;
 end $$;
+
+-- === sync ===
+-- This database's Guid (generated) and the file exchange protocol version it takes.
+insert into DbVersionSet (SyncVersion) values (1);
