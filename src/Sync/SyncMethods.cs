@@ -13,7 +13,6 @@ using IS.DaldeNia.Platform.Common;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.SyncDB;
 using IS.DaldeNia.DAL.Common;
-using DevExpress.LookAndFeel;
 
 namespace IS.DaldeNia.UI.Exam.Sync
 {

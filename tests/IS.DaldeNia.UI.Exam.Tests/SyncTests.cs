@@ -1,10 +1,17 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.SyncDB;
 using IS.DaldeNia.Stubs.SqlServer;
+using IS.DaldeNia.UI.Exam.Sync;
+using Npgsql;
 using Xunit;
 
 namespace IS.DaldeNia.UI.Exam.Tests
@@ -49,6 +56,126 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 Assert.Equal(new DateTime(2001, 5, 17), examinee.BirthDate);
                 Assert.Equal(41L, examinee.Institution_Id);
                 Assert.Equal(2L, examinee.Inspectorate_Id);
+            }
+        }
+
+        /// <summary>
+        /// A protocol with one examinee and two exams, one passed; its Id.
+        /// </summary>
+        private static long CreateProtocol(string number)
+        {
+            using (var unitOfWork = new UnitOfWork())
+            {
+                var typeExam = unitOfWork.ExecuteQuery<long>("insert into TypeExamSet (Name) values ('Категория B') returning Id").Single();
+                var exam = unitOfWork.ExecuteQuery<long>("insert into ExamSet (ProtocolNumber, ProtocolDate, ExamDate, ExamPlace, Inspectorate_Id, Inspector_Id) values ({0}, {1}, {1}, 'г. Подольск', 2, 2) returning Id", number, new DateTime(2024, 3, 1)).Single();
+                var examinee = unitOfWork.ExecuteQuery<long>("insert into ExamineeSet (LastName, FirstName, Name, BirthDate, Number, Inspectorate_Id) values ('Соколов', 'Сергей', 'Петрович', {0}, 7, 2) returning Id", new DateTime(1990, 1, 2)).Single();
+                foreach (var passed in new[] { true, false })
+                {
+                    unitOfWork.ExecuteQuery<long>("insert into ExamineeExamSet (Exam_Id, Examinee_Id, TypeExam_Id, Category, ExamineePassword, StartDate, EndDate, Passed, RightAnswers) values ({0}, {1}, {2}, 'B', {3}, {4}, {5}, {6}, '1,2,3') returning Id",
+                        exam, examinee, typeExam, "pw" + passed, new DateTime(2024, 3, 1, 10, 0, 0), new DateTime(2024, 3, 1, 10, 20, 0), passed).Single();
+                }
+                return exam;
+            }
+        }
+
+        [Fact]
+        public void ProtocolGoesUpToTheSyncServiceAndItsExamsComeBack()
+        {
+            var exam = CreateProtocol("С-77");
+            using (var service = new SyncServiceProcess())
+            {
+                var sync = service.CreateSyncMethods();
+                Assert.Equal(Consts.TablesToUpload.Select(table => 1), Consts.TablesToUpload.Select(table => sync.UploadTable(table, "С-77")));
+                new UnitOfWork().ExecuteQuery<int>("update ExamineeExamSet set Passed = null, EndDate = null, RightAnswers = null where Exam_Id = {0} returning 1", exam).ToList();
+
+                Assert.Equal(2, sync.DownloadTable("[dbo].[ExamineeExamSet]", "С-77"));
+                Assert.Equal(0, sync.DownloadTable("[dbo].[ExamineeExamSet]", "С-78"));
+            }
+            using (var unitOfWork = new UnitOfWork())
+            {
+                var exams = unitOfWork.ExecuteQuery<ExamResult>("select Passed, EndDate, RightAnswers from ExamineeExamSet where Exam_Id = {0} order by Id", exam).ToList();
+                Assert.Equal(new bool?[] { true, false }, exams.Select(e => e.Passed));
+                Assert.All(exams, e => Assert.Equal(new DateTime(2024, 3, 1, 10, 20, 0), e.EndDate));
+                Assert.All(exams, e => Assert.Equal("1,2,3", e.RightAnswers));
+            }
+        }
+
+        private class ExamResult
+        {
+            public bool? Passed { get; set; }
+            public DateTime? EndDate { get; set; }
+            public string RightAnswers { get; set; }
+        }
+
+        /// <summary>
+        /// The sync service stand-in run as a process on a free loopback port. The program reads the
+        /// service's address from its configuration (which Mono does not reload), so its sync client
+        /// runs in an application domain whose configuration names that port.
+        /// </summary>
+        private sealed class SyncServiceProcess : IDisposable
+        {
+            private readonly Process _process;
+            private readonly string _configFile = Path.GetTempFileName();
+            private AppDomain _domain;
+
+            public SyncServiceProcess()
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyncService.Stub.exe");
+                _process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
+                Assert.StartsWith("Sync service: net.tcp://127.0.0.1:" + port + "/", _process.StandardOutput.ReadLine());
+                var config = File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+                File.WriteAllText(_configFile, Regex.Replace(config, @"net\.tcp://127\.0\.0\.1:\d+/", "net.tcp://127.0.0.1:" + port + "/"));
+            }
+
+            /// <summary>
+            /// The program's SyncMethods, on this test's database, talking to this service.
+            /// </summary>
+            public RemoteSyncMethods CreateSyncMethods()
+            {
+                _domain = AppDomain.CreateDomain("sync", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = _configFile });
+                var sync = (RemoteSyncMethods)_domain.CreateInstanceAndUnwrap(typeof(RemoteSyncMethods).Assembly.FullName, typeof(RemoteSyncMethods).FullName);
+                sync.Open(UnitOfWorkBase.ConnectionString);
+                return sync;
+            }
+
+            public void Dispose()
+            {
+                if (_domain != null)
+                {
+                    NpgsqlConnection.ClearAllPools();
+                    AppDomain.Unload(_domain);
+                }
+                _process.Kill();
+                _process.WaitForExit();
+                File.Delete(_configFile);
+            }
+        }
+
+        /// <summary>
+        /// SyncMethods in the application domain of SyncServiceProcess.
+        /// </summary>
+        public sealed class RemoteSyncMethods : MarshalByRefObject
+        {
+            private SyncMethods _sync;
+
+            public void Open(string connectionString)
+            {
+                UnitOfWorkBase.ConnectionString = connectionString;
+                _sync = new SyncMethods();
+            }
+
+            public int UploadTable(string tableName, string protocolNumber)
+            {
+                return _sync.UploadTable(tableName, protocolNumber);
+            }
+
+            public int DownloadTable(string tableName, string protocolNumber)
+            {
+                return _sync.DownloadTable(tableName, protocolNumber);
             }
         }
     }
