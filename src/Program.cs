@@ -33,6 +33,7 @@ namespace IS.DaldeNia.UI.Exam
             var mainForm = MdiManager.CreateMainForm("Экзамены — " + Current.Inspectorate.Name + ", " + Current.Inspector.FullName);
             MdiManager.AddMenuItem("Справочники", "Учебные заведения", () => new EducationalInstitutionDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Типы учебных заведений", () => new EducationalInstitutionTypeDataWinForm().Execute(DataFormExecuteType.Ordinary));
+            MdiManager.AddMenuItem("Обмен данными", "Загрузка протокола из файла", () => new SynchronizationFileForm(false, null).ShowDialog(mainForm));
             MdiManager.AddMenuItem("Окно", "Выход", mainForm.Close);
             Application.Run(mainForm);
         }

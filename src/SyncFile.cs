@@ -302,7 +302,7 @@ namespace IS.DaldeNia.UI.Exam
                 WriteLog(s1, _synchronizationFileForm.logTB2);
                 WriteLog("\r\n", _synchronizationFileForm.logTB2);
 
-                var movefileName = fileName.Substring(0, fileName.LastIndexOf("\\") + 1) + "Archive" + fileName.Substring(fileName.LastIndexOf("\\") + 1, fileName.Length - fileName.LastIndexOf("\\") - 1);
+                var movefileName = fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "Archive" + fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1, fileName.Length - fileName.LastIndexOf(Path.DirectorySeparatorChar) - 1);
                 if(File.Exists(movefileName)) File.Delete(movefileName);
                 File.Move(fileName, movefileName);
             }
@@ -467,10 +467,10 @@ namespace IS.DaldeNia.UI.Exam
                 if (exportStream != null)
                 {
                     isExportSucceful = true;    
-                    FileStream file = new FileStream(filePath + @"\Exam" + current_Id.ToString() + "_" + String.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid", FileMode.Append, FileAccess.Write);
+                    FileStream file = new FileStream(filePath + Path.DirectorySeparatorChar + "Exam" + current_Id.ToString() + "_" + String.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid", FileMode.Append, FileAccess.Write);
                     exportStream.WriteTo(file);
                     file.Close();
-                    WriteLog("Данные успешно записаны в файл " + filePath + @"\Exam" + current_Id.ToString() + "_" + String.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid", _synchronizationFileForm.logTB);
+                    WriteLog("Данные успешно записаны в файл " + filePath + Path.DirectorySeparatorChar + "Exam" + current_Id.ToString() + "_" + String.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid", _synchronizationFileForm.logTB);
                 }
                 else
                 {

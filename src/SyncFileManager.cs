@@ -319,7 +319,7 @@ namespace IS.DaldeNia.UI.Exam
                 else
                     _logger.WriteLog("Обмен данными завершен с ошибками.");
 
-                string NewFileName = fileName.Substring(0, fileName.LastIndexOf("\\") + 1) + "Archive" + fileName.Substring(fileName.LastIndexOf("\\") + 1, fileName.Length - fileName.LastIndexOf("\\") - 1);
+                string NewFileName = fileName.Substring(0, fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1) + "Archive" + fileName.Substring(fileName.LastIndexOf(Path.DirectorySeparatorChar) + 1, fileName.Length - fileName.LastIndexOf(Path.DirectorySeparatorChar) - 1);
                 if (File.Exists(NewFileName))
                     File.Delete(NewFileName);
                 File.Move(fileName, NewFileName);
@@ -467,12 +467,12 @@ namespace IS.DaldeNia.UI.Exam
 
                 if (stream != null)
                 {
-                    string filePath = _filePath + "\\Exam" + selectedExam_Id.ToString() + "_" + string.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid";
+                    string filePath = _filePath + Path.DirectorySeparatorChar + "Exam" + selectedExam_Id.ToString() + "_" + string.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid";
                     FileStream fs = new FileStream(filePath, FileMode.Append, FileAccess.Write);
                     stream.WriteTo(fs);
                     fs.Close();
                     result = filePath;
-                    _logger.WriteLog("Данные успешно записаны в файл " + _filePath + "\\Exam" + selectedExam_Id.ToString() + "_" + string.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid");
+                    _logger.WriteLog("Данные успешно записаны в файл " + _filePath + Path.DirectorySeparatorChar + "Exam" + selectedExam_Id.ToString() + "_" + string.Format("{0:yyyy_MM_dd_HH_mm_ss_ff}", DateTime.Now) + ".tid");
                 }
             }
             catch (Exception ex1)

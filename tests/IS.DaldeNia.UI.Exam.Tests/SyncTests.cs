@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
+using IS.DaldeNia.Platform.Common;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.SyncDB;
 using IS.DaldeNia.Stubs.SqlServer;
@@ -98,6 +102,106 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 Assert.All(exams, e => Assert.Equal(new DateTime(2024, 3, 1, 10, 20, 0), e.EndDate));
                 Assert.All(exams, e => Assert.Equal("1,2,3", e.RightAnswers));
             }
+        }
+
+        [Fact]
+        public void ProtocolExportedToAFileIsImportedIntoAnotherDatabase()
+        {
+            var source = UnitOfWorkBase.ConnectionString;
+            var folder = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var institution = Guid.NewGuid();
+            try
+            {
+                var exam = CreateProtocol("2024000012");
+                var typeExam = new UnitOfWork().ExecuteQuery<long>("select TypeExam_Id from ExamineeExamSet where Exam_Id = {0} limit 1", exam).Single();
+                var log = new SyncLog();
+                var exported = new SyncFileManager(folder, log, 2, 2).UploadTable(exam);
+                Assert.True(File.Exists(exported), string.Join(Environment.NewLine, log.Lines));
+                var file = AsInstitutionFile(exported, institution);
+
+                using (var fresh = new TestDatabase())
+                {
+                    // Exam types are reference data, the same in both databases.
+                    new UnitOfWork().ExecuteQuery<long>("insert into TypeExamSet (Id, Name) values ({0}, 'Категория B') returning Id", typeExam).ToList();
+                    var manager = new SyncFileManager(folder, log, 2, 2);
+                    manager.ImportFromFile(file);
+                    manager.Dispose();
+                    Assert.True(log.Lines.Contains("Обмен данными завершен корректно"), string.Join(Environment.NewLine, log.Lines));
+                    Assert.True(File.Exists(Path.Combine(folder, "Archive" + Path.GetFileName(file))));
+                    using (var unitOfWork = new UnitOfWork())
+                    {
+                        var protocol = unitOfWork.ExecuteQuery<ImportedRow>("select Id, Institution_Id, ProtocolNumber, Inspectorate_Id, Inspector_Id from ExamSet where Institution_Guid = {0}", institution).Single();
+                        Assert.Equal(exam, protocol.Institution_Id);
+                        Assert.Equal("12", protocol.ProtocolNumber);
+                        Assert.Equal(2L, protocol.Inspectorate_Id);
+                        Assert.Equal(2L, protocol.Inspector_Id);
+                        Assert.Equal("Соколов", unitOfWork.ExecuteQuery<Examinee>("select * from ExamineeSet where Institution_Guid = {0}", institution).Single().LastName);
+                        var exams = unitOfWork.ExecuteQuery<ExamResult>("select Passed, EndDate, RightAnswers from ExamineeExamSet where Institution_Guid = {0} and InstitutionExam_Id = {1} order by Institution_Id", institution, exam).ToList();
+                        Assert.Equal(new bool?[] { true, false }, exams.Select(e => e.Passed));
+                    }
+                }
+            }
+            finally
+            {
+                UnitOfWorkBase.ConnectionString = source;
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>
+        /// The file an educational institution's program sends back for an exported protocol: the same
+        /// rows, without this database's Institution columns, and with the institution's Guid in
+        /// DbVersionSet after the exchange version.
+        /// </summary>
+        private static string AsInstitutionFile(string exported, Guid institution)
+        {
+            var received = new DataSet();
+            using (var stream = new MemoryStream(File.ReadAllBytes(exported)))
+            {
+                received.ReadXml(new StringReader(Encoding.UTF8.GetString(ZipMethods.Extract(stream).ToArray())), XmlReadMode.ReadSchema);
+            }
+            var tables = received.Tables.Cast<DataTable>().ToList();
+            received.Tables.Clear();
+            var sent = new DataSet();
+            foreach (var table in tables)
+            {
+                foreach (var column in new[] { "Institution_Id", "Institution_Guid" }.Where(table.Columns.Contains))
+                {
+                    table.Columns.Remove(column);
+                }
+                sent.Tables.Add(table);
+                if (table.TableName == "vwExamSyncVersion")
+                {
+                    var version = sent.Tables.Add("DbVersionSet");
+                    version.Columns.Add("Id", typeof(Guid));
+                    version.Rows.Add(institution);
+                }
+            }
+            var text = new StringBuilder();
+            sent.WriteXml(new StringWriter(text), XmlWriteMode.WriteSchema);
+            var file = Path.Combine(Path.GetDirectoryName(exported), "Institution" + Path.GetFileName(exported));
+            File.WriteAllBytes(file, ZipMethods.Archive(text).ToArray());
+            return file;
+        }
+
+        private class SyncLog : IExamSyncFileLog
+        {
+            public readonly List<string> Lines = new List<string>();
+
+            public void WriteLog(string info)
+            {
+                Lines.Add(info);
+            }
+        }
+
+        private class ImportedRow
+        {
+            public long Id { get; set; }
+            public long? Institution_Id { get; set; }
+            public string ProtocolNumber { get; set; }
+            public long? Inspectorate_Id { get; set; }
+            public long? Inspector_Id { get; set; }
         }
 
         private class ExamResult
