@@ -64,19 +64,18 @@ namespace IS.DaldeNia.UI.Exam.Tests
         }
 
         /// <summary>
-        /// A protocol with one examinee and two exams, one passed; its Id.
+        /// A protocol with one examinee and two exams (seeded exam types), one passed; its Id.
         /// </summary>
         private static long CreateProtocol(string number)
         {
             using (var unitOfWork = new UnitOfWork())
             {
-                var typeExam = unitOfWork.ExecuteQuery<long>("insert into TypeExamSet (Name) values ('Категория B') returning Id").Single();
                 var exam = unitOfWork.ExecuteQuery<long>("insert into ExamSet (ProtocolNumber, ProtocolDate, ExamDate, ExamPlace, Inspectorate_Id, Inspector_Id) values ({0}, {1}, {1}, 'г. Подольск', 2, 2) returning Id", number, new DateTime(2024, 3, 1)).Single();
                 var examinee = unitOfWork.ExecuteQuery<long>("insert into ExamineeSet (LastName, FirstName, Name, BirthDate, Number, Inspectorate_Id) values ('Соколов', 'Сергей', 'Петрович', {0}, 7, 2) returning Id", new DateTime(1990, 1, 2)).Single();
                 foreach (var passed in new[] { true, false })
                 {
                     unitOfWork.ExecuteQuery<long>("insert into ExamineeExamSet (Exam_Id, Examinee_Id, TypeExam_Id, Category, ExamineePassword, StartDate, EndDate, Passed, RightAnswers) values ({0}, {1}, {2}, 'B', {3}, {4}, {5}, {6}, '1,2,3') returning Id",
-                        exam, examinee, typeExam, "pw" + passed, new DateTime(2024, 3, 1, 10, 0, 0), new DateTime(2024, 3, 1, 10, 20, 0), passed).Single();
+                        exam, examinee, passed ? 2 : 6, "pw" + passed, new DateTime(2024, 3, 1, 10, 0, 0), new DateTime(2024, 3, 1, 10, 20, 0), passed).Single();
                 }
                 return exam;
             }
@@ -114,7 +113,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
             try
             {
                 var exam = CreateProtocol("2024000012");
-                var typeExam = new UnitOfWork().ExecuteQuery<long>("select TypeExam_Id from ExamineeExamSet where Exam_Id = {0} limit 1", exam).Single();
                 var log = new SyncLog();
                 var exported = new SyncFileManager(folder, log, 2, 2).UploadTable(exam);
                 Assert.True(File.Exists(exported), string.Join(Environment.NewLine, log.Lines));
@@ -122,8 +120,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
 
                 using (var fresh = new TestDatabase())
                 {
-                    // Exam types are reference data, the same in both databases.
-                    new UnitOfWork().ExecuteQuery<long>("insert into TypeExamSet (Id, Name) values ({0}, 'Категория B') returning Id", typeExam).ToList();
                     var manager = new SyncFileManager(folder, log, 2, 2);
                     manager.ImportFromFile(file);
                     manager.Dispose();
@@ -174,8 +170,9 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 if (table.TableName == "vwExamSyncVersion")
                 {
                     var version = sent.Tables.Add("DbVersionSet");
-                    version.Columns.Add("Id", typeof(Guid));
-                    version.Rows.Add(institution);
+                    version.Columns.Add("Guid", typeof(Guid));
+                    version.Columns.Add("Version", typeof(int));
+                    version.Rows.Add(institution, table.Rows[0][0]);
                 }
             }
             var text = new StringBuilder();
