@@ -96,7 +96,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
             }
             using (var unitOfWork = new UnitOfWork())
             {
-                var exams = unitOfWork.ExecuteQuery<ExamResult>("select Passed, EndDate, RightAnswers from ExamineeExamSet where Exam_Id = {0} order by Id", exam).ToList();
+                var exams = unitOfWork.ExecuteQuery<ExamineeExam>("select * from ExamineeExamSet where Exam_Id = {0} order by Id", exam).ToList();
                 Assert.Equal(new bool?[] { true, false }, exams.Select(e => e.Passed));
                 Assert.All(exams, e => Assert.Equal(new DateTime(2024, 3, 1, 10, 20, 0), e.EndDate));
                 Assert.All(exams, e => Assert.Equal("1,2,3", e.RightAnswers));
@@ -127,13 +127,13 @@ namespace IS.DaldeNia.UI.Exam.Tests
                     Assert.True(File.Exists(Path.Combine(folder, "Archive" + Path.GetFileName(file))));
                     using (var unitOfWork = new UnitOfWork())
                     {
-                        var protocol = unitOfWork.ExecuteQuery<ImportedRow>("select Id, Institution_Id, ProtocolNumber, Inspectorate_Id, Inspector_Id from ExamSet where Institution_Guid = {0}", institution).Single();
+                        var protocol = unitOfWork.ExecuteQuery<Core.Data.Exam>("select * from ExamSet where Institution_Guid = {0}", institution).Single();
                         Assert.Equal(exam, protocol.Institution_Id);
                         Assert.Equal("12", protocol.ProtocolNumber);
                         Assert.Equal(2L, protocol.Inspectorate_Id);
                         Assert.Equal(2L, protocol.Inspector_Id);
                         Assert.Equal("Соколов", unitOfWork.ExecuteQuery<Examinee>("select * from ExamineeSet where Institution_Guid = {0}", institution).Single().LastName);
-                        var exams = unitOfWork.ExecuteQuery<ExamResult>("select Passed, EndDate, RightAnswers from ExamineeExamSet where Institution_Guid = {0} and InstitutionExam_Id = {1} order by Institution_Id", institution, exam).ToList();
+                        var exams = unitOfWork.ExecuteQuery<ExamineeExam>("select * from ExamineeExamSet where Institution_Guid = {0} and InstitutionExam_Id = {1} order by Institution_Id", institution, exam).ToList();
                         Assert.Equal(new bool?[] { true, false }, exams.Select(e => e.Passed));
                     }
                 }
@@ -192,22 +192,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
             }
         }
 
-        private class ImportedRow
-        {
-            public long Id { get; set; }
-            public long? Institution_Id { get; set; }
-            public string ProtocolNumber { get; set; }
-            public long? Inspectorate_Id { get; set; }
-            public long? Inspector_Id { get; set; }
-        }
-
-        private class ExamResult
-        {
-            public bool? Passed { get; set; }
-            public DateTime? EndDate { get; set; }
-            public string RightAnswers { get; set; }
-        }
-
         /// <summary>
         /// The sync service stand-in run as a process on a free loopback port. The program reads the
         /// service's address from its configuration (which Mono does not reload), so its sync client
@@ -218,6 +202,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
             private readonly Process _process;
             private readonly string _configFile = Path.GetTempFileName();
             private AppDomain _domain;
+            private RemoteSyncMethods _sync;
 
             public SyncServiceProcess()
             {
@@ -238,16 +223,16 @@ namespace IS.DaldeNia.UI.Exam.Tests
             public RemoteSyncMethods CreateSyncMethods()
             {
                 _domain = AppDomain.CreateDomain("sync", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = _configFile });
-                var sync = (RemoteSyncMethods)_domain.CreateInstanceAndUnwrap(typeof(RemoteSyncMethods).Assembly.FullName, typeof(RemoteSyncMethods).FullName);
-                sync.Open(UnitOfWorkBase.ConnectionString);
-                return sync;
+                _sync = (RemoteSyncMethods)_domain.CreateInstanceAndUnwrap(typeof(RemoteSyncMethods).Assembly.FullName, typeof(RemoteSyncMethods).FullName);
+                _sync.Open(UnitOfWorkBase.ConnectionString);
+                return _sync;
             }
 
             public void Dispose()
             {
                 if (_domain != null)
                 {
-                    NpgsqlConnection.ClearAllPools();
+                    _sync.Dispose();
                     AppDomain.Unload(_domain);
                 }
                 _process.Kill();
@@ -259,7 +244,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
         /// <summary>
         /// SyncMethods in the application domain of SyncServiceProcess.
         /// </summary>
-        public sealed class RemoteSyncMethods : MarshalByRefObject
+        public sealed class RemoteSyncMethods : MarshalByRefObject, IDisposable
         {
             private SyncMethods _sync;
 
@@ -277,6 +262,12 @@ namespace IS.DaldeNia.UI.Exam.Tests
             public int DownloadTable(string tableName, string protocolNumber)
             {
                 return _sync.DownloadTable(tableName, protocolNumber);
+            }
+
+            public void Dispose()
+            {
+                _sync.Dispose();
+                NpgsqlConnection.ClearAllPools();
             }
         }
     }
