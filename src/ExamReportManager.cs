@@ -1,7 +1,6 @@
 namespace IS.DaldeNia.UI.Exam
 {
     using DevExpress.XtraEditors;
-    using IS.DaldeNia.BLL.Exam;
     using IS.DaldeNia.Core.Data;
     using IS.DaldeNia.Core.Data.Consts;
     using IS.DaldeNia.Core.Data.Domain.Exam.Views;

@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
-using IS.DaldeNia.BLL.Exam.Managers;
 using IS.DaldeNia.Core.Data;
-using IS.DaldeNia.UI.Common.Core.Views;
 using IS.DaldeNia.UI.Common.Helpers;
 using IS.DaldeNia.Core.Data.Consts;
 using IS.DaldeNia.UI.Common;
-using IS.DaldeNia.Core.Data.Types;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels
 {

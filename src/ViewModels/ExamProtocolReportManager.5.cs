@@ -1,10 +1,6 @@
-using DevExpress.XtraReports.UI;
-using IS.DaldeNia.BLL.Exam;
 using IS.DaldeNia.Core.Data.Consts;
-using IS.DaldeNia.UI.Certificate.Views;
 using IS.DaldeNia.UI.Common.ViewModels;
 using System.Collections.Generic;
-using IS.DaldeNia.UI.Exam.Reports;
 using System.Windows.Forms;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels

@@ -3,10 +3,7 @@ using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Domain.Exam;
 using IS.DaldeNia.DAL.Exam;
 using IS.DaldeNia.UI.Common;
-using DevExpress.XtraReports.UI;
-using IS.DaldeNia.UI.Common.Reports.View;
 using DevExpress.XtraEditors;
-using IS.DaldeNia.UI.NSI;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels
 {

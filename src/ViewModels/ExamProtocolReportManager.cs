@@ -1,7 +1,6 @@
 using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
-using IS.DaldeNia.DAL.Exam.Models;
 using IS.DaldeNia.Platform.Common;
 using IS.DaldeNia.Platform.Core.Data;
 

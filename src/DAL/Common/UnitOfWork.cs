@@ -97,16 +97,20 @@ namespace IS.DaldeNia.DAL.Common
 
         /// <summary>
         /// Raw SQL whose {0}, {1} … are the arguments, passed as parameters (null allowed). A class T
-        /// is filled from the columns of the same name, ignoring case; a simple T is the first column.
+        /// is filled from the columns of the same name, ignoring case; a simple T is the first column,
+        /// a number converted to T's number type (COUNT(*) is a bigint, read as int).
         /// </summary>
         public IEnumerable<T> ExecuteQuery<T>(string sql, params object[] args)
         {
             var rows = new List<T>();
+            var number = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             Execute(Regex.Replace(sql, @"\{(\d+)\}", "@p$1"), args ?? new object[] { null }, command =>
             {
                 using (var reader = command.ExecuteReader())
                 {
-                    var parse = reader.GetRowParser<T>();
+                    var parse = number.IsPrimitive || number == typeof(decimal)
+                        ? r => r.IsDBNull(0) ? default(T) : (T)Convert.ChangeType(r.GetValue(0), number)
+                        : reader.GetRowParser<T>();
                     while (reader.Read())
                     {
                         rows.Add(parse(reader));
