@@ -97,23 +97,22 @@ namespace IS.DaldeNia.DAL.Common
 
         /// <summary>
         /// Raw SQL whose {0}, {1} … are the arguments, passed as parameters (null allowed). A class T
-        /// is filled from the columns of the same name, ignoring case; a simple T is the first column,
-        /// a number converted to T's number type (COUNT(*) is a bigint, read as int).
+        /// is filled from the columns of the same name, ignoring case; a simple T is the first column.
         /// </summary>
         public IEnumerable<T> ExecuteQuery<T>(string sql, params object[] args)
         {
             var rows = new List<T>();
-            var number = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             Execute(Regex.Replace(sql, @"\{(\d+)\}", "@p$1"), args ?? new object[] { null }, command =>
             {
                 using (var reader = command.ExecuteReader())
                 {
-                    var parse = number.IsPrimitive || number == typeof(decimal)
-                        ? r => r.IsDBNull(0) ? default(T) : (T)Convert.ChangeType(r.GetValue(0), number)
-                        : reader.GetRowParser<T>();
+                    var scalar = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+                    var parse = EntityMap.IsSimple(scalar) ? null : reader.GetRowParser<T>();
                     while (reader.Read())
                     {
-                        rows.Add(parse(reader));
+                        // A simple T is the first column, converted: count(*) is bigint here.
+                        rows.Add(parse != null ? parse(reader) : reader.IsDBNull(0) ? default(T)
+                            : (T)(scalar.IsEnum ? Enum.ToObject(scalar, reader.GetValue(0)) : Convert.ChangeType(reader.GetValue(0), scalar)));
                     }
                 }
             });
@@ -429,7 +428,7 @@ namespace IS.DaldeNia.DAL.Common
                 }
             }
 
-            private static bool IsSimple(Type type)
+            public static bool IsSimple(Type type)
             {
                 type = Nullable.GetUnderlyingType(type) ?? type;
                 return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
