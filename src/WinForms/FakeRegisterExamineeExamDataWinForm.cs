@@ -1,11 +1,7 @@
 using System.Windows.Forms;
-using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
-using IS.DaldeNia.BLL.Exam;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Core.Data.Domain.Exam;
-using IS.DaldeNia.UI.Common.Misc;
 using IS.DaldeNia.UI.Common.WinForms;
 
 

@@ -123,5 +123,30 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 Assert.Equal(5, unitOfWork.ExecuteQuery<long>("select count(*) from ExamineeExamSet where Exam_Id = 1").Single());
             }
         }
+
+        [Fact]
+        public void TheRegisterHasALinePerExamineeOfAProtocol()
+        {
+            using (var unitOfWork = new UnitOfWork())
+            {
+                var dao = new ExamRegisterDAO(unitOfWork);
+                var lines = dao.GetRegisterData(new DateTime(2024, 3, 15), new DateTime(2024, 3, 15));
+                Assert.Equal(new[] { "Васильева Ольга Игоревна", "Смирнов Дмитрий Сергеевич" }, lines.Select(line => line.ExamineeFIO).ToArray());
+                var smirnov = lines[1];
+                Assert.Equal(1, smirnov.InspectorateCode);
+                Assert.Equal("1", smirnov.ProtocolNumber);
+                Assert.Equal("ГБПОУ МО «Подольский колледж»", smirnov.EducationalInstitutionName);
+                Assert.Equal("сдан", smirnov.ResultPDD);
+                Assert.Equal("Первично", smirnov.ResalePDD);
+                Assert.Equal("сдан", smirnov.ResultB_EM);
+                Assert.Equal("сдан", smirnov.ResultPracticeBView);
+                Assert.Null(smirnov.ResultB_BE);
+                Assert.Equal("не сдан", lines[0].ResultPracticeDView);
+                Assert.Empty(dao.GetRegisterData(new DateTime(2024, 3, 16), new DateTime(2024, 12, 31)));
+
+                var carriedOut = dao.ExamsCarriedOut(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31));
+                Assert.Equal(new[] { "6:2", "11:1", "20:1", "22:1" }, carriedOut.Select(row => row.TypeExam_Id + ":" + row.CountAll).ToArray());
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IS.DaldeNia.Core.Data.Domain.Exam;
 using IS.DaldeNia.Core.Data.Domain.Exam.Views;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Common;
@@ -97,6 +98,78 @@ namespace IS.DaldeNia.DAL.Exam
                 "where ei.EducationalInstitutionType_Id = {0} " +
                 "group by i.Id, i.Code, i.Name order by i.Code, i.Name",
                 educationalInstitutionTypeId, year).ToList();
+        }
+
+        /// <summary>
+        /// Per inspectorate and exam type, the exams held from <paramref name="from"/> to
+        /// <paramref name="to"/> that have a result (report "exams carried out").
+        /// </summary>
+        public List<ExamsReport4View> ExamsCarriedOut(DateTime from, DateTime to)
+        {
+            return _unitOfWork.ExecuteQuery<ExamsReport4View>(
+                "select i.Code as InspectorateCode, i.Name as InspectorateName, ee.TypeExam_Id, count(*)::int as CountAll " +
+                "from " + ExamsOfProtocols + "join InspectorateSet i on i.Id = ex.Inspectorate_Id " +
+                "where ee.IsActive and ex.IsActive and coalesce(ee.HandMadePassed, ee.Passed) is not null " +
+                "and ex.ProtocolDate >= {0} and ex.ProtocolDate <= {1} " +
+                "group by i.Id, i.Code, i.Name, ee.TypeExam_Id order by i.Code, i.Name, ee.TypeExam_Id",
+                from.Date, DateHelper.EndOfDay(to)).ToList();
+        }
+
+        /// <summary>
+        /// The columns of a register line: its result and sitting columns and the exam types they take.
+        /// </summary>
+        private static readonly Tuple<string, string, long[]>[] RegisterColumns =
+        {
+            Tuple.Create("ResultPDD", "ResalePDD", new[] { 6L }),
+            Tuple.Create("ResultAI", "ResaleAI", new[] { 1L, 101L }),
+            Tuple.Create("ResultPracticeAIView", "ResalePracticeAI", new[] { 16L }),
+            Tuple.Create("ResultAII", "ResaleAII", new[] { 7L }),
+            Tuple.Create("ResultPracticeAIIView", "ResalePracticeAII", new[] { 17L }),
+            Tuple.Create("ResultAIII", "ResaleAIII", new[] { 8L, 108L }),
+            Tuple.Create("ResultPracticeAIIIView", "ResalePracticeAIII", new[] { 18L }),
+            Tuple.Create("ResultAIV", "ResaleAIV", new[] { 9L }),
+            Tuple.Create("ResultPracticeAIVView", "ResalePracticeAIV", new[] { 19L }),
+            Tuple.Create("ResultEP", "ResaleEP", new[] { 25L }),
+            Tuple.Create("ResultPracticeEPView", "ResalePracticeEP", new[] { 26L }),
+            Tuple.Create("ResultB_BE", "ResaleB_BE", new[] { 2L }),
+            Tuple.Create("ResultB_EM", "ResaleB_EM", new[] { 11L }),
+            Tuple.Create("ResultPracticeBView", "ResalePracticeB", new[] { 20L }),
+            Tuple.Create("ResultC_BE", "ResaleC_BE", new[] { 3L }),
+            Tuple.Create("ResultC_EM", "ResaleC_EM", new[] { 12L }),
+            Tuple.Create("ResultPracticeCView", "ResalePracticeC", new[] { 21L }),
+            Tuple.Create("ResultD_BE", "ResaleD_BE", new[] { 4L }),
+            Tuple.Create("ResultD_EM", "ResaleD_EM", new[] { 13L }),
+            Tuple.Create("ResultPracticeDView", "ResalePracticeD", new[] { 22L }),
+            Tuple.Create("ResultE_BE", "ResaleE_BE", new[] { 5L }),
+            Tuple.Create("ResultE_EM", "ResaleE_EM", new[] { 14L }),
+            Tuple.Create("ResultPracticeEView", "ResalePracticeE", new[] { 23L }),
+            Tuple.Create("ResultF_BE", "ResaleF_BE", new[] { 10L }),
+            Tuple.Create("ResultF_EM", "ResaleF_EM", new[] { 15L }),
+            Tuple.Create("ResultPracticeFView", "ResalePracticeF", new[] { 24L }),
+            Tuple.Create("ResultTM", "ResaleTM", new[] { 27L }),
+            Tuple.Create("ResultPracticeTMView", "ResalePracticeTM", new[] { 28L })
+        };
+
+        /// <summary>
+        /// The lines of the register of the protocols from <paramref name="from"/> to <paramref name="to"/>:
+        /// one per examinee of a protocol, with each exam's result ("сдан", "не сдан", "не завершен") and
+        /// sitting ("Первично", "Повторно"; a practical exam's own sitting when it has one).
+        /// </summary>
+        public List<ExamRegisterData> GetRegisterData(DateTime from, DateTime to)
+        {
+            var columns = string.Concat(RegisterColumns.Select(column => string.Format(
+                ", max(case coalesce(ee.HandMadePassed, ee.Passed) when true then 'сдан' when false then 'не сдан' else 'не завершен' end) " +
+                "filter (where ee.TypeExam_Id in ({0})) as {1}, max(coalesce(ee.PracticeResale, ee.Resale)) filter (where ee.TypeExam_Id in ({0})) as {2}",
+                string.Join(", ", column.Item3), column.Item1, column.Item2)));
+            return _unitOfWork.ExecuteQuery<ExamRegisterData>(
+                "select i.Code as InspectorateCode, concat_ws(' ', e.FirstName, e.Name, e.LastName) as ExamineeFIO, e.BirthDate, " +
+                "coalesce(ei.Name, e.Institution) as EducationalInstitutionName, ex.ProtocolDate, ex.ProtocolNumber" + columns + " " +
+                "from " + ExamsOfProtocols +
+                "join ExamineeSet e on e.Id = ee.Examinee_Id or (e.Institution_Guid = ee.Institution_Guid and ee.InstitutionExaminee_Id = e.Institution_Id) " +
+                "join InspectorateSet i on i.Id = ex.Inspectorate_Id left join EducationalInstitutionSet ei on ei.Id = e.EducationalInstitution_Id " +
+                "where ee.IsActive and ex.IsActive and ex.ProtocolDate >= {0} and ex.ProtocolDate <= {1} " +
+                "group by ex.Id, i.Code, e.Id, ei.Name order by ex.ProtocolDate, ex.Id, ExamineeFIO",
+                from.Date, DateHelper.EndOfDay(to)).ToList();
         }
     }
 }
