@@ -22,6 +22,11 @@ namespace IS.DaldeNia.Platform.DAL.Common
         public static List<string> UserRights { get; set; } = new List<string>();
 
         /// <summary>
+        /// Kilobytes sent to the sync web service in this session.
+        /// </summary>
+        public static long TrafficUpload { get; set; }
+
+        /// <summary>
         /// Code of the inspectorate; 0 is the main office.
         /// </summary>
         public static int InspectorateCode
