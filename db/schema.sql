@@ -678,3 +678,20 @@ create table DbVersionSet (
 
 create view vwExamSyncVersion as
 select max(Version) as SyncVersion from DbVersionSet;
+
+-- === people: exam clients, users, examinees ===
+-- Groups of examinees of an exam client (the inspection's group is "ГОСТЕХНАДЗОР").
+create table Exam_GroupSet (
+    Id bigserial primary key,
+    Name text not null,
+    ExamClient_Id bigint not null references Exam_ExamClientSet (Id)
+);
+alter table ExamineeSet add foreign key (Group_Id) references Exam_GroupSet (Id);
+
+-- Values typed into editors, remembered for auto-completion per kind, per inspector or for everyone (null).
+create table AutoCompleteSet (
+    Id bigserial primary key,
+    Inspector_Id bigint references InspectorSet (Id),
+    Type integer not null,
+    Value text not null
+);

@@ -1,0 +1,12 @@
+using IS.DaldeNia.Core.Data;
+using IS.DaldeNia.DAL.Common;
+
+namespace IS.DaldeNia.DAL.Certificate
+{
+    public class EducationDocumentTypeDAO : AbstractDAO<EducationDocumentType>
+    {
+        public EducationDocumentTypeDAO(UnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+    }
+}
