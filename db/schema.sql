@@ -723,3 +723,9 @@ create table AutoCompleteSet (
     Type integer not null,
     Value text not null
 );
+
+-- === entries: examinee exam entries ===
+-- The protocol a statement's examinee passed the exams in, as "Обновить дату и номер протокола" writes it
+-- into the statements (ExamineeExamDAO.UpdateOperationAndPguByIds), like ExamProtocolDate/Number of an operation.
+alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolDate timestamp;
+alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolNumber text;

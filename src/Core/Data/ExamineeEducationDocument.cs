@@ -29,5 +29,15 @@ namespace IS.DaldeNia.Core.Data
         public long? Institution_Id { get { return Get<long?>(); } set { Set(value); } }
         public Guid? Institution_Guid { get { return Get<Guid?>(); } set { Set(value); } }
         public long? InstitutionExaminee_Id { get { return Get<long?>(); } set { Set(value); } }
+
+        /// <summary>
+        /// The examinee; a document added with a new examinee takes its Id when both are saved.
+        /// </summary>
+        [Browsable(false)]
+        public Examinee Examinee
+        {
+            get { return GetReference<Examinee>(Examinee_Id); }
+            set { SetReference(value); Examinee_Id = value?.Id; }
+        }
     }
 }
