@@ -706,3 +706,26 @@ create trigger ExamineeExamSet_RowVersion before insert or update on ExamineeExa
 create or replace function min_active_rowversion() returns bigint
     language sql volatile as
     'select case when is_called then last_value + 1 else last_value end from RowVersionSequence';
+
+-- === people: exam clients, users, examinees ===
+-- Groups of examinees of an exam client (the inspection's group is "ГОСТЕХНАДЗОР").
+create table Exam_GroupSet (
+    Id bigserial primary key,
+    Name text not null,
+    ExamClient_Id bigint not null references Exam_ExamClientSet (Id)
+);
+alter table ExamineeSet add foreign key (Group_Id) references Exam_GroupSet (Id);
+
+-- Values typed into editors, remembered for auto-completion per kind, per inspector or for everyone (null).
+create table AutoCompleteSet (
+    Id bigserial primary key,
+    Inspector_Id bigint references InspectorSet (Id),
+    Type integer not null,
+    Value text not null
+);
+
+-- === entries: examinee exam entries ===
+-- The protocol a statement's examinee passed the exams in, as "Обновить дату и номер протокола" writes it
+-- into the statements (ExamineeExamDAO.UpdateOperationAndPguByIds), like ExamProtocolDate/Number of an operation.
+alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolDate timestamp;
+alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolNumber text;
