@@ -678,3 +678,26 @@ create table DbVersionSet (
 
 create view vwExamSyncVersion as
 select max(Version) as SyncVersion from DbVersionSet;
+
+-- === certs ===
+-- The bank directory: a bank by its BIK with its correspondent account (for a department of the Federal
+-- Treasury, the single treasury account).
+create table BankSet (
+    Id bigserial primary key,
+    BIK text not null,
+    Name text,
+    CorrespondentAccount text
+);
+
+-- Administrative violations of persons recorded by the inspectorates.
+create table AdministrativeViolationSet (
+    Id bigserial primary key,
+    Surname text,
+    Firstname text,
+    Middlename text,
+    BirthDate timestamp,
+    ViolationDate timestamp,
+    Article text,
+    Note text,
+    Inspectorate_Id bigint references InspectorateSet (Id)
+);

@@ -257,3 +257,20 @@ begin
         execute format('select setval(pg_get_serial_sequence(%L, ''id''), coalesce((select max(id) from %I), 0) + 1, false)', t.table_name, t.table_name);
     end loop;
 end $$;
+
+-- === certs ===
+insert into BankSet (BIK, Name, CorrespondentAccount) values
+    ('004525987', 'ГУ Банка России по ЦФО//УФК по Московской области г. Москва', '40102810845370000004'),
+    ('044525225', 'ПАО Сбербанк', '30101810400000000225');
+
+-- The state fees of the exam parts an "exam acceptance" operation (type 30) charges: theory, road rules, practice.
+insert into ActionTypeSet (Id, Name, SpecialDocumentType_Id) values
+    (3, 'Приём экзаменов на право управления самоходными машинами', null);
+
+insert into PaidActionTypeSet (Id, Name, Price, KBK, ActionType_Id, PaymentGroup_Id, IsActive) values
+    (4, 'Госпошлина за приём теоретического экзамена', 300.00, '81810807142011000110', 3, 3, true),
+    (5, 'Госпошлина за приём экзамена по правилам дорожного движения', 300.00, '81810807142011000110', 3, 3, true),
+    (6, 'Госпошлина за приём практического экзамена', 1300.00, '81810807142011000110', 3, 3, true);
+
+select setval(pg_get_serial_sequence('ActionTypeSet', 'id'), (select max(Id) from ActionTypeSet));
+select setval(pg_get_serial_sequence('PaidActionTypeSet', 'id'), (select max(Id) from PaidActionTypeSet));

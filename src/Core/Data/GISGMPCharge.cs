@@ -9,6 +9,7 @@ namespace IS.DaldeNia.Core.Data
     public class GISGMPCharge : DomainObject
     {
         public string SrvCode { get { return Get<string>(); } set { Set(value); } }
+        public string BillSupplierBillID { get { return Get<string>(); } set { Set(value); } }
         public DateTime? BillBillDate { get { return Get<DateTime?>(); } set { Set(value); } }
         public string BillBillFor { get { return Get<string>(); } set { Set(value); } }
         public decimal? BillTotalAmount { get { return Get<decimal?>(); } set { Set(value); } }

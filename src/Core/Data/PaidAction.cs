@@ -15,6 +15,12 @@ namespace IS.DaldeNia.Core.Data
         public long? Operation_Id { get { return Get<long?>(); } set { Set(value); } }
         public DateTime? PaymentDate { get { return Get<DateTime?>(); } set { Set(value); } }
 
+        public Operation Operation
+        {
+            get { return GetReference<Operation>(Operation_Id); }
+            set { SetReference(value); Operation_Id = value?.Id; }
+        }
+
         public PaidAction()
         {
         }

@@ -142,6 +142,22 @@ namespace IS.DaldeNia.DAL.Common
             }
         }
 
+        /// <summary>
+        /// Stops tracking an entity: a new one is not inserted, a loaded one is no longer written or found.
+        /// </summary>
+        public void Detach(DomainObject entity)
+        {
+            _added.Remove(entity);
+            _removed.Remove(entity);
+            _snapshots.Remove(entity);
+            DomainObject tracked;
+            if (GetIdentityMap(entity.GetType()).TryGetValue(entity.Id, out tracked) && tracked == entity)
+            {
+                GetIdentityMap(entity.GetType()).Remove(entity.Id);
+            }
+            entity.Context = null;
+        }
+
         public void SaveChanges()
         {
             foreach (var entity in _added.Concat(_snapshots.Keys).ToList())
