@@ -5,7 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Data;
-using System.Data.SqlClient;
+using IS.DaldeNia.Stubs.SqlServer;
 using System.Xml;
 using System.Data.ProviderBase;
 using System.Windows.Forms;
@@ -13,7 +13,6 @@ using IS.DaldeNia.Platform.Common;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.SyncDB;
 using IS.DaldeNia.DAL.Common;
-using DevExpress.LookAndFeel;
 
 namespace IS.DaldeNia.UI.Exam.Sync
 {
