@@ -729,3 +729,26 @@ create table AutoCompleteSet (
 -- into the statements (ExamineeExamDAO.UpdateOperationAndPguByIds), like ExamProtocolDate/Number of an operation.
 alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolDate timestamp;
 alter table EPGUCertificateIssueStatementSet add column if not exists ExamProtocolNumber text;
+
+-- === certs ===
+-- The bank directory: a bank by its BIK with its correspondent account (for a department of the Federal
+-- Treasury, the single treasury account).
+create table BankSet (
+    Id bigserial primary key,
+    BIK text not null,
+    Name text,
+    CorrespondentAccount text
+);
+
+-- Administrative violations of persons recorded by the inspectorates.
+create table AdministrativeViolationSet (
+    Id bigserial primary key,
+    Surname text,
+    Firstname text,
+    Middlename text,
+    BirthDate timestamp,
+    ViolationDate timestamp,
+    Article text,
+    Note text,
+    Inspectorate_Id bigint references InspectorateSet (Id)
+);
