@@ -36,6 +36,7 @@ namespace IS.DaldeNia.Core.Data.Consts
         public const string PrintExamProtocol = "ExamProtocol.xml";
         public const string PrintExamProtocolV2 = "ExamProtocolV2.xml";
         public const string PrintRegisterExam = "RegisterExam.xml";
+        public const string PrintExamineeLogins = "ExamineeLogins.xml";
 
         /// <summary>
         /// The message for a print form that Open Office templates (TemplatesType "2") do not have.

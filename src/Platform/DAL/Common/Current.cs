@@ -27,6 +27,19 @@ namespace IS.DaldeNia.Platform.DAL.Common
         public static long TrafficUpload { get; set; }
 
         /// <summary>
+        /// The version of the GIS GMP message format the charges are drawn up in (setting VersionGISGMP).
+        /// </summary>
+        public static string VersionGISGMP
+        {
+            get { return System.Configuration.ConfigurationManager.AppSettings["VersionGISGMP"]; }
+        }
+
+        /// <summary>
+        /// The person last picked in the list of persons; cleared before a new pick.
+        /// </summary>
+        public static PersonView SelectedPersonInPersonDataForm { get; set; }
+
+        /// <summary>
         /// Code of the inspectorate; 0 is the main office.
         /// </summary>
         public static int InspectorateCode
