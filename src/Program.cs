@@ -31,6 +31,7 @@ namespace IS.DaldeNia.UI.Exam
             }
 
             var mainForm = MdiManager.CreateMainForm("Экзамены — " + Current.Inspectorate.Name + ", " + Current.Inspector.FullName);
+            MdiManager.AddMenuItem("Экзамены", "Экзаменуемые", () => new ExamineeDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Учебные заведения", () => new EducationalInstitutionDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Типы учебных заведений", () => new EducationalInstitutionTypeDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Окно", "Выход", mainForm.Close);

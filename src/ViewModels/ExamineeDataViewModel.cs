@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Data;
 using IS.DaldeNia.Core.Data;
-using IS.DaldeNia.Core.Data.Enum;
 using IS.DaldeNia.DAL.Exam;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common.ViewModels.Controls;

@@ -79,7 +79,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (executeType == ExecuteType.EditReadOnly)
                 return DataFormExecuteType.Archive;
 
-            return DataFormExecuteType.Ordinary;
+            return IsReadOnly ? DataFormExecuteType.Ordinary : DataFormExecuteType.Edit;
         }
         #endregion
 

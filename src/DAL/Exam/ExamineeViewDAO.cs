@@ -81,7 +81,7 @@ namespace IS.DaldeNia.DAL.Exam
             }
             return string.Join(Environment.NewLine, lines.Select(line => string.Format("Протокол № {0} от {1:dd.MM.yyyy}: {2}{3} - {4}",
                 line.ProtocolNumber, line.ProtocolDate, line.TypeExamName,
-                string.IsNullOrEmpty(line.Category) ? string.Empty : " (" + line.Category + ")",
+                string.IsNullOrEmpty(line.Category) || line.TypeExamName.Contains(line.Category) ? string.Empty : " (" + line.Category + ")",
                 line.Passed == null ? "не завершен" : line.Passed.Value ? "сдан" : "не сдан")));
         }
 

@@ -14,6 +14,11 @@ namespace IS.DaldeNia.UI.Common.ViewModels
         ObservableCollection<BarModel> Bars { get; }
 
         /// <summary>
+        /// Reloads the rows.
+        /// </summary>
+        MyCommand RefreshCommand { get; }
+
+        /// <summary>
         /// Builds the toolbar unless the view model already has.
         /// </summary>
         void BuildToolBar();

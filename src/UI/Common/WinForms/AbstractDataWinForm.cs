@@ -82,6 +82,11 @@ namespace IS.DaldeNia.UI.Common.WinForms
             viewModel.ToolbarCreated += (sender, args) => ShowToolBar();
             viewModel.BuildToolBar();
             ShowToolBar();
+            // A view model that does not load its rows when it is made loads them when it is shown.
+            if (collection.Count == 0)
+            {
+                viewModel.RefreshCommand.Execute();
+            }
             Sync(() => dataBindingSource.Position = collection.CurrentPosition);
         }
 
@@ -161,13 +166,13 @@ namespace IS.DaldeNia.UI.Common.WinForms
         }
 
         /// <summary>
-        /// Keys are not shown: Id, the _Id columns and the row's unit of work.
+        /// Keys are not shown: Id, the _Id and _Guid columns and the row's unit of work.
         /// </summary>
         private void HideKeyColumns()
         {
             foreach (DataGridViewColumn column in dataGridView.Columns)
             {
-                if (column.DataPropertyName == "Id" || column.DataPropertyName.EndsWith("_Id") || column.DataPropertyName == "Context")
+                if (column.DataPropertyName == "Id" || column.DataPropertyName.EndsWith("_Id") || column.DataPropertyName.EndsWith("_Guid") || column.DataPropertyName == "Context")
                 {
                     column.Visible = false;
                 }
