@@ -32,6 +32,8 @@ namespace IS.DaldeNia.UI.Exam
 
             var mainForm = MdiManager.CreateMainForm("Экзамены — " + Current.Inspectorate.Name + ", " + Current.Inspector.FullName);
             MdiManager.AddMenuItem("Экзамены", "Экзаменуемые", () => new ExamineeDataWinForm().Execute(DataFormExecuteType.Ordinary));
+            MdiManager.AddMenuItem("Справочники", "Клиенты экзамена", () => new ExamClientDataWinForm().Execute(DataFormExecuteType.Ordinary));
+            MdiManager.AddMenuItem("Справочники", "Пользователи экзамена", () => new ExamUserDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Учебные заведения", () => new EducationalInstitutionDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Типы учебных заведений", () => new EducationalInstitutionTypeDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Окно", "Выход", mainForm.Close);

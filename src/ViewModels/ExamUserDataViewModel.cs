@@ -5,7 +5,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
     using IS.DaldeNia.DAL.Exam;
     using IS.DaldeNia.Platform.Core.Data.Enum;
     using IS.DaldeNia.Platform.DAL.Common;
-    using IS.DaldeNia.Platform.DAL.Common.Criterias;
     using IS.DaldeNia.UI.Common;
     using IS.DaldeNia.UI.Common.ViewModels;
     using IS.DaldeNia.Core.Data;
@@ -41,7 +40,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     unit.SaveChanges();
                     // The refresh must run inside the same unit of work, after SaveChanges, so the
                     // list reflects the committed state.
-                    CollectionHelper.Refresh(this.DataCollection, new Exam_ExamClientDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), user);
+                    CollectionHelper.Refresh(this.DataCollection, new Exam_UserViewDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), user);
                 }
             }
         }
@@ -55,7 +54,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         }
 
         /// <summary>
-        /// Both refresh overrides reload through the same inspector-scoped query,
+        /// Both refresh overrides reload the users of the exam clients the inspector sees,
         /// Current.Inspector_Id and Current.IsMain, so a refreshed list matches the one first
         /// shown.
         /// </summary>
@@ -63,7 +62,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             using (var unit = new UnitOfWork(false))
             {
-                CollectionHelper.Refresh(this.DataCollection, new Exam_ExamClientDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), item);
+                CollectionHelper.Refresh(this.DataCollection, new Exam_UserViewDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), item);
             }
         }
 
@@ -71,7 +70,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             using (var unit = new UnitOfWork(false))
             {
-                CollectionHelper.Refresh(this.DataCollection, new Exam_ExamClientDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), item);
+                CollectionHelper.Refresh(this.DataCollection, new Exam_UserViewDAO(unit).GetForInspector(Current.Inspector_Id, Current.IsMain).ToList(), item);
             }
         }
     }

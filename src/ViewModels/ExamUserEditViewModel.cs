@@ -9,7 +9,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
     using IS.DaldeNia.Platform.Core.Data;
     using IS.DaldeNia.Platform.Core.Data.Enum;
     using IS.DaldeNia.Platform.DAL.Common;
-    using IS.DaldeNia.Platform.DAL.Common.Criterias;
     using IS.DaldeNia.UI.Common;
     using IS.DaldeNia.UI.Common.ViewModels;
     using IS.DaldeNia.UI.Exam.WinForms;
