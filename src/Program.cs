@@ -36,6 +36,7 @@ namespace IS.DaldeNia.UI.Exam
             MdiManager.AddMenuItem("Справочники", "Пользователи экзамена", () => new ExamUserDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Учебные заведения", () => new EducationalInstitutionDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Типы учебных заведений", () => new EducationalInstitutionTypeDataWinForm().Execute(DataFormExecuteType.Ordinary));
+            MdiManager.AddMenuItem("Обмен данными", "Загрузка протокола из файла", () => new SynchronizationFileForm(false, null).ShowDialog(mainForm));
             MdiManager.AddMenuItem("Окно", "Выход", mainForm.Close);
             Application.Run(mainForm);
         }
