@@ -707,6 +707,7 @@ create or replace function min_active_rowversion() returns bigint
     language sql volatile as
     'select case when is_called then last_value + 1 else last_value end from RowVersionSequence';
 
+
 -- === people: exam clients, users, examinees ===
 -- Groups of examinees of an exam client (the inspection's group is "ГОСТЕХНАДЗОР").
 create table Exam_GroupSet (
