@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Exam;
-using IS.DaldeNia.Platform.Core.Data.Query;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Exam.Views;
 using IS.DaldeNia.Platform.DAL.Common;

@@ -121,7 +121,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 string password = _examineePassword;
                 // A fresh unique password is looked for only when creating. On edit, the candidate
                 // keeps _examineePassword unchanged, even if another active row already uses it.
-                if (this._executeType == ExecuteType.Create)
+                if (this._executeType == ExecuteType.New)
                 {
                     //Получаем все активные пароли
                     List<string> passwords = GetDAO<ExamineeExamDAO>().GetAllActivePasswords();

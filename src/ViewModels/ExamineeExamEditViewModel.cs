@@ -1,18 +1,12 @@
 using System;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Exam;
-using IS.DaldeNia.Platform.Common.Commands;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Exam.Views;
 using DevExpress.XtraEditors;
-using IS.DaldeNia.UI.Stealing.Views.Stealings;
 using IS.DaldeNia.DAL.Certificate;
 using System.Windows;
-using System.Windows.Controls;
-using IS.DaldeNia.Platform.DAL.ConnectionManagement;
-using IS.DaldeNia.Platform.DAL.Common.UnitOfWork;
-using IS.DaldeNia.UI.Exam.Views.ExamineeExams;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels {
     public partial class ExamineeExamEditViewModel : AbstractEditViewModel<ExamineeExamView, ExamineeExamViewDAO, IExamineeExamEditView> {

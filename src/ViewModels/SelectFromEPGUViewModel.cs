@@ -55,13 +55,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             long? StartExamClientId = (long?)properties[2];
             var s = ((List<EPGUCertificateIssueStatementView>)properties[0]).OrderBy(x => x.StatementDate).ToList();
             EPGUListBox = new List<EPGUListBoxItem>();
-            foreach (var item in s)
+            foreach (var statement in s)
             {
                 // With a starting client the list stays empty here, because setting
                 // Exam_ExamClient below rebuilds it filtered to that institution.
                 if (!StartExamClientId.HasValue)
                 {
-                    EPGUListBox.Add(new EPGUListBoxItem(item, false));
+                    EPGUListBox.Add(new EPGUListBoxItem(statement, false));
                 }
             }
             _examId = (long)properties[1];

@@ -1,7 +1,4 @@
 using DevExpress.XtraEditors;
-using IS.DaldeNia.Platform.Common.Extensions;
-using IS.DaldeNia.UI.Common.Utils;
-using IS.DaldeNia.UI.Exam.Properties;
 using IS.DaldeNia.UI.Exam.ViewModels;
 using IS.DaldeNia.UI.Exam.Views;
 using System.ComponentModel;

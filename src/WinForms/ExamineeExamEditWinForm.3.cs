@@ -1,22 +1,12 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using IS.DaldeNia.DAL.Exam.Models;
-using DevExpress.XtraGrid.Views.Base;
 using IS.DaldeNia.UI.Exam.Views;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Common;
-using IS.DaldeNia.Core.Data.Entities;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
-using IS.DaldeNia.DAL.NSI.Models;
 using IS.DaldeNia.UI.NSI.ViewModels;
-using IS.DaldeNia.Platform.Common.Checks;
-using IS.DaldeNia.DAL.Common.Enums;
 using IS.DaldeNia.UI.Exam.ViewModels;
 using IS.DaldeNia.UI.Certificate.ViewModels;
 using IS.DaldeNia.UI.Operation.ViewModels;
-using IS.DaldeNia.DAL.Operation.Enums;
-using DevExpress.XtraReports.UI;
 
 
 namespace IS.DaldeNia.UI.Exam.WinForms
