@@ -13,8 +13,6 @@ using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.Common;
 using System.Linq.Expressions;
 using System.Windows;
-using System.Windows.Controls.Primitives;
-using DevExpress.XtraGrid;
 using IS.DaldeNia.Platform.Core.Data;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels

@@ -3,7 +3,6 @@ namespace IS.DaldeNia.UI.Exam.WinForms
     using DevExpress.XtraLayout;
     using DevExpress.XtraLayout.Utils;
     using IS.DaldeNia.Core.Data;
-    using IS.DaldeNia.Platform.BLL;
     using IS.DaldeNia.Platform.Common;
     using IS.DaldeNia.UI.Common.WinForms;
 
