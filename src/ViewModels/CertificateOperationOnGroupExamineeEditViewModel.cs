@@ -23,7 +23,6 @@ using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
 using IS.DaldeNia.UI.Exam.Views;
 using IS.DaldeNia.UI.Operation.WinForms;
-using IS.DaldeNia.UI.Certificate.Views;
 using IS.DaldeNia.UI.Exam.WinForms;
 using Microsoft.Office.Interop.Excel;
 using System.Windows.Data;
@@ -34,7 +33,6 @@ using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.DAL.EPGU;
 using IS.DaldeNia.DAL.GISGMP;
 using System.ServiceModel;
-using IS.DaldeNia.UI.GISGMP.Views;
 using IS.DaldeNia.UI.GISGMP.ViewModels;
 
 #endregion
