@@ -2,7 +2,6 @@ using System.Linq;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.DAL.EPGU;
 using IS.DaldeNia.DAL.Exam;
-using IS.DaldeNia.Platform.BLL;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.UI.Common.ViewModels;

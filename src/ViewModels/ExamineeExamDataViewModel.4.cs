@@ -10,7 +10,6 @@ using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Common.ViewModels;
-using IS.DaldeNia.UI.NSI.Views;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels
 {

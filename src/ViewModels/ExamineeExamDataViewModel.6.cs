@@ -8,9 +8,7 @@ using IS.DaldeNia.DAL.Exam;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Certificate;
 using IS.DaldeNia.Platform.Core.Data.Enum;
-using System.Windows.Controls;
 using System.Windows;
-using IS.DaldeNia.UI.Common.Utility;
 using IS.DaldeNia.Core.Data.Consts;
 
 using Microsoft.Office.Interop.Excel;

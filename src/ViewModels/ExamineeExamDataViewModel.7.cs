@@ -6,7 +6,6 @@ using IS.DaldeNia.Core.Data;
 using System.Windows;
 using IS.DaldeNia.Platform.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Enum;
-using IS.DaldeNia.Platform.Common.Delegates;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.DAL.Exam;
 using IS.DaldeNia.DAL.Common;

@@ -18,7 +18,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
     using IS.DaldeNia.Platform.DAL.Common;
     using Common = IS.DaldeNia.Platform.DAL.Common;
     
-    using IS.DaldeNia.Platform.BLL.Common;
     using IS.DaldeNia.Platform.Common;
     using IS.DaldeNia.Platform.SyncDB;
     using IS.DaldeNia.DAL.NSI;
@@ -26,19 +25,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
     using IS.DaldeNia.DAL.Exam;
     using IS.DaldeNia.DAL.Operation;
     using IS.DaldeNia.DAL.Common;
-    using IS.DaldeNia.DAL.Payment;
     using IS.DaldeNia.UI.Common.ViewModels;
     using IS.DaldeNia.UI.Certificate.WinForms;
     using IS.DaldeNia.UI.Exam.Views;
     using IS.DaldeNia.UI.Exam.WinForms;
     using IS.DaldeNia.DAL.EPGU;
     using IS.DaldeNia.DAL.GISGMP;
-    using IS.DaldeNia.Platform.DAL.Operation;
     using IS.DaldeNia.BLL.GISGMP;
     using IS.DaldeNia.UI.GISGMP.WinForms;
 
     
-    using IS.DaldeNia.Platform.SyncDB.Attributes;
 
     public partial class ExamineeExamDataViewModel : AbstractDataViewModel<ExamineeExamView, ExamineeExam, ExamineeExamViewDAO, IExamineeExamDataView>
     {

@@ -112,7 +112,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // without the other, a record may pass the check but print a different category,
                 // or fail the check while the print would work.
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "AI"))
-                PrintExamineeExamByCategory("AI");
+                PrintExamSheet("AI");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -124,7 +124,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "AII"))
-                PrintExamineeExamByCategory("AII");
+                PrintExamSheet("AII");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -136,7 +136,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "AIII"))
-                PrintExamineeExamByCategory("AIII");
+                PrintExamSheet("AIII");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -148,7 +148,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "AIV"))
-                PrintExamineeExamByCategory("AIV");
+                PrintExamSheet("AIV");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -162,7 +162,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // "Эл.пр." must match the stored name exactly, including both dots and the absence
                 // of spaces.
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "Эл.пр."))
-                    PrintExamineeExamByCategory("Эл.пр.");
+                    PrintExamSheet("Эл.пр.");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -177,7 +177,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // "Безопасная эксплуатация". The full text in parentheses is part of the name that
                 // is matched, not a display suffix.
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "B (Эксплуатация машин)"))
-                    PrintExamineeExamByCategory("B (Эксплуатация машин)");
+                    PrintExamSheet("B (Эксплуатация машин)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -189,7 +189,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "B (Безопасная эксплуатация)"))
-                    PrintExamineeExamByCategory("B (Безопасная эксплуатация)");
+                    PrintExamSheet("B (Безопасная эксплуатация)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -201,7 +201,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "C (Эксплуатация машин)"))
-                    PrintExamineeExamByCategory("C (Эксплуатация машин)");
+                    PrintExamSheet("C (Эксплуатация машин)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -213,7 +213,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "C (Безопасная эксплуатация)"))
-                    PrintExamineeExamByCategory("C (Безопасная эксплуатация)");
+                    PrintExamSheet("C (Безопасная эксплуатация)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -225,7 +225,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "D (Эксплуатация машин)"))
-                    PrintExamineeExamByCategory("D (Эксплуатация машин)");
+                    PrintExamSheet("D (Эксплуатация машин)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -237,7 +237,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "D (Безопасная эксплуатация)"))
-                    PrintExamineeExamByCategory("D (Безопасная эксплуатация)");
+                    PrintExamSheet("D (Безопасная эксплуатация)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -249,7 +249,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "E (Эксплуатация машин)"))
-                    PrintExamineeExamByCategory("E (Эксплуатация машин)");
+                    PrintExamSheet("E (Эксплуатация машин)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -262,7 +262,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "E (Безопасная эксплуатация)"))
-                    PrintExamineeExamByCategory("E (Безопасная эксплуатация)");
+                    PrintExamSheet("E (Безопасная эксплуатация)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -274,7 +274,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "F (Эксплуатация машин)"))
-                    PrintExamineeExamByCategory("F (Эксплуатация машин)");
+                    PrintExamSheet("F (Эксплуатация машин)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -287,7 +287,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "F (Безопасная эксплуатация)"))
-                    PrintExamineeExamByCategory("F (Безопасная эксплуатация)");
+                    PrintExamSheet("F (Безопасная эксплуатация)");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -301,7 +301,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // "ТМ" is written in Cyrillic letters. Typing it with Latin T and M produces a
                 // different string that never matches the stored name.
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "ТМ"))
-                    PrintExamineeExamByCategory("ТМ");
+                    PrintExamSheet("ТМ");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }
@@ -315,7 +315,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // "ПДД" is Cyrillic and must match the stored exam name exactly for the check to
                 // succeed.
                 if (CheckExamineeHasExam(SelectedItem.TypeExamNames, "ПДД"))
-                    PrintExamineeExamByCategory("ПДД");
+                    PrintExamSheet("ПДД");
                 else _view.ShowMessage("По данной категории экзаменов не проводилось", MessageBoxButton.OK,
                                           MessageBoxImage.Exclamation);
             }

@@ -4,21 +4,14 @@ using IS.DaldeNia.DAL.Exam;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.UI.Exam.Views;
 using IS.DaldeNia.UI.Common.ViewModels;
-using IS.DaldeNia.UI.EPGU.StaticMethod;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.BLL.Exam;
 using IS.DaldeNia.DAL.EPGU;
 using IS.DaldeNia.UI.Common.ViewModels.Controls;
 using IS.DaldeNia.DAL.Common;
-using IS.DaldeNia.BLL.Exam.MoscowClient;
-using IS.DaldeNia.UI.StealingClient;
-using DischargeDLRN1 = IS.DaldeNia.BLL.Exam.MoscowClient.Data.DischargeDLRN;
-using IS.DaldeNia.BLL.Exam.AdministrativePracticeClient;
 using AppCommon = IS.DaldeNia.Platform.DAL.Common.Current;
-using AdministrativePracticeClient = IS.DaldeNia.BLL.Exam.AdministrativePracticeClient.AdministrativePracticeClient;
 using System.Windows;
 using System.Drawing;
-using MscBLLData = IS.DaldeNia.BLL.Exam.MoscowClient.Data;
 
 namespace IS.DaldeNia.UI.Exam.ViewModels
 {
