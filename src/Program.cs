@@ -33,6 +33,7 @@ namespace IS.DaldeNia.UI.Exam
             }
 
             var mainForm = MdiManager.CreateMainForm("Экзамены — " + Current.Inspectorate.Name + ", " + Current.Inspector.FullName);
+            MdiManager.AddMenuItem("Экзамены", "Протоколы экзаменов", () => new ExamDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Экзамены", "Экзаменуемые", () => new ExamineeDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Клиенты экзамена", () => new ExamClientDataWinForm().Execute(DataFormExecuteType.Ordinary));
             MdiManager.AddMenuItem("Справочники", "Пользователи экзамена", () => new ExamUserDataWinForm().Execute(DataFormExecuteType.Ordinary));
