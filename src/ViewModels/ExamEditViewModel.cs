@@ -222,7 +222,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     SaveChanges();
 
-                    examineeExamDataViewModel = new ExamineeExamDataViewModel(view, Model, DataFormExecuteType.forEdit, null);
+                    examineeExamDataViewModel = new ExamineeExamDataViewModel(view, Model, DataFormExecuteType.FullEditData, null);
                 }
             }
             
@@ -234,7 +234,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 else
                 {
-                    examineeExamDataViewModel = new ExamineeExamDataViewModel(view, item, DataFormExecuteType.forEdit, null);
+                    examineeExamDataViewModel = new ExamineeExamDataViewModel(view, item, DataFormExecuteType.FullEditData, null);
                 }
             }
 
