@@ -21,6 +21,8 @@ namespace IS.DaldeNia.UI.Exam
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // An exception that a command lets through is shown to the user; the program goes on.
+            Application.ThreadException += (sender, args) => MessageBox.Show(ExceptionHelper.GetFullMessage(args.Exception), "Экзамены", MessageBoxButtons.OK, MessageBoxIcon.Error);
             var settings = ConfigurationManager.AppSettings;
             try
             {

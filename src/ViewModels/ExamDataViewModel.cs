@@ -542,22 +542,21 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // In regions 50 and 71 the examiner filter decides the query. A main-office
                     // user with no examiner chosen sees every protocol in the period. A chosen
                     // examiner narrows it to that examiner. Anyone else is limited to the
-                    // examiners in ExamClientCollection. Here EndDate is passed as is, without
-                    // EndOfDay.
+                    // examiners in ExamClientCollection.
                     if (Current.IsMain && SelectedExamClient == null)
                     {
                         //загрузка после создания или редактирования
-                        CollectionHelper.Refresh(DataCollection, Client.GetAllByDateTime(BeginDate, EndDate)
+                        CollectionHelper.Refresh(DataCollection, Client.GetAllByDateTime(BeginDate, DateHelper.EndOfDay(EndDate))
                         , null);
                     }
                     else if (SelectedExamClient != null)
                     {
-                        CollectionHelper.Refresh(DataCollection, Client.Get(SelectedExamClient, BeginDate, EndDate)
+                        CollectionHelper.Refresh(DataCollection, Client.Get(SelectedExamClient, BeginDate, DateHelper.EndOfDay(EndDate))
                             , null);
                     }
                     else
                     {
-                        CollectionHelper.Refresh(DataCollection, Client.Get(ExamClientCollection.SourceCollection.Cast<Exam_ExamClient>().ToList(), BeginDate, EndDate), null);
+                        CollectionHelper.Refresh(DataCollection, Client.Get(ExamClientCollection.SourceCollection.Cast<Exam_ExamClient>().ToList(), BeginDate, DateHelper.EndOfDay(EndDate)), null);
                     }
                 }
             }

@@ -647,6 +647,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         SaveChanges();
                                     }
                                     examineeExamDataViewModel.SetCurrentExam(Model);
+                                    exam = Model;
                                     OnPropertyChanged(() => examineeExamDataViewModel);
                                     break;
 

@@ -218,14 +218,18 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
         public void UpdateInOperationAndPgu()
         {
+            // Without the protocol date or number there is nothing to write.
+            if (CurrentExam.ProtocolDate == null || String.IsNullOrEmpty(CurrentExam.ProtocolNumber))
+            {
+                return;
+            }
             foreach (ExamineeExamView examineeExamView in DataCollection)
             {
                 // Each row gets its own unit of work with no SaveChanges here, so persisting
                 // depends on UpdateOperationAndPguByIds itself.
                 using (var unitOfWork = new UnitOfWork())
                 {
-                    // Rows are skipped when the protocol date or number is empty. The summary
-                    // message below is shown either way.
+                    // Rows are skipped when the protocol date or number is empty.
                     if (CurrentExam.ProtocolDate != null && !String.IsNullOrEmpty(CurrentExam.ProtocolNumber))
                     {
                         // Institution exams pass the protocol number as is. Otherwise it must

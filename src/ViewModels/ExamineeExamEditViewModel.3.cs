@@ -66,6 +66,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
 				if (allow)
 				{
+					// the examinee card is read again for the examinee now picked
+					_examinee = null;
 					if (value != null)
 					{
 						// In regions 50 and 71 IsExamineeExamFromInstitution is always false, so

@@ -72,10 +72,19 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                 _viewModel.BeginDate = beginDateEdit.Value.Date;
                 _viewModel.Refresh();
             };
-            endDateEdit.ValueChanged += (sender, args) =>
+            EventHandler endDateChanged = (sender, args) =>
             {
                 _viewModel.EndDate = endDateEdit.Checked ? endDateEdit.Value.Date : (DateTime?)null;
                 _viewModel.Refresh();
+            };
+            endDateEdit.ValueChanged += endDateChanged;
+            // Mono raises no ValueChanged when the box is ticked or unticked.
+            endDateEdit.MouseUp += (sender, args) =>
+            {
+                if (endDateEdit.Checked != _viewModel.EndDate.HasValue)
+                {
+                    endDateChanged(sender, args);
+                }
             };
 
             if (Current.RegionCode == 50 || Current.RegionCode == 71)

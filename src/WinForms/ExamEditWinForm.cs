@@ -188,6 +188,7 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             examineeExamGrid.Bind(_viewModel.examineeExamDataViewModel);
             _viewModel.examineeExamDataViewModel.RefreshParent += (sender, args) => RefreshExaminees();
             _viewModel.examineeExamDataViewModel.DataCollection.CurrentChanged += (sender, args) => ShowPersonButtons();
+            _viewModel.examineeExamDataViewModel.DataCollection.CollectionChanged += (sender, args) => RefreshCounts();
 
             if (_viewModel.IsReadOnly)
             {
@@ -292,6 +293,7 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                     RefreshExaminees();
                     break;
                 case "SelectedInspectorate":
+                case "ExamPlace":
                 case "ProtocolNumber":
                 case "ShortNumber":
                     viewModelBindingSource.ResetBindings(false);
@@ -347,6 +349,13 @@ namespace IS.DaldeNia.UI.Exam.WinForms
         private void RefreshExaminees()
         {
             _viewModel.examineeExamDataViewModel.RefreshCommand.Execute();
+        }
+
+        /// <summary>
+        /// The counts of admitted and not admitted examinees follow the examinee list.
+        /// </summary>
+        private void RefreshCounts()
+        {
             _viewModel.CountListAdmitted();
             ShowState();
         }

@@ -347,6 +347,8 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             this.examineeControl1.Name = "examineeControl1";
             this.examineeControl1.DataSource = this.examineeBindingSource;
             this.examineeControl1.DataBindings.Add(new System.Windows.Forms.Binding("Examinee", this.viewModelBindingSource, "ExamineeView", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+            // after the binding has handed the pick on: a refused pick gives way to the examinee the view model keeps
+            this.examineeControl1.ExamineeChanged += (sender, args) => this.BeginInvoke((System.Action)(() => this.examineeControl1.Examinee = _viewModel.ExamineeView));
             // labelControl3
             this.labelControl3.Name = "labelControl3";
             this.labelControl3.Text = "Теоретические экзамены";

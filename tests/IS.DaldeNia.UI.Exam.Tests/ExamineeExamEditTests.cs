@@ -27,7 +27,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
         /// <summary>
         /// The form: records what the view model asks of it.
         /// </summary>
-        private class EditView : TestView<ExamineeExamView>, IExamineeExamEditView
+        internal class EditView : TestView<ExamineeExamView>, IExamineeExamEditView
         {
             public Exam_ExamClient ExamClient;
             public readonly List<bool[]> CategoryTables = new List<bool[]>();

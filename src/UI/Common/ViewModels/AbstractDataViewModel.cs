@@ -48,9 +48,9 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             DataCollection = new RangeListCollectionView(new List<TItem>());
             Bars = new ObservableCollection<BarModel>();
             AddCommand = CreateCommand("Добавить", "Add", Add);
-            EditCommand = CreateCommand("Изменить", "Edit", Edit);
-            DeleteCommand = CreateCommand("Удалить", "Delete", Delete);
-            ShowCommand = CreateCommand("Просмотр", "Show", Show);
+            EditCommand = CreateCommand("Изменить", "Edit", () => RunOnSelected(Edit));
+            DeleteCommand = CreateCommand("Удалить", "Delete", () => RunOnSelected(Delete));
+            ShowCommand = CreateCommand("Просмотр", "Show", () => RunOnSelected(Show));
             RefreshCommand = CreateCommand("Обновить", "Refresh", RefreshCollection);
         }
 
@@ -169,8 +169,7 @@ namespace IS.DaldeNia.UI.Common.ViewModels
         /// </summary>
         protected virtual void Delete()
         {
-            if (SelectedItem == null || !CheckCanEdit(SelectedItem)
-                || _view.ShowMessage("Удалить выбранную запись?", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (_view.ShowMessage("Удалить выбранную запись?", MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
             {
                 return;
             }
@@ -229,12 +228,19 @@ namespace IS.DaldeNia.UI.Common.ViewModels
             return true;
         }
 
+        /// <summary>
+        /// The edit, delete and show commands act on the current row only, once CheckCanEdit allows it.
+        /// </summary>
+        private void RunOnSelected(Action action)
+        {
+            if (SelectedItem != null && CheckCanEdit(SelectedItem))
+            {
+                action();
+            }
+        }
+
         private void OpenEditForm(ExecuteType executeType)
         {
-            if (SelectedItem == null || !CheckCanEdit(SelectedItem))
-            {
-                return;
-            }
             var entity = SelectedItem as TEntity ?? (TEntity)_context.Find(typeof(TEntity), SelectedItem.Id);
             View.EditForm.Execute(executeType, entity, RefreshCollectionById, EditFormProperties);
         }

@@ -32,7 +32,8 @@ namespace IS.DaldeNia.UI.Common.WinForms
 
         public void Execute(ExecuteType executeType, T item, Action<T> callback = null, params object[] properties)
         {
-            var viewModel = CreateEditViewModel(executeType, item, properties);
+            // Show and View both open the record read-only: the view models know it as View.
+            var viewModel = CreateEditViewModel(executeType == ExecuteType.Show ? ExecuteType.View : executeType, item, properties);
             var finished = false;
             T result = null;
             viewModel.ExecutionFinished += saved =>
