@@ -67,16 +67,6 @@ namespace IS.DaldeNia.UI.Common.WinForms
             return editor;
         }
 
-        /// <summary>
-        /// A row that only shows a text.
-        /// </summary>
-        public Label AddLabel(string caption, string text)
-        {
-            var label = new Label { Text = text, AutoSize = true };
-            AddRow(caption, label);
-            return label;
-        }
-
         public void AddRow(string caption, Control editor)
         {
             Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
