@@ -403,7 +403,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     if (examineeListBoxItem.IsSelected != value && !flag)
                     {
                         string error1;
-                        examineeListBoxItem.IsSelected = SelectExaminee(value, examineeListBoxItem.Examinee, out error1);
+                        examineeListBoxItem.IsSelected = SelectExaminee(value, examineeListBoxItem.Examinee, out error1) && value;
 
                         if (!string.IsNullOrEmpty(error1))
                         {
@@ -413,7 +413,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             // Items rejected for a missing medical certificate do not stop the
                             // loop. Their names are gathered into one warning.
-                            flag = !examineeListBoxItem.IsSelected;
+                            flag = examineeListBoxItem.IsSelected != value;
                         }
                     }
                 }
@@ -442,6 +442,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             error = string.Empty;
             if (select)
             {
+                // All three medical-certificate fields must be present. Otherwise the examinee's
+                // name is returned in error and the item stays unselected.
+                if (string.IsNullOrEmpty(item.MedicalCertificateIssued) ||
+                    string.IsNullOrEmpty(item.MedicalCertificateNumber) ||
+                    !item.MedicalCertificateIssueDate.HasValue)
+                {
+                    error = string.Format("{0} {1} {2}", Environment.NewLine + item.ExamineeFirstName, item.ExamineeName,
+                                          item.ExamineeLastName);
+                    return false;
+                }
                 if (IsIssueLamBag)
                 {
                     // Each selected examinee reserves one pouch. Selection is refused when none
@@ -455,21 +465,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     CountLamBag--;
                 }
-
-                // The count is raised before the medical-certificate check. A selection rejected
-                // for a missing certificate still counts and still takes a pouch.
                 _countSelected++;
-
-                // All three medical-certificate fields must be present. Otherwise the examinee's
-                // name is returned in error and the item stays unselected.
-                if (string.IsNullOrEmpty(item.MedicalCertificateIssued) ||
-                    string.IsNullOrEmpty(item.MedicalCertificateNumber) ||
-                    !item.MedicalCertificateIssueDate.HasValue)
-                {
-                    error = string.Format("{0} {1} {2}", Environment.NewLine + item.ExamineeFirstName, item.ExamineeName,
-                                          item.ExamineeLastName);
-                    return false;
-                }
             }
             else
             {

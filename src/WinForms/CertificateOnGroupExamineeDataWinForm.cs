@@ -129,7 +129,7 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             var row = examineeGridControl.Rows[rowIndex];
             var item = (ExamineeListBoxItem)row.Tag;
             string error;
-            item.IsSelected = _viewModel.SelectExaminee(!item.IsSelected, item.Examinee, out error);
+            item.IsSelected = _viewModel.SelectExaminee(!item.IsSelected, item.Examinee, out error) && !item.IsSelected;
             if (!string.IsNullOrEmpty(error))
             {
                 ShowMessage("У экзаменуемых отсутствует медицинская справка:" + error, MessageBoxButton.OK, MessageBoxImage.Warning);

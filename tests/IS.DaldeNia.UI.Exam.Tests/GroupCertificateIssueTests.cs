@@ -1,0 +1,86 @@
+using System.Linq;
+using IS.DaldeNia.Core.Data;
+using IS.DaldeNia.DAL.Common;
+using IS.DaldeNia.Platform.Core.Data.Enum;
+using IS.DaldeNia.UI.Exam.ViewModels;
+using IS.DaldeNia.UI.Exam.Views;
+using Xunit;
+
+namespace IS.DaldeNia.UI.Exam.Tests
+{
+    /// <summary>
+    /// The group screen of protocol 1 (Васильева, then Смирнов; blanks "50 СА" 120–124, bags ЛП 1–3),
+    /// with bags issued and blank 120 as the first; each class on its own database.
+    /// </summary>
+    public abstract class GroupIssueTestBase : IClassFixture<TestDatabase>
+    {
+        private class GroupView : TestView<CommonCertificateOperation>, ICertificateOnGroupExamineeDataView
+        {
+            public void RefreshSpecialDocumentCollection()
+            {
+            }
+        }
+
+        protected readonly TestDatabase Database;
+        protected readonly TestView<CommonCertificateOperation> View = new GroupView();
+
+        protected GroupIssueTestBase(TestDatabase database)
+        {
+            Database = database;
+            database.LogInAs(2);
+        }
+
+        protected CertificateOperationOnGroupExamineeEditViewModel Open()
+        {
+            Core.Data.Exam exam;
+            using (var unitOfWork = new UnitOfWork())
+            {
+                exam = (Core.Data.Exam)unitOfWork.Find(typeof(Core.Data.Exam), 1);
+            }
+            var viewModel = new CertificateOperationOnGroupExamineeEditViewModel(ExecuteType.SimpleIns, null, new object[] { 19L, exam }, (GroupView)View);
+            viewModel.IsIssueLamBag = true;
+            viewModel.SpecialDocument = viewModel.SpecialDocumentCollection.Cast<SpecialDocument>().First();
+            return viewModel;
+        }
+
+        protected string[] Rows(string sql)
+        {
+            using (var unitOfWork = new UnitOfWork())
+            {
+                return unitOfWork.ExecuteQuery<string>(sql).ToArray();
+            }
+        }
+    }
+
+    public class GroupTicksTests : GroupIssueTestBase
+    {
+        public GroupTicksTests(TestDatabase database) : base(database)
+        {
+        }
+
+        [Fact]
+        public void TicksComeOffAndARefusedTickTakesNoBlankNorBag()
+        {
+            var viewModel = Open();
+            viewModel.CheckAll = true;
+            Assert.Equal("50 СА 000121", viewModel.LastSpecialDocument);
+            Assert.Equal(1, viewModel.CountLamBag);
+            viewModel.CheckAll = false;
+            Assert.DoesNotContain(viewModel.ExamineeListBox, item => item.IsSelected);
+            Assert.Equal("", viewModel.LastSpecialDocument);
+            Assert.Equal(3, viewModel.CountLamBag);
+
+            // Смирнов has no medical certificate: his tick is refused and takes nothing
+            Database.Execute("update ExamineeSet set MedicalCertificateNumber = null where Id = 1");
+            viewModel = Open();
+            viewModel.CheckAll = true;
+            Assert.Equal(new[] { true, false }, viewModel.ExamineeListBox.Select(item => item.IsSelected));
+            Assert.Equal("50 СА 000120", viewModel.LastSpecialDocument);
+            Assert.Equal(2, viewModel.CountLamBag);
+            Assert.Contains("Смирнов", View.Messages.Single());
+            viewModel.CheckAll = false;
+            Assert.Equal("", viewModel.LastSpecialDocument);
+            Assert.Equal(3, viewModel.CountLamBag);
+        }
+    }
+}
