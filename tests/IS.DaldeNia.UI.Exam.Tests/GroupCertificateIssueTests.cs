@@ -83,4 +83,27 @@ namespace IS.DaldeNia.UI.Exam.Tests
             Assert.Equal(3, viewModel.CountLamBag);
         }
     }
+
+    public class GroupIssueOnBlanksTests : GroupIssueTestBase
+    {
+        public GroupIssueOnBlanksTests(TestDatabase database) : base(database)
+        {
+        }
+
+        [Fact]
+        public void IssueOnConsecutiveBlanksSavesOperationsBlanksBagsAndProtocolRows()
+        {
+            var viewModel = Open();
+            viewModel.CheckAll = true;
+            viewModel.CreatePersonAndCertificate1();
+
+            Assert.Equal(new[] { "Удостоверения выданы." }, View.Messages);
+            Assert.Equal(new[] { "2 19 1:120 2:1 2", "1 17 1:121 2:2 2" }, Rows(
+                "select o.Person_Id || ' ' || o.OperationType_Id || ' ' || (select string_agg(s.SpecialDocumentType_Id || ':' || d.Number, ' ' order by s.Id)"
+                + " from OperationSpecialDocumentSet s join SpecialDocumentSet d on d.Id = s.SpecialDocument_Id where s.Operation_Id = o.Id)"
+                + " || ' ' || (select count(*) from PaidActionSet p where p.Operation_Id = o.Id) from OperationSet o where o.Id > 1 order by o.Id"));
+            Assert.Equal(new[] { "1 3", "2 2" }, Rows(
+                "select o.Person_Id || ' ' || count(*) from ExamineeExamSet ee join OperationSet o on o.Id = ee.Operation_Id group by o.Person_Id order by 1"));
+        }
+    }
 }

@@ -300,7 +300,8 @@ namespace IS.DaldeNia.DAL.Common
             var before = _snapshots[entity];
             var after = map.Snapshot(entity);
             var changed = Enumerable.Range(0, after.Length).Where(i => !Equals(before[i], after[i])).ToList();
-            if (changed.Count == 0)
+            // rows read from a view (vw…) are not written back
+            if (changed.Count == 0 || map.Table.StartsWith("vw", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
