@@ -1058,29 +1058,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         operation.EPGUStatement_Id = null;
                                         if (!String.IsNullOrEmpty(typeExamNamesString))
                                         {
-                                            // AI is set only when "AI" is not the prefix of "AII",
-                                            // "AIII" or "AIV". The character after the match must
-                                            // be absent or be neither "I" nor "V". IndexOf finds
-                                            // only the first occurrence, so "AIII, AI" gives
-                                            // false.
-                                            operation.AI = typeExamNamesString.IndexOf("AI") != -1 &&
-                                                           (typeExamNamesString.Length ==
-                                                            typeExamNamesString.IndexOf("AI") + 2 ||
-                                                            typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AI") + 2,
-                                                                1) != "I" && typeExamNamesString.Substring(
-                                                                    typeExamNamesString.IndexOf("AI") + 2, 1) !=
-                                                            "V");
-                                            // In the same way, AII is set only when the match is
-                                            // not the start of "AIII".
-                                            operation.AII = typeExamNamesString.IndexOf("AII") != -1 &&
-                                                            (typeExamNamesString.Length ==
-                                                             typeExamNamesString.IndexOf("AII") + 3 ||
-                                                             typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AII") + 3,
-                                                                 1) != "I");
-                                            operation.AIII = typeExamNamesString.IndexOf("AIII") != -1;
-                                            operation.AIV = typeExamNamesString.IndexOf("AIV") != -1;
+                                            // Each category counts when its name is a whole entry of the list.
+                                            var typeExamNames = typeExamNamesString.Split(',').Select(x => x.Trim()).ToList();
+                                            operation.AI = typeExamNames.Contains("AI");
+                                            operation.AII = typeExamNames.Contains("AII");
+                                            operation.AIII = typeExamNames.Contains("AIII");
+                                            operation.AIV = typeExamNames.Contains("AIV");
 
                                             // Each letter category counts when either the "(БЭ)"
                                             // or the "(ЭМ)" part appears in the exam names.
@@ -1405,22 +1388,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         operation.EPGUStatement_Id = null;
                                         if (!String.IsNullOrEmpty(typeExamNamesString))
                                         {
-                                            operation.AI = typeExamNamesString.IndexOf("AI") != -1 &&
-                                                           (typeExamNamesString.Length ==
-                                                            typeExamNamesString.IndexOf("AI") + 2 ||
-                                                            typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AI") + 2,
-                                                                1) != "I" && typeExamNamesString.Substring(
-                                                                    typeExamNamesString.IndexOf("AI") + 2, 1) !=
-                                                            "V");
-                                            operation.AII = typeExamNamesString.IndexOf("AII") != -1 &&
-                                                            (typeExamNamesString.Length ==
-                                                             typeExamNamesString.IndexOf("AII") + 3 ||
-                                                             typeExamNamesString.Substring(
-                                                                 typeExamNamesString.IndexOf("AII") + 3,
-                                                                 1) != "I");
-                                            operation.AIII = typeExamNamesString.IndexOf("AIII") != -1;
-                                            operation.AIV = typeExamNamesString.IndexOf("AIV") != -1;
+                                            var typeExamNames = typeExamNamesString.Split(',').Select(x => x.Trim()).ToList();
+                                            operation.AI = typeExamNames.Contains("AI");
+                                            operation.AII = typeExamNames.Contains("AII");
+                                            operation.AIII = typeExamNames.Contains("AIII");
+                                            operation.AIV = typeExamNames.Contains("AIV");
                                             operation.B = typeExamNamesString.IndexOf("B(БЭ)") != -1 ||
                                                           typeExamNamesString.IndexOf("B(ЭМ)") != -1;
                                             operation.C = typeExamNamesString.IndexOf("C(БЭ)") != -1 ||

@@ -106,4 +106,25 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 "select o.Person_Id || ' ' || count(*) from ExamineeExamSet ee join OperationSet o on o.Id = ee.Operation_Id group by o.Person_Id order by 1"));
         }
     }
+
+    public class GroupCategoriesTests : GroupIssueTestBase
+    {
+        public GroupCategoriesTests(TestDatabase database) : base(database)
+        {
+        }
+
+        [Fact]
+        public void AnExamineeWithAIIIAndAIGetsBoth()
+        {
+            // Васильева's exams read "ПДД, AIII, D(Пр), AI"
+            Database.Execute("insert into ExamineeExamSet (Examinee_Id, Exam_Id, TypeExam_Id, Category, IsActive, ExamineePassword, Passed, Allowed)"
+                + " values (2, 1, 8, 'AIII', true, '63028417', true, true), (2, 1, 101, 'AI', true, '63028417', true, true)");
+            var viewModel = Open();
+            string error;
+            viewModel.ExamineeListBox[0].IsSelected = viewModel.SelectExaminee(true, viewModel.ExamineeListBox[0].Examinee, out error);
+            viewModel.CreatePersonAndCertificate1();
+
+            Assert.Equal(new[] { "true true false false" }, Rows("select AI || ' ' || AIII || ' ' || AII || ' ' || AIV from OperationSet where Person_Id = 2"));
+        }
+    }
 }
