@@ -1523,8 +1523,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                       MessageBoxImage.Warning);
                     }
 
-                    // Card-creation failures are shown together at the end. Those examinees got no
-                    // operation, while the others in the batch did.
+                    // Card-creation and save failures are shown together at the end. Those examinees got
+                    // no operation, while the others in the batch did.
+                    outMessage += saveMessage;
                     if (!string.IsNullOrWhiteSpace(outMessage))
                     {
                         _view.ShowMessage(string.Concat("Произошла ошибка: ", Environment.NewLine, outMessage),
@@ -1532,7 +1533,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
 
                     // The list is refreshed and success is reported only when no examinee was
-                    // refused and no card creation failed.
+                    // refused and no card creation or save failed.
                     if (string.IsNullOrEmpty(performName) && string.IsNullOrWhiteSpace(outMessage))
                     {
                         RefreshCollection();
@@ -1579,6 +1580,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             skipChecking = false;
             outMessage = string.Empty;
+            bool issued = false;
             foreach (ExamineeExamView examinee in examinees)
             {
                 // skipChecking is set when the user cancels one form and chooses to stop. The
@@ -1722,6 +1724,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 }
                                 uof.SaveChanges();
                             }
+                            issued = true;
                         }
                         else
                         {
@@ -1771,10 +1774,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     MessageBoxButton.OK,
                     MessageBoxImage.Warning);
             }
-            else
+            else if (issued)
             {
-                // This message is shown whenever no refused statements were met, including when
-                // forms were cancelled.
                 _view.ShowMessage("Удостоверения выданы.", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             RefreshCollection();
@@ -1854,9 +1855,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     };
                     f.ShowDialog();
 
-                    // If the dialog was closed without a choice, createdId2 is 0 and GetById may
-                    // find nothing. personView is dereferenced below without a check.
+                    // If the dialog was closed without a choice, createdId2 is 0 and GetById finds
+                    // nothing: the examinee is named in the warning at the end.
                     personView = GetDAO<PersonViewDAO>().GetById(createdId2);
+                    if (personView == null)
+                    {
+                        message += string.Format("{0} {1} {2}{3}", examinee.ExamineeFirstName, examinee.ExamineeName, examinee.ExamineeLastName, Environment.NewLine);
+                        continue;
+                    }
                 }
                 else
                 {
@@ -1941,7 +1947,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                 }
             }
-            // message is never filled in this method, so this warning does not appear.
             if (!string.IsNullOrEmpty(message))
             {
                 _view.ShowMessage(string.Format("Создание операции невозможна для экзаменуемого(ых), отсутсвует карточка лица:{0}", Environment.NewLine + message),
@@ -2400,6 +2405,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 
                 string errors = string.Empty;
+                bool failed = false;
 
                 foreach (ExamineeExamView item in examinees)
                 {
@@ -2446,6 +2452,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     catch (Exception e)
                     {
+                        failed = true;
                         _view.ShowMessage(string.Format("Ошибка при отправке статуса у {0} {1} {2}: {3}", item.ExamineeFirstName, item.ExamineeName, item.ExamineeLastName, Environment.NewLine + ExceptionHelper.GetFullMessage(e)), MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
@@ -2453,13 +2460,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     _view.ShowMessage(string.Format("{0}.{1}Исключите эти заявления из протокола", errors, System.Environment.NewLine), MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
-                else if (examinees.Count > 0) 
+                else if (examinees.Count > 0 && !failed)
                 {
-                    // Success is reported even if some examinees failed individually, because
-                    // those errors were shown separately.
                     _view.ShowMessage("Статусы успешно отправлены.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                else
+                else if (!failed)
                 {
                     _view.ShowMessage("Не были выбраны экзаменуемые для отправки статуса.", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
@@ -2485,6 +2490,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
 
                 string errors = string.Empty;
+                bool failed = false;
 
                 foreach (ExamineeExamView item in examinees)
                 {
@@ -2523,6 +2529,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     catch (Exception e)
                     {
+                        failed = true;
                         _view.ShowMessage(string.Format("Ошибка при отправке статуса у {0} {1} {2}: {3}", item.ExamineeFirstName, item.ExamineeName, item.ExamineeLastName, Environment.NewLine + ExceptionHelper.GetFullMessage(e)), MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
@@ -2531,11 +2538,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     _view.ShowMessage(string.Format("{0}.{1}Исключите эти заявления из протокола", errors, System.Environment.NewLine), MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
-                else if (examinees.Count > 0)
+                else if (examinees.Count > 0 && !failed)
                 {
                     _view.ShowMessage("Статусы успешно отправлены.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                else
+                else if (!failed)
                 {
                     _view.ShowMessage("Не были выбраны экзаменуемые для отправки статуса.", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
