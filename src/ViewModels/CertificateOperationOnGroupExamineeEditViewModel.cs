@@ -128,6 +128,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         /// </summary>
         protected void RefreshCollection()
         {
+            CheckAll = false;
             List<ExamineeExamView> examineeExam =
                 new ExamineeExamViewDAO(_context).Get(CurrentExam.Id, CurrentExam.Institution_Id,
                                                       CurrentExam.Institution_Guid);

@@ -84,6 +84,9 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                 {
                     RefreshExaminees();
                 }
+                // The view model does not tell the bindings: the blank "по" and the bag count are read again.
+                lastSpecialDocumentLabel.DataBindings[0].ReadValue();
+                countLamBagLabel.DataBindings[0].ReadValue();
             };
             viewModelBindingSource.DataSource = _viewModel;
             subtypeComboBoxEdit.DataSource = _viewModel.SubtypeCollection;

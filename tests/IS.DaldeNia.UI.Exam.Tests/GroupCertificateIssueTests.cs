@@ -98,6 +98,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
             viewModel.CreatePersonAndCertificate1();
 
             Assert.Equal(new[] { "Удостоверения выданы." }, View.Messages);
+            Assert.Equal("", viewModel.LastSpecialDocument);
             Assert.Equal(new[] { "2 19 1:120 2:1 2", "1 17 1:121 2:2 2" }, Rows(
                 "select o.Person_Id || ' ' || o.OperationType_Id || ' ' || (select string_agg(s.SpecialDocumentType_Id || ':' || d.Number, ' ' order by s.Id)"
                 + " from OperationSpecialDocumentSet s join SpecialDocumentSet d on d.Id = s.SpecialDocument_Id where s.Operation_Id = o.Id)"
