@@ -128,6 +128,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         /// </summary>
         protected void RefreshCollection()
         {
+            CheckAll = false;
             List<ExamineeExamView> examineeExam =
                 new ExamineeExamViewDAO(_context).Get(CurrentExam.Id, CurrentExam.Institution_Id,
                                                       CurrentExam.Institution_Guid);
@@ -403,7 +404,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     if (examineeListBoxItem.IsSelected != value && !flag)
                     {
                         string error1;
-                        examineeListBoxItem.IsSelected = SelectExaminee(value, examineeListBoxItem.Examinee, out error1);
+                        examineeListBoxItem.IsSelected = SelectExaminee(value, examineeListBoxItem.Examinee, out error1) && value;
 
                         if (!string.IsNullOrEmpty(error1))
                         {
@@ -413,7 +414,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             // Items rejected for a missing medical certificate do not stop the
                             // loop. Their names are gathered into one warning.
-                            flag = !examineeListBoxItem.IsSelected;
+                            flag = examineeListBoxItem.IsSelected != value;
                         }
                     }
                 }
@@ -442,6 +443,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             error = string.Empty;
             if (select)
             {
+                // All three medical-certificate fields must be present. Otherwise the examinee's
+                // name is returned in error and the item stays unselected.
+                if (string.IsNullOrEmpty(item.MedicalCertificateIssued) ||
+                    string.IsNullOrEmpty(item.MedicalCertificateNumber) ||
+                    !item.MedicalCertificateIssueDate.HasValue)
+                {
+                    error = string.Format("{0} {1} {2}", Environment.NewLine + item.ExamineeFirstName, item.ExamineeName,
+                                          item.ExamineeLastName);
+                    return false;
+                }
                 if (IsIssueLamBag)
                 {
                     // Each selected examinee reserves one pouch. Selection is refused when none
@@ -455,21 +466,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     CountLamBag--;
                 }
-
-                // The count is raised before the medical-certificate check. A selection rejected
-                // for a missing certificate still counts and still takes a pouch.
                 _countSelected++;
-
-                // All three medical-certificate fields must be present. Otherwise the examinee's
-                // name is returned in error and the item stays unselected.
-                if (string.IsNullOrEmpty(item.MedicalCertificateIssued) ||
-                    string.IsNullOrEmpty(item.MedicalCertificateNumber) ||
-                    !item.MedicalCertificateIssueDate.HasValue)
-                {
-                    error = string.Format("{0} {1} {2}", Environment.NewLine + item.ExamineeFirstName, item.ExamineeName,
-                                          item.ExamineeLastName);
-                    return false;
-                }
             }
             else
             {
@@ -1062,29 +1059,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         operation.EPGUStatement_Id = null;
                                         if (!String.IsNullOrEmpty(typeExamNamesString))
                                         {
-                                            // AI is set only when "AI" is not the prefix of "AII",
-                                            // "AIII" or "AIV". The character after the match must
-                                            // be absent or be neither "I" nor "V". IndexOf finds
-                                            // only the first occurrence, so "AIII, AI" gives
-                                            // false.
-                                            operation.AI = typeExamNamesString.IndexOf("AI") != -1 &&
-                                                           (typeExamNamesString.Length ==
-                                                            typeExamNamesString.IndexOf("AI") + 2 ||
-                                                            typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AI") + 2,
-                                                                1) != "I" && typeExamNamesString.Substring(
-                                                                    typeExamNamesString.IndexOf("AI") + 2, 1) !=
-                                                            "V");
-                                            // In the same way, AII is set only when the match is
-                                            // not the start of "AIII".
-                                            operation.AII = typeExamNamesString.IndexOf("AII") != -1 &&
-                                                            (typeExamNamesString.Length ==
-                                                             typeExamNamesString.IndexOf("AII") + 3 ||
-                                                             typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AII") + 3,
-                                                                 1) != "I");
-                                            operation.AIII = typeExamNamesString.IndexOf("AIII") != -1;
-                                            operation.AIV = typeExamNamesString.IndexOf("AIV") != -1;
+                                            // Each category counts when its name is a whole entry of the list.
+                                            var typeExamNames = typeExamNamesString.Split(',').Select(x => x.Trim()).ToList();
+                                            operation.AI = typeExamNames.Contains("AI");
+                                            operation.AII = typeExamNames.Contains("AII");
+                                            operation.AIII = typeExamNames.Contains("AIII");
+                                            operation.AIV = typeExamNames.Contains("AIV");
 
                                             // Each letter category counts when either the "(БЭ)"
                                             // or the "(ЭМ)" part appears in the exam names.
@@ -1409,22 +1389,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         operation.EPGUStatement_Id = null;
                                         if (!String.IsNullOrEmpty(typeExamNamesString))
                                         {
-                                            operation.AI = typeExamNamesString.IndexOf("AI") != -1 &&
-                                                           (typeExamNamesString.Length ==
-                                                            typeExamNamesString.IndexOf("AI") + 2 ||
-                                                            typeExamNamesString.Substring(
-                                                                typeExamNamesString.IndexOf("AI") + 2,
-                                                                1) != "I" && typeExamNamesString.Substring(
-                                                                    typeExamNamesString.IndexOf("AI") + 2, 1) !=
-                                                            "V");
-                                            operation.AII = typeExamNamesString.IndexOf("AII") != -1 &&
-                                                            (typeExamNamesString.Length ==
-                                                             typeExamNamesString.IndexOf("AII") + 3 ||
-                                                             typeExamNamesString.Substring(
-                                                                 typeExamNamesString.IndexOf("AII") + 3,
-                                                                 1) != "I");
-                                            operation.AIII = typeExamNamesString.IndexOf("AIII") != -1;
-                                            operation.AIV = typeExamNamesString.IndexOf("AIV") != -1;
+                                            var typeExamNames = typeExamNamesString.Split(',').Select(x => x.Trim()).ToList();
+                                            operation.AI = typeExamNames.Contains("AI");
+                                            operation.AII = typeExamNames.Contains("AII");
+                                            operation.AIII = typeExamNames.Contains("AIII");
+                                            operation.AIV = typeExamNames.Contains("AIV");
                                             operation.B = typeExamNamesString.IndexOf("B(БЭ)") != -1 ||
                                                           typeExamNamesString.IndexOf("B(ЭМ)") != -1;
                                             operation.C = typeExamNamesString.IndexOf("C(БЭ)") != -1 ||
@@ -1555,8 +1524,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                       MessageBoxImage.Warning);
                     }
 
-                    // Card-creation failures are shown together at the end. Those examinees got no
-                    // operation, while the others in the batch did.
+                    // Card-creation and save failures are shown together at the end. Those examinees got
+                    // no operation, while the others in the batch did.
+                    outMessage += saveMessage;
                     if (!string.IsNullOrWhiteSpace(outMessage))
                     {
                         _view.ShowMessage(string.Concat("Произошла ошибка: ", Environment.NewLine, outMessage),
@@ -1564,7 +1534,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
 
                     // The list is refreshed and success is reported only when no examinee was
-                    // refused and no card creation failed.
+                    // refused and no card creation or save failed.
                     if (string.IsNullOrEmpty(performName) && string.IsNullOrWhiteSpace(outMessage))
                     {
                         RefreshCollection();
@@ -1611,6 +1581,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             skipChecking = false;
             outMessage = string.Empty;
+            bool issued = false;
             foreach (ExamineeExamView examinee in examinees)
             {
                 // skipChecking is set when the user cancels one form and chooses to stop. The
@@ -1754,6 +1725,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 }
                                 uof.SaveChanges();
                             }
+                            issued = true;
                         }
                         else
                         {
@@ -1803,10 +1775,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     MessageBoxButton.OK,
                     MessageBoxImage.Warning);
             }
-            else
+            else if (issued)
             {
-                // This message is shown whenever no refused statements were met, including when
-                // forms were cancelled.
                 _view.ShowMessage("Удостоверения выданы.", MessageBoxButton.OK, MessageBoxImage.Information);
             }
             RefreshCollection();
@@ -1886,9 +1856,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     };
                     f.ShowDialog();
 
-                    // If the dialog was closed without a choice, createdId2 is 0 and GetById may
-                    // find nothing. personView is dereferenced below without a check.
+                    // If the dialog was closed without a choice, createdId2 is 0 and GetById finds
+                    // nothing: the examinee is named in the warning at the end.
                     personView = GetDAO<PersonViewDAO>().GetById(createdId2);
+                    if (personView == null)
+                    {
+                        message += string.Format("{0} {1} {2}{3}", examinee.ExamineeFirstName, examinee.ExamineeName, examinee.ExamineeLastName, Environment.NewLine);
+                        continue;
+                    }
                 }
                 else
                 {
@@ -1973,7 +1948,6 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                 }
             }
-            // message is never filled in this method, so this warning does not appear.
             if (!string.IsNullOrEmpty(message))
             {
                 _view.ShowMessage(string.Format("Создание операции невозможна для экзаменуемого(ых), отсутсвует карточка лица:{0}", Environment.NewLine + message),
@@ -2432,6 +2406,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 
                 string errors = string.Empty;
+                bool failed = false;
 
                 foreach (ExamineeExamView item in examinees)
                 {
@@ -2478,6 +2453,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     catch (Exception e)
                     {
+                        failed = true;
                         _view.ShowMessage(string.Format("Ошибка при отправке статуса у {0} {1} {2}: {3}", item.ExamineeFirstName, item.ExamineeName, item.ExamineeLastName, Environment.NewLine + ExceptionHelper.GetFullMessage(e)), MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
@@ -2485,13 +2461,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     _view.ShowMessage(string.Format("{0}.{1}Исключите эти заявления из протокола", errors, System.Environment.NewLine), MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
-                else if (examinees.Count > 0) 
+                else if (examinees.Count > 0 && !failed)
                 {
-                    // Success is reported even if some examinees failed individually, because
-                    // those errors were shown separately.
                     _view.ShowMessage("Статусы успешно отправлены.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                else
+                else if (!failed)
                 {
                     _view.ShowMessage("Не были выбраны экзаменуемые для отправки статуса.", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
@@ -2517,6 +2491,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
 
                 string errors = string.Empty;
+                bool failed = false;
 
                 foreach (ExamineeExamView item in examinees)
                 {
@@ -2555,6 +2530,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     catch (Exception e)
                     {
+                        failed = true;
                         _view.ShowMessage(string.Format("Ошибка при отправке статуса у {0} {1} {2}: {3}", item.ExamineeFirstName, item.ExamineeName, item.ExamineeLastName, Environment.NewLine + ExceptionHelper.GetFullMessage(e)), MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
@@ -2563,11 +2539,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     _view.ShowMessage(string.Format("{0}.{1}Исключите эти заявления из протокола", errors, System.Environment.NewLine), MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
-                else if (examinees.Count > 0)
+                else if (examinees.Count > 0 && !failed)
                 {
                     _view.ShowMessage("Статусы успешно отправлены.", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                else
+                else if (!failed)
                 {
                     _view.ShowMessage("Не были выбраны экзаменуемые для отправки статуса.", MessageBoxButton.OK, MessageBoxImage.Warning);
                 }

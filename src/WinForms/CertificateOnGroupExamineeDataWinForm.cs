@@ -84,6 +84,9 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                 {
                     RefreshExaminees();
                 }
+                // The view model does not tell the bindings: the blank "по" and the bag count are read again.
+                lastSpecialDocumentLabel.DataBindings[0].ReadValue();
+                countLamBagLabel.DataBindings[0].ReadValue();
             };
             viewModelBindingSource.DataSource = _viewModel;
             subtypeComboBoxEdit.DataSource = _viewModel.SubtypeCollection;
@@ -129,7 +132,7 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             var row = examineeGridControl.Rows[rowIndex];
             var item = (ExamineeListBoxItem)row.Tag;
             string error;
-            item.IsSelected = _viewModel.SelectExaminee(!item.IsSelected, item.Examinee, out error);
+            item.IsSelected = _viewModel.SelectExaminee(!item.IsSelected, item.Examinee, out error) && !item.IsSelected;
             if (!string.IsNullOrEmpty(error))
             {
                 ShowMessage("У экзаменуемых отсутствует медицинская справка:" + error, MessageBoxButton.OK, MessageBoxImage.Warning);
