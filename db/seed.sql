@@ -224,10 +224,10 @@ insert into ExamSet (Id, ProtocolDate, ProtocolNumber, InspectorateName, Inspect
 
 insert into ExamineeExamSet (Examinee_Id, Exam_Id, TypeExam_Id, Category, IsActive, ExamineePassword, StartDate, EndDate, TicketNumber,
         Answers, RightAnswers, Resale, Passed, HandMadePassed, IsNotEnded, HasStarted, MarkedForSpending, Allowed) values
-    (1, 1, 6, 'ПДД', true, '27419305', '2024-03-15 10:00', '2024-03-15 10:20', 4, '1#2#3#1#2#1#3#2#1#1', '1#2#3#1#2#1#3#2#1#2', 'Первично', true, null, false, true, true, true),
-    (1, 1, 11, 'B', true, '27419305', '2024-03-15 10:30', '2024-03-15 10:50', 7, '2#2#1#3#1#2#2#1#3#1', '2#2#1#3#1#2#2#1#3#1', 'Первично', true, null, false, true, true, true),
+    (1, 1, 6, 'ПДД', true, '27419305', '2024-03-15 10:00', '2024-03-15 10:20', 4, '1#2#3#1#2#1#3#2#1#1#2#3#1#1#2#3#2#1#3#2', '1#2#3#1#2#1#3#2#1#2#2#3#1#1#2#3#2#1#3#2', 'Первично', true, null, false, true, true, true),
+    (1, 1, 11, 'B', true, '27419305', '2024-03-15 10:30', '2024-03-15 10:50', 7, '2#2#1#3#1#2#2#1', '2#2#1#3#1#2#2#1', 'Первично', true, null, false, true, true, true),
     (1, 1, 20, 'B', true, '27419305', null, null, null, null, null, 'Первично', null, true, null, null, null, true),
-    (2, 1, 6, 'ПДД', true, '63028417', '2024-03-15 11:00', '2024-03-15 11:25', 9, '3#1#2#2#1#1#3#2#2#1', '3#1#2#2#1#1#3#2#2#1', 'Первично', true, null, false, true, true, true),
+    (2, 1, 6, 'ПДД', true, '63028417', '2024-03-15 11:00', '2024-03-15 11:25', 9, '3#1#2#2#1#1#3#2#2#1#1#3#2#1#2#3#1#2#2#3', '3#1#2#2#1#1#3#2#2#1#1#3#2#1#2#3#1#2#2#3', 'Первично', true, null, false, true, true, true),
     (2, 1, 22, 'D', true, '63028417', null, null, null, null, null, 'Первично', null, false, null, null, null, true);
 
 -- A certificate issued to the first person card.
