@@ -531,7 +531,7 @@ create or replace function fnReportOperationGetOperationSub(inspectorateId text,
     language sql stable as $$
     select o.Id, o.OperationType_Id, o.EPGUStatement_Id, o.OperationDate, o.Person_Id, o.Inspectorate_Id, o.Inspector_Id
     from OperationSet o
-    where o.OperationDate >= startDate and o.OperationDate < endDate
+    where o.OperationDate >= $2 and o.OperationDate < $3
       and (inspectorateId is null or o.Inspectorate_Id = inspectorateId::bigint)
       and (inspectorId is null or o.Inspector_Id = inspectorId::bigint)
 $$;
