@@ -25,11 +25,12 @@ namespace IS.DaldeNia.UI.Common.ViewModels
 
         /// <summary>
         /// True when printing runs without a window message loop (a service or another host without a
-        /// user), so a failure cannot be shown to anyone and is thrown instead.
+        /// user), so a failure cannot be shown to anyone and is thrown instead. Mono clears MessageLoop when
+        /// any modal loop (a dialog, a message box) ends, so an open window counts as a user too.
         /// </summary>
         public static bool IsService
         {
-            get { return !System.Windows.Forms.Application.MessageLoop; }
+            get { return !System.Windows.Forms.Application.MessageLoop && System.Windows.Forms.Application.OpenForms.Count == 0; }
         }
 
         /// <summary>
