@@ -19,6 +19,7 @@ namespace IS.DaldeNia.UI.Exam
         [STAThread]
         public static void Main()
         {
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ru-RU");
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             var settings = ConfigurationManager.AppSettings;
