@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.UI.Common.ViewModels;
@@ -25,6 +26,15 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             Controls.Add(filterPanel);
             filterPanel.BringToFront();
             dataGridView.BringToFront();
+            // Only the journal's columns, those with a caption of their own, are kept: removed rather than
+            // hidden, since Mono's Fill sizing shares the width among hidden columns too.
+            dataGridView.DataBindingComplete += (sender, args) =>
+            {
+                foreach (var column in dataGridView.Columns.Cast<DataGridViewColumn>().Where(c => c.HeaderText == c.DataPropertyName).ToList())
+                {
+                    dataGridView.Columns.Remove(column);
+                }
+            };
         }
 
         protected override IDataViewModel CreateDataViewModel(DataFormExecuteType executeType, params object[] properties)

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace IS.DaldeNia.Core.Data.Domain.Exam
 {
@@ -8,13 +9,21 @@ namespace IS.DaldeNia.Core.Data.Domain.Exam
     /// </summary>
     public class ExamRegisterData
     {
+        [DisplayName("Код инспекции")]
         public int InspectorateCode { get; set; }
+        [DisplayName("Фамилия, имя, отчество")]
         public string ExamineeFIO { get; set; }
+        [DisplayName("Дата рождения")]
         public DateTime? BirthDate { get; set; }
+        [DisplayName("Учебное заведение")]
         public string EducationalInstitutionName { get; set; }
+        [DisplayName("Дата протокола")]
         public DateTime? ProtocolDate { get; set; }
+        [DisplayName("Номер протокола")]
         public string ProtocolNumber { get; set; }
+        [DisplayName("ПДД: результат")]
         public string ResultPDD { get; set; }
+        [DisplayName("ПДД: пересдача")]
         public string ResalePDD { get; set; }
         public string ResultAI { get; set; }
         public string ResaleAI { get; set; }
