@@ -19,6 +19,7 @@ namespace IS.DaldeNia.UI.Exam
         [STAThread]
         public static void Main()
         {
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("ru-RU");
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // An exception that a command lets through is shown to the user; the program goes on.
