@@ -229,15 +229,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // depends on UpdateOperationAndPguByIds itself.
                 using (var unitOfWork = new UnitOfWork())
                 {
-                    // Rows are skipped when the protocol date or number is empty.
-                    if (CurrentExam.ProtocolDate != null && !String.IsNullOrEmpty(CurrentExam.ProtocolNumber))
-                    {
-                        // Institution exams pass the protocol number as is. Otherwise it must
-                        // parse as a long, and only its last five digits are kept. For example,
-                        // "2023001234" becomes 1234, giving "1234". A non-numeric number makes
-                        // Convert.ToInt64 throw.
-                        new ExamineeExamDAO(unitOfWork).UpdateOperationAndPguByIds(examineeExamView.Operation_Id, examineeExamView.EPGU_Id, CurrentExam.ProtocolDate.Value, CurrentExam.Institution_Id != null ? CurrentExam.ProtocolNumber.ToString() : (Convert.ToInt64(CurrentExam.ProtocolNumber) % 100000).ToString());
-                    }
+                    // Institution exams pass the protocol number as is. Otherwise it must
+                    // parse as a long, and only its last five digits are kept. For example,
+                    // "2023001234" becomes 1234, giving "1234". A non-numeric number makes
+                    // Convert.ToInt64 throw.
+                    new ExamineeExamDAO(unitOfWork).UpdateOperationAndPguByIds(examineeExamView.Operation_Id, examineeExamView.EPGU_Id, CurrentExam.ProtocolDate.Value, CurrentExam.Institution_Id != null ? CurrentExam.ProtocolNumber.ToString() : (Convert.ToInt64(CurrentExam.ProtocolNumber) % 100000).ToString());
                 }
             }
             _view.ShowMessage("Были обновлены данные в заявлениях и операциях по всем экзаменуемым.", MessageBoxButton.OK, MessageBoxImage.Information);
