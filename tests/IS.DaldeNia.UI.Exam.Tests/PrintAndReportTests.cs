@@ -22,24 +22,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
     {
         private readonly TestDatabase _database;
 
-        private class ExamineeExamListView : TestView<ExamineeExam>, IExamineeExamDataView
-        {
-            public IExecutableForm<ExamineeExamView> ExamineeExamEditForm
-            {
-                get { return null; }
-            }
-
-            public IExecutableForm<CommonCertificateOperation> CertificateOnGroupEditForm
-            {
-                get { return null; }
-            }
-
-            public IExecutableForm<CommonCertificateOperation> PrintCertificateOnGroupEditForm
-            {
-                get { return null; }
-            }
-        }
-
         public PrintAndReportTests(TestDatabase database)
         {
             _database = database;
@@ -54,7 +36,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
             {
                 exam = (Core.Data.Exam)unitOfWork.Find(typeof(Core.Data.Exam), 1);
             }
-            var viewModel = new ExamineeExamDataViewModel(new ExamineeExamListView(), exam, DataFormExecuteType.FullEditData, null);
+            var viewModel = new ExamineeExamDataViewModel(new ExamineeExamTestView(), exam, DataFormExecuteType.FullEditData, null);
             viewModel.DataCollection.MoveCurrentTo(viewModel.DataCollection.Cast<ExamineeExamView>().Single(e => e.ExamineeFirstName == "Смирнов"));
             var command = viewModel.Bars.SelectMany(b => b.Commands).OfType<MyGroupCommand>().SelectMany(g => g.Commands).OfType<MyGroupInMenuCommand>()
                 .SelectMany(g => g.Commands).Single(c => c.Caption == "Сводный лист");

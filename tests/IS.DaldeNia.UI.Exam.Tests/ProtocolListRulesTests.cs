@@ -36,15 +36,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
             }
         }
 
-        private class ExamineeExamTestView : TestView<ExamineeExam>, IExamineeExamDataView
-        {
-            public readonly TestView<ExamineeExamView> EntryEditor = new TestView<ExamineeExamView> { OnEdit = (mode, item) => throw new InvalidOperationException("opened") };
-
-            public IExecutableForm<ExamineeExamView> ExamineeExamEditForm { get { return EntryEditor; } }
-            public IExecutableForm<CommonCertificateOperation> CertificateOnGroupEditForm { get { return null; } }
-            public IExecutableForm<CommonCertificateOperation> PrintCertificateOnGroupEditForm { get { return null; } }
-        }
-
         /// <summary>
         /// The protocol editor opened by the list, closed as soon as it shows.
         /// </summary>

@@ -19,13 +19,6 @@ namespace IS.DaldeNia.UI.Exam.Tests
     /// </summary>
     public class SmevCheckTests : IClassFixture<TestDatabase>
     {
-        private class ExamineeExamTestView : TestView<ExamineeExam>, IExamineeExamDataView
-        {
-            public IExecutableForm<ExamineeExamView> ExamineeExamEditForm { get { return null; } }
-            public IExecutableForm<CommonCertificateOperation> CertificateOnGroupEditForm { get { return null; } }
-            public IExecutableForm<CommonCertificateOperation> PrintCertificateOnGroupEditForm { get { return null; } }
-        }
-
         public SmevCheckTests(TestDatabase database)
         {
             database.LogInAs(2, 50);

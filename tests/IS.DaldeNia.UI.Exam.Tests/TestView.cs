@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.Platform.Core.Data.Enum;
 using IS.DaldeNia.UI.Common.ViewModels;
+using IS.DaldeNia.UI.Exam.Views;
 
 namespace IS.DaldeNia.UI.Exam.Tests
 {
@@ -44,5 +46,15 @@ namespace IS.DaldeNia.UI.Exam.Tests
         {
             return ShowMessage(text, buttons, icon);
         }
+    }
+
+    /// <summary>
+    /// Stands for the protocol editor's examinee list; the forms it names are not opened (null).
+    /// </summary>
+    public class ExamineeExamTestView : TestView<ExamineeExam>, IExamineeExamDataView
+    {
+        public IExecutableForm<ExamineeExamView> ExamineeExamEditForm { get { return null; } }
+        public IExecutableForm<CommonCertificateOperation> CertificateOnGroupEditForm { get { return null; } }
+        public IExecutableForm<CommonCertificateOperation> PrintCertificateOnGroupEditForm { get { return null; } }
     }
 }
