@@ -139,6 +139,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             CollectionHelper.Refresh(ExamineeExam, ExamineeListBox);
             CheckAll = false;
+            // An issue uses bags and blanks: those on hand are read again, so the next issue takes unused ones.
+            listLamBag = GetDAO<SpecialDocumentDAO>().GetOnSpecialDocumentType(PlatformSpecialDocumentTypeConsts.LaminatingBag, null);
+            CountLamBag = _countOnStoreLamBag = listLamBag.Count;
+            CollectionHelper.Refresh(SpecialDocumentCollection, GetDAO<SpecialDocumentDAO>().Get(CurrentSubtype, null, null, 10000, null), null);
+            SpecialDocument = null;
+            _view.RefreshSpecialDocumentCollection();
         }
 
         private void SetPaidAction()
@@ -194,7 +200,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             get { return _isIssueLamBag; }
             set
             {
-                // CountLamBag is set to the pouch count in the constructor and is lowered by each
+                // CountLamBag is set to the pouch count on opening and after each refresh, and is lowered by each
                 // selection. It does not fall below zero through SelectExaminee, so the warning
                 // branch runs only for negative values.
                 if (CountLamBag >= 0)
@@ -783,6 +789,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 string name = string.Empty;
                 string performName = string.Empty;
                 bool success = false;
+                bool issued = false;
                 try
                 {
                     string errorMessage = "";
@@ -1181,6 +1188,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             // The in-memory view is updated too, so that Print
                                             // sees the operation without reloading.
                                             examinees[0].Operation_Id = Model.Id;
+                                            issued = true;
                                         }
                                     }
 
@@ -1491,6 +1499,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             }
                                             uof.SaveChanges();
                                             examinees[i].Operation_Id = operation.Id;
+                                            issued = true;
                                         }
                                     }
 
@@ -1533,9 +1542,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                               MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
 
-                    // The list is refreshed and success is reported only when no examinee was
-                    // refused and no card creation or save failed.
-                    if (string.IsNullOrEmpty(performName) && string.IsNullOrWhiteSpace(outMessage))
+                    // The list is refreshed and success is reported only when an operation was saved,
+                    // no examinee was refused and no card creation or save failed.
+                    if (issued && string.IsNullOrEmpty(performName) && string.IsNullOrWhiteSpace(outMessage))
                     {
                         RefreshCollection();
                         _view.ShowMessage("Удостоверения выданы.", MessageBoxButton.OK, MessageBoxImage.Information);

@@ -108,6 +108,38 @@ namespace IS.DaldeNia.UI.Exam.Tests
         }
     }
 
+    public class GroupIssuesInARowTests : GroupIssueTestBase
+    {
+        public GroupIssuesInARowTests(TestDatabase database) : base(database)
+        {
+        }
+
+        private void Issue(CertificateOperationOnGroupExamineeEditViewModel viewModel, int row)
+        {
+            string error;
+            viewModel.SpecialDocument = viewModel.SpecialDocumentCollection.Cast<SpecialDocument>().First();
+            viewModel.ExamineeListBox[row].IsSelected = viewModel.SelectExaminee(true, viewModel.ExamineeListBox[row].Examinee, out error);
+            viewModel.CreatePersonAndCertificate1();
+        }
+
+        [Fact]
+        public void ASecondIssueTakesUnusedBlankAndBagAndAnIssueOfNobodySaysNothing()
+        {
+            var viewModel = Open();
+            Issue(viewModel, 0);
+            Assert.Equal(2, viewModel.CountLamBag);
+            Issue(viewModel, 1);
+            Assert.Equal(1, viewModel.CountLamBag);
+            Assert.Equal(new[] { "2 1:120 2:1", "1 1:121 2:2" }, Rows(
+                "select o.Person_Id || ' ' || string_agg(s.SpecialDocumentType_Id || ':' || d.Number, ' ' order by s.Id) from OperationSet o"
+                + " join OperationSpecialDocumentSet s on s.Operation_Id = o.Id join SpecialDocumentSet d on d.Id = s.SpecialDocument_Id where o.Id > 1 group by o.Id order by o.Id"));
+
+            // Васильева already has her certificate: nothing is issued, and no success is reported
+            Issue(viewModel, 0);
+            Assert.Equal(new[] { "Удостоверения выданы.", "Удостоверения выданы." }, View.Messages);
+        }
+    }
+
     public class GroupCategoriesTests : GroupIssueTestBase
     {
         public GroupCategoriesTests(TestDatabase database) : base(database)
