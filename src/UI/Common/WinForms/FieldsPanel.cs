@@ -69,7 +69,8 @@ namespace IS.DaldeNia.UI.Common.WinForms
 
         public void AddRow(string caption, Control editor)
         {
-            Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left });
+            // The caption keeps to the top of its row, level with its editor, also in the last row that takes the spare height.
+            Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Left, Padding = new Padding(0, 4, 0, 0) });
             Controls.Add(editor);
         }
     }
