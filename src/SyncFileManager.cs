@@ -76,6 +76,7 @@ namespace IS.DaldeNia.UI.Exam
                     dsTest.ReadXml(new XmlTextReader(new StringReader(str)), XmlReadMode.ReadSchema);
                     List<ExamIds> merged_exam_ids = new List<ExamIds>();
                     List<ExamIds> merged_examineeexamset_ids = new List<ExamIds>();
+                    countErrors = 0;
                     foreach (DataTable changeHistory in dsTest.Tables)
                     {
                         if (changeHistory.TableName.Contains("vwExamSyncVersion"))
@@ -118,7 +119,7 @@ namespace IS.DaldeNia.UI.Exam
                                 return;
                             }
 
-                            countErrors = 0;
+                            int tableErrorsStart = countErrors;
                             try
                             {
                                 using (SqlCommand tableCheck = new SqlCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @TableName", _connection))
@@ -263,7 +264,7 @@ namespace IS.DaldeNia.UI.Exam
 
                                             if (changeHistory.TableName == "ExamineeExamSet")
                                             {
-                                                command =
+                                                SqlCommand rowCommand =
                                                     new SqlCommand(
                                                         string.Format(Consts.GetMergeExamInsertCommand(_connection, changeHistory.TableName), changeHistory.TableName, addParams.ToString(), "o.StartDate = n.StartDate,o.Questions=n.Questions,o.Answers=n.Answers,o.Resale=n.Resale,o.EndDate=n.EndDate,o.Passed=n.Passed,o.ExamineePassword=n.ExamineePassword,o.CurrentNumber=n.CurrentNumber,o.IsNotEnded=n.IsNotEnded,o.TypeExam_Id=n.TypeExam_Id,o.Category=n.Category,o.IsActive=n.IsActive,o.HandMadePassed=n.HandMadePassed,o.RightAnswers=n.RightAnswers,o.TextQuestions=n.TextQuestions,o.TextAnswers=n.TextAnswers ",
                                                                       insertFields.ToString(), insertParams.ToString(), changeHistory.TableName),
@@ -271,9 +272,9 @@ namespace IS.DaldeNia.UI.Exam
 
                                                 foreach (DataColumn col in changeHistory.Columns)
                                                 {
-                                                    command.Parameters.AddWithValue(ParameterName(changeHistory, col.ColumnName), rec[col]);
+                                                    rowCommand.Parameters.AddWithValue(ParameterName(changeHistory, col.ColumnName), rec[col]);
                                                 }
-                                                command.ExecuteNonQuery();
+                                                rowCommand.ExecuteNonQuery();
                                             }
                                         }
                                         if (changeHistory.TableName == "ExamSet" && Inspection_Id != null && InstitutionId != null)
@@ -293,13 +294,14 @@ namespace IS.DaldeNia.UI.Exam
                                     }
                                 }
 
-                                if (countErrors == 0)
+                                if (countErrors - tableErrorsStart == 0)
                                     _logger.WriteLog("Данные для таблицы " + changeHistory.TableName + " успешно загружены. Количество загруженных записей: " + (changeHistory.Rows.Count));
                                 else
-                                    _logger.WriteLog("Данные для таблицы " + changeHistory.TableName + " загружены c ошибками. Количество загруженных записей: " + (changeHistory.Rows.Count-countErrors) +" Ошибок: "+countErrors);
+                                    _logger.WriteLog("Данные для таблицы " + changeHistory.TableName + " загружены c ошибками. Количество загруженных записей: " + (changeHistory.Rows.Count-(countErrors - tableErrorsStart)) +" Ошибок: "+(countErrors - tableErrorsStart));
                             }
                             catch (Exception ex1)
                             {
+                                countErrors++;
                                 _logger.WriteLog("Ошибка сохранения записей из таблицы " + changeHistory.TableName + ". " + ExceptionHelper.GetFullMessage(ex1));
                             }
                         }
@@ -453,6 +455,7 @@ namespace IS.DaldeNia.UI.Exam
                 catch (Exception ex1)
                 {
                     _logger.WriteLog("Ошибка формирования данных. " + ExceptionHelper.GetFullMessage(ex1));
+                    return result;
                 }
 
                 DataSet ds = new DataSet();
