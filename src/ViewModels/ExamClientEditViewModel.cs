@@ -18,7 +18,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             if (executeType == Enums.ExecuteType.Insert)
             {
-                var password = ExamineeEditViewModel.GeneratePassword(new Random(), true);
+                var password = ExamineeEditViewModel.GeneratePassword(new Random(ExamineeEditViewModel.CreateRandomSeed()), true);
 
                 Model.BeginDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
                 Model.UsersCount = 0;
@@ -38,7 +38,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         if (!int.TryParse(s, out id))
                         {
                             int temp;
-                            while (int.TryParse(s.Substring(s.Length - 1, 1), out temp))
+                            while (s.Length > 0 && int.TryParse(s.Substring(s.Length - 1, 1), out temp))
                             {
                                 ending = s.Substring(s.Length - 1, 1) + ending;
                                 s = s.Substring(0, s.Length - 1);
@@ -49,9 +49,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             ending = id.ToString();
                         }
 
-                        if (ending != "" && Convert.ToInt32(ending) > rand)
+                        int num;
+                        if (ending != "" && int.TryParse(ending, out num) && num > rand)
                         {
-                            rand = Convert.ToInt32(ending);
+                            rand = num;
                         }
                     }
 

@@ -302,7 +302,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
         }
 
-        private static int CreateRandomSeed()
+        internal static int CreateRandomSeed()
         {
             var bytes = new byte[4];
             using (var rng = new RNGCryptoServiceProvider())
