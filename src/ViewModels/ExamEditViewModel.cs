@@ -401,6 +401,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     _selectedInspectorate = value;
 
+                    if (value != null)
                     using (UnitOfWork unit = new UnitOfWork())
                     {
                         var d = new DaldeNia.Platform.DAL.Common.InspectorateDAO(unit);
