@@ -88,9 +88,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     else if (category == "ПДД")
                     {
                         // With templatesType "2" the method returns before any template is chosen.
-                        // The workbook opened above is still left as it is.
+                        // The workbook opened above is released first.
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref wordBook, null, true);
@@ -99,6 +100,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref wordBook, null, true);
@@ -107,6 +109,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref wordBook, null, true);
@@ -115,6 +118,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref wordBook, null, true);
@@ -182,6 +186,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // wordApp is null.
                 if (templatesType == "2" && wordApp == null)
                 {
+                    WordHelper.ReleaseWord(wordBook, wordApp);
                     return;
                 }
 
