@@ -909,10 +909,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     fillingPart[i, 0] = "Категория AIV";
                                     fillingPart[i, 1] = "Вопросы";
-                                    for (int q = taskColumn - 1, num = 1; num < (subjectCount + 1) && q < 22; q = q + 4, num++)
+                                    for (int q = taskColumn - 1, num = 1; num < (subjectCount + 1) && q < 22; q = q + 3, num++)
                                     {
                                         fillingPart[i, q] = num;
-                                        ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                        ExcelHelper.MergeCells(mysheet, q + 1, render, num == subjectCount ? 22 : q + 3, render, true);
                                     }
                                 }
                                 else if (i == 1)
@@ -925,23 +925,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             StringSplitOptions.RemoveEmptyEntries);
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + 3, num++)
                                         {
                                             // A skipped question is shown as "-", the same rule as
                                             // for the other categories.
                                             fillingPart[i, q] = arrayAnswers[num - 1] != "НЕТ ОТВЕТА"
                                                 ? arrayAnswers[num - 1]
                                                 : "-";
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, num == subjectCount ? 22 : q + 3, render, true);
                                         }
                                     }
                                     else
                                     {
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + 3, num++)
                                         {
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, num == subjectCount ? 22 : q + 3, render, true);
                                         }
                                     }
                                 }
@@ -956,19 +956,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             StringSplitOptions.RemoveEmptyEntries);
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + 3, num++)
                                         {
                                             fillingPart[i, q] = arrayRightAnswers[num - 1];
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, num == subjectCount ? 22 : q + 3, render, true);
                                         }
                                     }
                                     else
                                     {
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + 3, num++)
                                         {
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, num == subjectCount ? 22 : q + 3, render, true);
                                         }
                                     }
                                 }
@@ -1024,10 +1024,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     fillingPart[i, 0] = "Категория Эл.пр.";
                                     fillingPart[i, 1] = "Вопросы";
-                                    for (int q = taskColumn - 1, num = 1; num < (subjectCount + 1) && q < 22; q = q + 4, num++)
+                                    for (int q = taskColumn - 1, num = 1; num < (subjectCount + 1) && q < 22; q = q + (num >= subjectCount - 1 ? 4 : 2), num++)
                                     {
                                         fillingPart[i, q] = num;
-                                        ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                        ExcelHelper.MergeCells(mysheet, q + 1, render, q + (num >= subjectCount - 1 ? 4 : 2), render, true);
                                     }
                                 }
                                 else if (i == 1)
@@ -1040,23 +1040,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             StringSplitOptions.RemoveEmptyEntries);
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + (num >= subjectCount - 1 ? 4 : 2), num++)
                                         {
                                             // "НЕТ ОТВЕТА" becomes "-", as in every other answer
                                             // row.
                                             fillingPart[i, q] = arrayAnswers[num - 1] != "НЕТ ОТВЕТА"
                                                 ? arrayAnswers[num - 1]
                                                 : "-";
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + (num >= subjectCount - 1 ? 4 : 2), render, true);
                                         }
                                     }
                                     else
                                     {
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + (num >= subjectCount - 1 ? 4 : 2), num++)
                                         {
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + (num >= subjectCount - 1 ? 4 : 2), render, true);
                                         }
                                     }
                                 }
@@ -1071,19 +1071,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             StringSplitOptions.RemoveEmptyEntries);
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + (num >= subjectCount - 1 ? 4 : 2), num++)
                                         {
                                             fillingPart[i, q] = arrayRightAnswers[num - 1];
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + (num >= subjectCount - 1 ? 4 : 2), render, true);
                                         }
                                     }
                                     else
                                     {
                                         for (int q = taskColumn - 1, num = 1;
                                             num < (subjectCount + 1) && q < 22;
-                                            q = q + 4, num++)
+                                            q = q + (num >= subjectCount - 1 ? 4 : 2), num++)
                                         {
-                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + 4, render, true);
+                                            ExcelHelper.MergeCells(mysheet, q + 1, render, q + (num >= subjectCount - 1 ? 4 : 2), render, true);
                                         }
                                     }
                                 }
