@@ -62,13 +62,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (exam != null &&
                 !string.IsNullOrEmpty(exam.InspectorFIO))
             {
-                // Split on single spaces, so a double space yields an empty part and a length
-                // other than three, which falls back to the full name.
-                string[] str_sg = exam.InspectorFIO.Split(' ');
+                // Split on spaces, dropping empty parts; a count other than three falls back to
+                // the full name.
+                string[] str_sg = exam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if (str_sg.Length == 3)
                 {
-                    // Three parts become surname plus initials, e.g. "A B C" gives "A B. C.". An
-                    // empty middle or last part would throw on [0].
+                    // Three parts become surname plus initials, e.g. "A B C" gives "A B. C.".
                     inspectorName = string.Format("{0} {1}. {2}.", str_sg[0], str_sg[1][0], str_sg[2][0]);
                 }
                 else
