@@ -220,7 +220,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     Model.Number = Client.GetMaxNumber(Model.ExamClient_Id.Value) + 1;
                 }
-                Model.Password = GeneratePassword(new Random(CreateRandomSeed()), true);
+                if (string.IsNullOrEmpty(Model.Password))
+                {
+                    Model.Password = GeneratePassword(new Random(CreateRandomSeed()), true);
+                }
                 using (var uow = new UnitOfWork(false))
                 {
                     var dao = new Exam_ExamClientDAO(uow);
