@@ -1039,14 +1039,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // date, licence, type 6 columns) from the examinee's first to last
                             // line. If only one line was added, t equals rowNumber and the merge
                             // covers a single row.
+                            if (rowNumber < t)
+                            {
+                                rowNumber++;
+                                ExcelHelper.AddRows(worksheet, rowNumber, 1, rowNumber, 13);
+                            }
                             ExcelHelper.MergeCells(worksheet, 1, t, 1, rowNumber, true);
                             ExcelHelper.MergeCells(worksheet, 3, t, 3, rowNumber, true);
                             ExcelHelper.MergeCells(worksheet, 4, t, 4, rowNumber, true);
                             ExcelHelper.MergeCells(worksheet, 11, t, 11, rowNumber, true);
                             ExcelHelper.MergeCells(worksheet, 12, t, 12, rowNumber, true);
-                            // Moves k to a fresh buffer row for the next examinee. This happens
-                            // even when this group added no sheet row, which leaves a gap between
-                            // the buffer and the sheet.
+                            // Moves k to a fresh buffer row for the next examinee. Every group has
+                            // added at least one sheet row by now, so the buffer and the sheet
+                            // stay in step.
                             k++;
                             // Turns the saved start row into a line count. For example, with a
                             // start of 16 and rowNumber 19 after three lines, the entry becomes 3.
