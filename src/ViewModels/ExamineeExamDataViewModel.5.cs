@@ -1872,14 +1872,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     rowValues[i, 1] = "Правильные ответы";
                                     if (!String.IsNullOrEmpty(ek16.RightAnswers)) {
                                         string[] ans = ek16.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
-                                        for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
+                                        for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
-                                            ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 4, headerRowNum, true);
+                                            ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 2, headerRowNum, true);
                                         }
                                     }
                                     else {
-                                        for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
-                                            ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 4, headerRowNum, true);
+                                        for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
+                                            ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 2, headerRowNum, true);
                                         }
                                     }
                                 }
