@@ -241,7 +241,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                       // "Ivanovich (jr)" becomes "PETROVIVANIVANOVICHJR". Change the stripped
                       // characters here and in both queries together. When FirstName is null,
                       // newName is null and the name comparisons in the queries match no row.
-                      string newName = examinee.FirstName == null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("''", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper();
+                      string newName = examinee.FirstName == null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper();
 
                        UnitOfWork uow = new UnitOfWork(false);
                         // Inspectorate_Id is passed as null, so ISNULL makes that filter compare
