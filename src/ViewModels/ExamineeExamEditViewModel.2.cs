@@ -34,7 +34,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // Warnings are turned on only when option 226 holds exactly "1". Any other value
             // leaves _showWarningMessages unchanged.
             var showWarningMessageRegionOption = regionOptionDAO.Get(226);
-            if (showWarningMessageRegionOption.ValueData == "1")
+            if (showWarningMessageRegionOption != null && showWarningMessageRegionOption.ValueData == "1")
                 _showWarningMessages = true;
 
             // properties[0] must be a Core.Data.Exam on both paths. On the edit path,
