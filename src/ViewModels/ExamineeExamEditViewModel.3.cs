@@ -79,9 +79,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 							// null branch below.
 							_examineeId = value.Id;
 							_examineeIdForInsert = value.Id;
-							// When LastExamSostString is null every Resale value keeps whatever it
-							// held for the previous examinee; the flags are not reset.
-							string examinee = value.LastExamSostString;
+							// When LastExamSostString is null it is treated as an empty summary,
+							// so every Resale value becomes "Первично" for this examinee.
+							string examinee = value.LastExamSostString ?? string.Empty;
 							if (examinee != null)
 							{
 								// Each category is "Повторно" when its exact "<code> - не сдан"
@@ -612,7 +612,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
 		/// <summary>
 		/// Each Resale property holds "Первично" or "Повторно" when set by the ExamineeView setter,
-		/// or null before any examinee with a summary is picked; any string is accepted.
+		/// or null before any examinee is picked; any string is accepted.
 		/// </summary>
 		public string ResalePDD
 		{
