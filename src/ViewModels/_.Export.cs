@@ -24,6 +24,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // The workbook handle from OpenWorkbook is passed by ref to GetXlc below, so GetXlc
             // may replace it. The same handle is handed to ReleaseExcel at the end.
             excel = ExcelHelper.OpenWorkbook();
+            try
+            {
             if (excel != null)
             {
                 Microsoft.Office.Interop.Excel.XlReferenceStyle st = ((Microsoft.Office.Interop.Excel.Application)excel).ReferenceStyle;
@@ -69,7 +71,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // Sorting happens before grouping, so the groups come out ordered by the first
                 // examinee record's FirstName, then Name. LINQ GroupBy keeps the order in which
                 // keys first appear.
-                var listExaminees = listExamineeExams.OrderBy(c => c.Examinee.FirstName).ThenBy(c => c.Examinee.Name)
+                var listExaminees = listExamineeExams.OrderBy(c => c.Examinee != null ? c.Examinee.FirstName : null).ThenBy(c => c.Examinee != null ? c.Examinee.Name : null)
                     .GroupBy(x => new { Examinee_Id = x.Examinee_Id, InstitutionExaminee_Id = x.InstitutionExaminee_Id }).ToList();
 
                 // One array row is reserved per exam record, not per examinee. Each record in a
@@ -1586,9 +1588,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
             }
 
-            // Releases the workbook and the template handle. It runs only when nothing above has
-            // thrown.
-            ExcelHelper.ReleaseExcel(excel, xlc, null, null);
+            }
+            finally
+            {
+                // Releases the workbook and the template handle. It runs whether or not anything
+                // above has thrown.
+                ExcelHelper.ReleaseExcel(excel, xlc, null, null);
+            }
         }
     }
 }

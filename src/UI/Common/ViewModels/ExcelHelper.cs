@@ -257,16 +257,19 @@ namespace IS.DaldeNia.UI.Common.ViewModels
         }
 
         /// <summary>
-        /// Saves the workbook into the output folder, as <paramref name="fileName"/> or else under the
-        /// template's name and the time, with <paramref name="title"/>, and closes Excel.
+        /// Saves the workbook, when there is one, into the output folder, as <paramref name="fileName"/>
+        /// or else under the template's name and the time, with <paramref name="title"/>, and closes Excel.
         /// </summary>
         public static void ReleaseExcel(object app, object book, string fileName = null, string title = null)
         {
             var workbook = (Workbook)book;
-            workbook.Title = title;
-            workbook.SaveAs(fileName != null
-                ? Path.ChangeExtension(Path.Combine(ClientOptionManager.OutputFolder, fileName), ".html")
-                : PrintHelper.NewOutputPath(workbook.Name, ".html"));
+            if (workbook != null)
+            {
+                workbook.Title = title;
+                workbook.SaveAs(fileName != null
+                    ? Path.ChangeExtension(Path.Combine(ClientOptionManager.OutputFolder, fileName), ".html")
+                    : PrintHelper.NewOutputPath(workbook.Name, ".html"));
+            }
             ((Application)app).Quit();
         }
 
