@@ -75,6 +75,7 @@ namespace IS.DaldeNia.UI.Exam
                     List<ExamIds> exam = new List<ExamIds>();
                     List<ExamIds> examinee = new List<ExamIds>();
 
+                    countErrors = 0;
                     foreach (DataTable table in ds.Tables)
                     {
 
@@ -118,8 +119,7 @@ namespace IS.DaldeNia.UI.Exam
                             return;
                         }
 
-                        Int32 num = 0; //Количество не записанных записей в таблица
-                        countErrors = num;
+                        Int32 num = countErrors; //Количество ошибок до этой таблицы
                         try
                         {
                             RequireIdentifier(table.TableName);
@@ -245,12 +245,12 @@ namespace IS.DaldeNia.UI.Exam
                                         command.ExecuteNonQuery();
                                     else if (table.TableName == "ExamineeExamSet")
                                     {
-                                        command = new SqlCommand(String.Format(Consts.GetMergeExamInsertCommand(_connection, table.TableName), table.TableName, insertValues, "o.StartDate = n.StartDate,o.Questions=n.Questions,o.Answers=n.Answers,o.Resale=n.Resale,o.EndDate=n.EndDate,o.Passed=n.Passed,o.ExamineePassword=n.ExamineePassword,o.CurrentNumber=n.CurrentNumber,o.IsNotEnded=n.IsNotEnded,o.TypeExam_Id=n.TypeExam_Id,o.Category=n.Category,o.IsActive=n.IsActive,o.HandMadePassed=n.HandMadePassed,o.RightAnswers=n.RightAnswers,o.TextQuestions=n.TextQuestions,o.TextAnswers=n.TextAnswers ", insertKeys, sourceKeys, table.TableName), _connection);
+                                        var rowCommand = new SqlCommand(String.Format(Consts.GetMergeExamInsertCommand(_connection, table.TableName), table.TableName, insertValues, "o.StartDate = n.StartDate,o.Questions=n.Questions,o.Answers=n.Answers,o.Resale=n.Resale,o.EndDate=n.EndDate,o.Passed=n.Passed,o.ExamineePassword=n.ExamineePassword,o.CurrentNumber=n.CurrentNumber,o.IsNotEnded=n.IsNotEnded,o.TypeExam_Id=n.TypeExam_Id,o.Category=n.Category,o.IsActive=n.IsActive,o.HandMadePassed=n.HandMadePassed,o.RightAnswers=n.RightAnswers,o.TextQuestions=n.TextQuestions,o.TextAnswers=n.TextAnswers ", insertKeys, sourceKeys, table.TableName), _connection);
                                         foreach (DataColumn column in table.Columns)
                                         {
-                                            command.Parameters.AddWithValue(column.ColumnName, row[column]);
+                                            rowCommand.Parameters.AddWithValue(column.ColumnName, row[column]);
                                         }                                        
-                                        command.ExecuteNonQuery();
+                                        rowCommand.ExecuteNonQuery();
                                     }
                                     if (table.TableName == "ExamSet" && Inspection_Id != null && Id != null)
                                     {
@@ -274,17 +274,18 @@ namespace IS.DaldeNia.UI.Exam
                                 }
                             }
                             
-                            if (countErrors == 0)
+                            if (countErrors == num)
                             {
                                 WriteLog(string.Format("Данные для таблицы {0} успешно загружены. Количество загруженных записей: {1}", table.TableName, table.Rows.Count), _synchronizationFileForm.logTB2);
                             }
                             else
                             {
-                                WriteLog(string.Format("Данные для таблицы {0} загружены c ошибками. Количество загруженных записей: {1} Ошибок: {2}", table.TableName, table.Rows.Count - countErrors, countErrors), _synchronizationFileForm.logTB2);
+                                WriteLog(string.Format("Данные для таблицы {0} загружены c ошибками. Количество загруженных записей: {1} Ошибок: {2}", table.TableName, table.Rows.Count - (countErrors - num), countErrors - num), _synchronizationFileForm.logTB2);
                             }
                         }
                         catch (Exception ex)
                         {
+                            countErrors++;
                             WriteLog(string.Format("Ошибка сохранения записей из таблицы {0}. {1}",table.TableName, ExceptionHelper.GetFullMessage(ex)), _synchronizationFileForm.logTB2);
                         }
                     }
@@ -298,7 +299,7 @@ namespace IS.DaldeNia.UI.Exam
                 fsm = null;
                 fs.Close();
                 _synchronizationFileForm.progressBarInPackage.Position = 100;
-                var s1 = "Обмен данными был завершен корректно. ";
+                var s1 = countErrors == 0 ? "Обмен данными был завершен корректно. " : "Обмен данными завершен с ошибками. ";
                 WriteLog(s1, _synchronizationFileForm.logTB2);
                 WriteLog("\r\n", _synchronizationFileForm.logTB2);
 
