@@ -676,9 +676,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 string inspectorFIO1 = "";
                 if (!string.IsNullOrEmpty(inspectorFIO))
                 {
-                    // The name is split on single spaces. Only exactly three parts are shortened
-                    // to "Surname N. P."; any other count is printed as stored.
-                    string[] fio = inspectorFIO.Split(new char[] { ' ' });
+                    // The name is split on spaces, dropping empty parts. Only exactly three parts
+                    // are shortened to "Surname N. P."; any other count is printed as stored.
+                    string[] fio = inspectorFIO.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (fio.Length == 3)
                     {
                         inspectorFIO1 = string.Format("{0} {1}. {2}.", fio[0], fio[1][0], fio[2][0]);

@@ -2853,13 +2853,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         var inspectorFio = "";
                         if (!string.IsNullOrEmpty(exam.InspectorFIO))
                         {
-                            // This splits on single spaces only, so two spaces in a row yield an
-                            // empty part and change the part count.
-                            string[] splits = exam.InspectorFIO.Split(' ');
+                            // This splits on spaces, dropping the empty parts of doubled spaces.
+                            string[] splits = exam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                             // Exactly three parts are shortened to the first part in full plus the
-                            // first letters of the second and third, each followed by a dot. The
-                            // second and third parts must be non-empty, because their first
-                            // character is read directly.
+                            // first letters of the second and third, each followed by a dot.
                             if (splits.Length == 3)
                             {
                                 inspectorFio = $"{splits[0]} {splits[1][0]}. {splits[2][0]}.";

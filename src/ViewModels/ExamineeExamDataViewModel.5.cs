@@ -1989,9 +1989,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                         // is written.
                         string inspFIO = "";
                         if (!String.IsNullOrEmpty(CurrentExam.InspectorFIO)) {
-                            // Split(' ') keeps empty pieces, so doubled or leading spaces change
-                            // the number of parts.
-                            var splFIO = CurrentExam.InspectorFIO.Split(' ');
+                            // Empty pieces of doubled or leading spaces are dropped.
+                            var splFIO = CurrentExam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                             // Only a name of exactly three parts is shortened. Any other count is
                             // printed as stored.
                             if (splFIO.Length == 3) {

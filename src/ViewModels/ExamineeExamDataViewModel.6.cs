@@ -77,7 +77,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                 if (CurrentExam != null && !string.IsNullOrEmpty(CurrentExam.InspectorFIO))
                 {
-                    string[] fioarr = CurrentExam.InspectorFIO.Split(' ');
+                    string[] fioarr = CurrentExam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     // Only a three-part name is shortened, e.g. "Sidorov Anton Borisovich" gives
                     // "Sidorov A. B.". Any other number of parts is printed as stored.
                     if (fioarr.Length == 3)
