@@ -66,14 +66,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
           var cert =
             dao.ExecuteQuery<FoundPersonCert>(
               "Select id, Categories, NameNew, BirthDate from (\r\n                            Select id, Categories,UPPER(\r\n                            REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Fullname,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'\"',''),'''','')) as NameNew,\r\n                            BirthDate\r\n                            from vwRegisterCertificate where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p\r\n                            where p.NameNew={0}",
-                examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("''", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
+                examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
                 null).ToList().Where(x =>
                 {
                   // The name is compared again in memory and the birth date is added to it. Only a
                   // certificate whose normalized name and birth date both equal the examinee's
                   // counts toward cats.
                   if (x.NameNew ==
-                      (examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("''", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper()))
+                      (examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper()))
                   {
                     return (x.BirthDate == examinee.BirthDate);
                     
@@ -94,7 +94,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
           }
           var res = dao.ExecuteQuery<FoundPerson>(
           "Select Id, NameNew, BirthDate from (\r\n                            Select\r\n                            id,UPPER(\r\n                            REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Name,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'\"',''),'''','')) as NameNew,\r\n                            BirthDate\r\n                            from vwPersonCommon where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p\r\n                            where p.NameNew={0}",
-          examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("''", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
+          examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
           null);
           var pDao = GetDAO<PersonViewDAO>();
           // Only the first person matching both the normalized name and the birth date is used. If
@@ -103,7 +103,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
           var personId = res.ToList().Where(x =>
           {
             if (x.NameNew ==
-                (examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("''", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper()))
+                (examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper()))
             {
               return (x.BirthDate == examinee.BirthDate);
               
