@@ -39,7 +39,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             _view = view;
 
-            if (GetDAO<RegionOptionDAO>().Get(226).ValueData == "1")
+            var showWarningMessageRegionOption = GetDAO<RegionOptionDAO>().Get(226);
+            if (showWarningMessageRegionOption != null && showWarningMessageRegionOption.ValueData == "1")
             {
                 _showWarningMessages = true;
             }
