@@ -230,13 +230,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     var dao = new Exam_ExamClientDAO(uow);
                     var region = dao.GetById(Model.ExamClient_Id.Value).Name;
                     int n;
-                    if (!int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                    if (region.Length == 0 || !int.TryParse(region.Substring(region.Length - 1, 1), out n))
                     {
                         Model.Login = Model.Number + "-" + region;
                     } else
                     {
                         string digit = "";
-                        while(int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                        while(region.Length > 0 && int.TryParse(region.Substring(region.Length - 1, 1), out n))
                         {
                             digit = region.Substring(region.Length - 1, 1) + digit;
                             region = region.Substring(0, region.Length - 1);
