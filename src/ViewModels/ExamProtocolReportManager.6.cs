@@ -64,7 +64,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // One group per pair of Examinee_Id and InstitutionExaminee_Id, ordered by FirstName
             // then Name, so the same person with different InstitutionExaminee_Id values gets
             // separate groups and separate numbers.
-            var examsGroupedByExaminee = examsResults.OrderBy(c => c.Examinee.FirstName).ThenBy(c => c.Examinee.Name).GroupBy(x => new { x.Examinee_Id, x.InstitutionExaminee_Id }).ToList();
+            var examsGroupedByExaminee = examsResults.OrderBy(c => c.Examinee != null ? c.Examinee.FirstName : null).ThenBy(c => c.Examinee != null ? c.Examinee.Name : null).GroupBy(x => new { x.Examinee_Id, x.InstitutionExaminee_Id }).ToList();
 
             // Количество строчек таблице
             int rowsNumber = examsGroupedByExaminee.Sum(

@@ -73,7 +73,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // appear, so groups come out ordered by FirstName, then Name, of their
                     // earliest record. Grouping on both ids keeps an examinee known by Examinee_Id
                     // apart from one known only by InstitutionExaminee_Id.
-                    var groupedExaminees = examineesExam.OrderBy(c => c.Examinee.FirstName).ThenBy(c => c.Examinee.Name).GroupBy(x => new
+                    var groupedExaminees = examineesExam.OrderBy(c => c.Examinee != null ? c.Examinee.FirstName : null).ThenBy(c => c.Examinee != null ? c.Examinee.Name : null).GroupBy(x => new
                     {
                         x.Examinee_Id,
                         x.InstitutionExaminee_Id
