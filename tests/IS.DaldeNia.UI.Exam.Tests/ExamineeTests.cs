@@ -172,6 +172,10 @@ namespace IS.DaldeNia.UI.Exam.Tests
             edit.SaveCommand.Execute(null);
             Assert.Equal(1, edit.Model.Number);
             Assert.Equal("1-tula", edit.Model.Login);
+            // a later save keeps the examinee's password
+            var password = edit.Model.Password;
+            edit.SaveCommand.Execute(null);
+            Assert.Equal(password, edit.Model.Password);
 
             edit.Model.ExamClient_Id = null;
             edit.SaveCommand.Execute(null);

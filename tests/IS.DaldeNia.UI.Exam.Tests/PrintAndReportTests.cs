@@ -50,6 +50,25 @@ namespace IS.DaldeNia.UI.Exam.Tests
         }
 
         [Fact]
+        public void TheProtocolOfAnInstitutionPrintsItsExamineesKnownOnlyByTheInstitution()
+        {
+            _database.Execute("insert into ExamSet (Id, ProtocolNumber, ProtocolDate, ExamDate, Inspectorate_Id, Inspector_Id, Institution_Id, Institution_Guid) values (50, '12', '2024-03-01', '2024-03-01', 2, 2, 5, 'a0a0a0a0-0000-0000-0000-000000000005');" +
+                "insert into ExamineeSet (FirstName, Name, LastName, Inspectorate_Id, Institution_Id, Institution_Guid) values ('Орлов', 'Иван', 'Петрович', 2, 7, 'a0a0a0a0-0000-0000-0000-000000000005');" +
+                "insert into ExamineeExamSet (TypeExam_Id, Category, ExamineePassword, Passed, InstitutionExam_Id, InstitutionExaminee_Id, Institution_Guid) values (2, 'B', 'pw50', true, 5, 7, 'a0a0a0a0-0000-0000-0000-000000000005')");
+            Core.Data.Exam exam;
+            using (var unitOfWork = new UnitOfWork())
+            {
+                exam = (Core.Data.Exam)unitOfWork.Find(typeof(Core.Data.Exam), 50);
+            }
+            var viewModel = new ExamineeExamDataViewModel(new ExamineeExamTestView(), exam, DataFormExecuteType.FullEditData, null);
+            var command = viewModel.Bars.SelectMany(b => b.Commands).OfType<MyGroupCommand>().SelectMany(g => g.Commands).Single(c => c.Caption == "Печать протокола экзамена");
+
+            var html = Printed("ExamProtocol", command.Execute);
+
+            Assert.Equal("Орлов Иван Петрович", Cell(html, 17, 2));
+        }
+
+        [Fact]
         public void TheStatementsAndExamsReportCountsTheOperationsOfThePeriodOnly()
         {
             _database.Execute("insert into OperationSet (OperationType_Id, Person_Id, OperationDate, Inspector_Id, Inspectorate_Id, EndDate) values " +

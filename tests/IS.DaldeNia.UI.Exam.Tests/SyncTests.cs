@@ -145,12 +145,40 @@ namespace IS.DaldeNia.UI.Exam.Tests
             }
         }
 
+        [Fact]
+        public void FileImportWithARowThatFailsEndsWithErrors()
+        {
+            var source = UnitOfWorkBase.ConnectionString;
+            var folder = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var exported = new SyncFileManager(folder, new SyncLog(), 2, 2).UploadTable(CreateProtocol("2024000013"));
+                // an education document type this database lacks fails the examinee's row; the exams after it load
+                var file = AsInstitutionFile(exported, Guid.NewGuid(), table =>
+                {
+                    if (table.TableName == "ExamineeSet") table.Rows[0]["EducationDocumentType_Id"] = 999L;
+                });
+                using (new TestDatabase())
+                using (var form = new SynchronizationFileForm(false, null))
+                {
+                    form.Run(file);
+                    Assert.Contains("Обмен данными завершен с ошибками.", form.logTB2.Text);
+                }
+            }
+            finally
+            {
+                UnitOfWorkBase.ConnectionString = source;
+                Directory.Delete(folder, true);
+            }
+        }
+
         /// <summary>
         /// The file an educational institution's program sends back for an exported protocol: the same
-        /// rows, without this database's Institution columns, and with the institution's Guid in
-        /// DbVersionSet after the exchange version.
+        /// rows, without this database's Institution columns, changed by <paramref name="change"/>, and with
+        /// the institution's Guid in DbVersionSet after the exchange version.
         /// </summary>
-        private static string AsInstitutionFile(string exported, Guid institution)
+        private static string AsInstitutionFile(string exported, Guid institution, Action<DataTable> change = null)
         {
             var received = new DataSet();
             using (var stream = new MemoryStream(File.ReadAllBytes(exported)))
@@ -166,6 +194,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 {
                     table.Columns.Remove(column);
                 }
+                change?.Invoke(table);
                 sent.Tables.Add(table);
                 if (table.TableName == "vwExamSyncVersion")
                 {
