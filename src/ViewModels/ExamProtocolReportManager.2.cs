@@ -88,9 +88,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     else if (category == "ПДД")
                     {
                         // With templatesType "2" the method returns before any template is chosen.
-                        // The workbook opened above is still left as it is.
+                        // The workbook opened above is released first.
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref wordBook, null, true);
@@ -99,6 +100,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref wordBook, null, true);
@@ -107,6 +109,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref wordBook, null, true);
@@ -115,6 +118,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (templatesType == "2")
                         {
+                            WordHelper.ReleaseWord(wordBook, wordApp);
                             return;
                         }
                         wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref wordBook, null, true);
@@ -182,6 +186,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // wordApp is null.
                 if (templatesType == "2" && wordApp == null)
                 {
+                    WordHelper.ReleaseWord(wordBook, wordApp);
                     return;
                 }
 
@@ -671,9 +676,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 string inspectorFIO1 = "";
                 if (!string.IsNullOrEmpty(inspectorFIO))
                 {
-                    // The name is split on single spaces. Only exactly three parts are shortened
-                    // to "Surname N. P."; any other count is printed as stored.
-                    string[] fio = inspectorFIO.Split(new char[] { ' ' });
+                    // The name is split on spaces, dropping empty parts. Only exactly three parts
+                    // are shortened to "Surname N. P."; any other count is printed as stored.
+                    string[] fio = inspectorFIO.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     if (fio.Length == 3)
                     {
                         inspectorFIO1 = string.Format("{0} {1}. {2}.", fio[0], fio[1][0], fio[2][0]);

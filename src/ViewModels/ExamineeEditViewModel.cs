@@ -39,7 +39,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             _view = view;
 
-            if (GetDAO<RegionOptionDAO>().Get(226).ValueData == "1")
+            var showWarningMessageRegionOption = GetDAO<RegionOptionDAO>().Get(226);
+            if (showWarningMessageRegionOption != null && showWarningMessageRegionOption.ValueData == "1")
             {
                 _showWarningMessages = true;
             }
@@ -220,19 +221,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     Model.Number = Client.GetMaxNumber(Model.ExamClient_Id.Value) + 1;
                 }
-                Model.Password = GeneratePassword(new Random(CreateRandomSeed()), true);
+                if (string.IsNullOrEmpty(Model.Password))
+                {
+                    Model.Password = GeneratePassword(new Random(CreateRandomSeed()), true);
+                }
                 using (var uow = new UnitOfWork(false))
                 {
                     var dao = new Exam_ExamClientDAO(uow);
                     var region = dao.GetById(Model.ExamClient_Id.Value).Name;
                     int n;
-                    if (!int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                    if (region.Length == 0 || !int.TryParse(region.Substring(region.Length - 1, 1), out n))
                     {
                         Model.Login = Model.Number + "-" + region;
                     } else
                     {
                         string digit = "";
-                        while(int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                        while(region.Length > 0 && int.TryParse(region.Substring(region.Length - 1, 1), out n))
                         {
                             digit = region.Substring(region.Length - 1, 1) + digit;
                             region = region.Substring(0, region.Length - 1);
@@ -302,7 +306,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
         }
 
-        private static int CreateRandomSeed()
+        internal static int CreateRandomSeed()
         {
             var bytes = new byte[4];
             using (var rng = new RNGCryptoServiceProvider())
