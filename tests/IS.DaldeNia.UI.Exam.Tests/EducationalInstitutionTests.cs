@@ -8,7 +8,7 @@ using Xunit;
 namespace IS.DaldeNia.UI.Exam.Tests
 {
     /// <summary>
-    /// I3 educational institutions and I4 institution types, through their view models.
+    /// Educational institutions and institution types, through their view models.
     /// </summary>
     public class EducationalInstitutionTests : IClassFixture<TestDatabase>
     {

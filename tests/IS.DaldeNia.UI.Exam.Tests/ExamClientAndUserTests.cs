@@ -14,7 +14,7 @@ using Xunit;
 namespace IS.DaldeNia.UI.Exam.Tests
 {
     /// <summary>
-    /// I1 exam clients and I2 exam users, through their view models.
+    /// Exam clients and exam users, through their view models.
     /// </summary>
     public class ExamClientAndUserTests : IClassFixture<TestDatabase>
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace IS.DaldeNia.UI.Exam.Tests
 {
     /// <summary>
-    /// A1: the protocols list opens and lists the seeded protocol.
+    /// The protocols list opens and lists the seeded protocol.
     /// </summary>
     public class ExamDataTests : IClassFixture<TestDatabase>
     {

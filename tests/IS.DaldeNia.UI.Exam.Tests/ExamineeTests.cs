@@ -18,7 +18,7 @@ using Xunit;
 namespace IS.DaldeNia.UI.Exam.Tests
 {
     /// <summary>
-    /// G1/G2 the examinee list and C3 the results history, through the list's view model.
+    /// The examinee list and the results history, through the list's view model.
     /// </summary>
     public class ExamineeListTests : IClassFixture<TestDatabase>
     {
@@ -109,7 +109,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
     }
 
     /// <summary>
-    /// H1 the examinee card, H2 filling it from a person card and H3 its education documents, through
+    /// The examinee card, filling it from a person card and its education documents, through
     /// the card's view models.
     /// </summary>
     public class ExamineeEditTests : IClassFixture<TestDatabase>

@@ -15,8 +15,8 @@ using Xunit;
 namespace IS.DaldeNia.UI.Exam.Tests
 {
     /// <summary>
-    /// C7 and J5: the consolidated card of the seed's ПДД row and the report of statements and exams
-    /// of a period, read from the files they write.
+    /// The consolidated card of the seed's ПДД row, an institution's protocol and the report of
+    /// statements and exams of a period, read from the files they write.
     /// </summary>
     public class PrintAndReportTests : IClassFixture<TestDatabase>
     {
