@@ -53,19 +53,19 @@ namespace IS.DaldeNia.UI.Exam
                 WriteLog(string.Format("Начало загрузки данных из файла {0}. ", fileName), _synchronizationFileForm.logTB2);
                 var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 _synchronizationFileForm.progressBarInPackage.Position = 0;
-                var fssz = Convert.ToInt32(fs.Length);
-                var fsm = new MemoryStream();
-                var buf = new byte[fssz];
-                fs.Read(buf, 0, fssz);
-                fsm.Write(buf, 0, buf.Length);
+                var fileLength = Convert.ToInt32(fs.Length);
+                var fileContent = new MemoryStream();
+                var buffer = new byte[fileLength];
+                fs.Read(buffer, 0, fileLength);
+                fileContent.Write(buffer, 0, buffer.Length);
 
-                Guid? institutionId = null;
+                Guid? institutionGuid = null;
                 int? version = null;
 
-                if (fsm.Length > 0)
+                if (fileContent.Length > 0)
                 {
-                    fsm.Position = 0;
-                    MemoryStream ms = ZipMethods.Extract(fsm);
+                    fileContent.Position = 0;
+                    MemoryStream ms = ZipMethods.Extract(fileContent);
                     var xmlStr = Encoding.UTF8.GetString(ms.ToArray());
                     var ds = new DataSet();
                     ds.ReadXml(new XmlTextReader(new StringReader(xmlStr)), XmlReadMode.ReadSchema);
@@ -91,11 +91,11 @@ namespace IS.DaldeNia.UI.Exam
                         if (table.TableName.Contains("DbVersionSet"))
                         {
                             Guid? instIdTmp = table.Rows[0].ItemArray[0] as Guid?;
-                            institutionId = instIdTmp.Value;
+                            institutionGuid = instIdTmp.Value;
                             continue;
                         }
 
-                        if (!institutionId.HasValue)
+                        if (!institutionGuid.HasValue)
                         {
                             WriteLog("Не заполнен Guid учебного заведения",_synchronizationFileForm.logTB2);
                             return;
@@ -190,7 +190,7 @@ namespace IS.DaldeNia.UI.Exam
                                 sourceKeys.Append(String.Format("n.{0},", "Inspector_Id"));
                             }
 
-                            insertValues.Append(String.Format("'{0}' AS {1},", institutionId, "Institution_Guid"));
+                            insertValues.Append(String.Format("'{0}' AS {1},", institutionGuid, "Institution_Guid"));
                             insertValues.Append("@Id AS Institution_Id,");
 
                             if (!table.TableName.Contains("ExamineeExamSet") && !table.TableName.Contains("ExamineeEducationDocumentSet"))
@@ -291,12 +291,12 @@ namespace IS.DaldeNia.UI.Exam
                     }
                     foreach (ExamIds examIds in exam)
                     {
-                        var command1 = new SqlCommand(string.Format("Update ExamineeExamSet Set Exam_Id=" + examIds.Inspection_Id + " WHERE InstitutionExam_Id=" + examIds.Id + " AND Institution_Guid='" + institutionId +"'"),_connection);
+                        var command1 = new SqlCommand(string.Format("Update ExamineeExamSet Set Exam_Id=" + examIds.Inspection_Id + " WHERE InstitutionExam_Id=" + examIds.Id + " AND Institution_Guid='" + institutionGuid +"'"),_connection);
                         command1.ExecuteNonQuery();
                     }
                 }
-                fsm.Dispose();
-                fsm = null;
+                fileContent.Dispose();
+                fileContent = null;
                 fs.Close();
                 _synchronizationFileForm.progressBarInPackage.Position = 100;
                 var s1 = countErrors == 0 ? "Обмен данными был завершен корректно. " : "Обмен данными завершен с ошибками. ";
@@ -342,15 +342,15 @@ namespace IS.DaldeNia.UI.Exam
 
                 try
                 {
-                    Int64? Inspection_Id = null;
-                    Guid? Inspection_Guid = null;
+                    Int64? examInstitution_Id = null;
+                    Guid? examInstitution_Guid = null;
                     using (var unitOfWork = new UnitOfWork(false))
                     {
-                        Inspection_Id = unitOfWork.ExecuteQuery<Int64?>("Select Institution_Id from ExamSet Where Id=" + current_Id.ToString()).FirstOrDefault();
-                        Inspection_Guid = unitOfWork.ExecuteQuery<Guid?>("Select Institution_Guid from ExamSet Where Id=" + current_Id.ToString()).FirstOrDefault();
+                        examInstitution_Id = unitOfWork.ExecuteQuery<Int64?>("Select Institution_Id from ExamSet Where Id=" + current_Id.ToString()).FirstOrDefault();
+                        examInstitution_Guid = unitOfWork.ExecuteQuery<Guid?>("Select Institution_Guid from ExamSet Where Id=" + current_Id.ToString()).FirstOrDefault();
                     }
-                    SqlCommand COMMEXAM = new SqlCommand(String.Format("SELECT Id, ProtocolDate, CASE WHEN Institution_Id IS NULL THEN  CAST((CAST(ProtocolNumber as bigint) % 100000) as varchar) ELSE ProtocolNumber END as ProtocolNumber, InspectorateName, InspectorFIO, InspectorPost, IsActive, ExamDate, ExamPlace, InstitutionName, Institution_Id, Institution_Guid FROM ExamSet Where Id={0}", current_Id.ToString()), _connection);
-                    SqlDataReader examReader = COMMEXAM.ExecuteReader();
+                    SqlCommand examCommand = new SqlCommand(String.Format("SELECT Id, ProtocolDate, CASE WHEN Institution_Id IS NULL THEN  CAST((CAST(ProtocolNumber as bigint) % 100000) as varchar) ELSE ProtocolNumber END as ProtocolNumber, InspectorateName, InspectorFIO, InspectorPost, IsActive, ExamDate, ExamPlace, InstitutionName, Institution_Id, Institution_Guid FROM ExamSet Where Id={0}", current_Id.ToString()), _connection);
+                    SqlDataReader examReader = examCommand.ExecuteReader();
                     examTable.Load(examReader);
                     foreach (DataColumn column in examTable.Columns)
                     {
@@ -362,17 +362,17 @@ namespace IS.DaldeNia.UI.Exam
                     examTable.TableName = "ExamSet";
                     examReader.Close();
 
-                    SqlCommand COMMEXAMINEEEXAM = null; ;
-                    if (!Inspection_Id.HasValue)
+                    SqlCommand examineeExamCommand = null; ;
+                    if (!examInstitution_Id.HasValue)
                     {
-                        COMMEXAMINEEEXAM = new SqlCommand(String.Format("SELECT Id,StartDate,Questions,Answers,Resale,EndDate,Passed,ExamineePassword,CurrentNumber,IsNotEnded,Examinee_Id,Exam_Id,TypeExam_Id,Category,IsActive,Allowed,AllowedNote,HandMadePassed,RightAnswers,TextQuestions,TextAnswers,TicketNumber, Institution_Id, Institution_Guid FROM ExamineeExamSet Where Exam_Id={0}", current_Id.ToString()), _connection);
+                        examineeExamCommand = new SqlCommand(String.Format("SELECT Id,StartDate,Questions,Answers,Resale,EndDate,Passed,ExamineePassword,CurrentNumber,IsNotEnded,Examinee_Id,Exam_Id,TypeExam_Id,Category,IsActive,Allowed,AllowedNote,HandMadePassed,RightAnswers,TextQuestions,TextAnswers,TicketNumber, Institution_Id, Institution_Guid FROM ExamineeExamSet Where Exam_Id={0}", current_Id.ToString()), _connection);
                     }
                     else
                     {
-                        COMMEXAMINEEEXAM = new SqlCommand(String.Format("SELECT Id,StartDate,Questions,Answers,Resale,EndDate,Passed,ExamineePassword,CurrentNumber,IsNotEnded,Examinee_Id,Exam_Id,TypeExam_Id,Category,IsActive,Allowed,AllowedNote,HandMadePassed,RightAnswers,TextQuestions,TextAnswers,TicketNumber, Institution_Id, Institution_Guid FROM ExamineeExamSet Where (InstitutionExam_Id={0} AND Institution_Guid='{1}') OR Exam_Id={2}", Inspection_Id.ToString(), Inspection_Guid.ToString(), current_Id.ToString()), _connection);
+                        examineeExamCommand = new SqlCommand(String.Format("SELECT Id,StartDate,Questions,Answers,Resale,EndDate,Passed,ExamineePassword,CurrentNumber,IsNotEnded,Examinee_Id,Exam_Id,TypeExam_Id,Category,IsActive,Allowed,AllowedNote,HandMadePassed,RightAnswers,TextQuestions,TextAnswers,TicketNumber, Institution_Id, Institution_Guid FROM ExamineeExamSet Where (InstitutionExam_Id={0} AND Institution_Guid='{1}') OR Exam_Id={2}", examInstitution_Id.ToString(), examInstitution_Guid.ToString(), current_Id.ToString()), _connection);
                     }
                     
-                    SqlDataReader examineeExamReader = COMMEXAMINEEEXAM.ExecuteReader();
+                    SqlDataReader examineeExamReader = examineeExamCommand.ExecuteReader();
                     examineeExamTable.Load(examineeExamReader);
                     foreach (DataColumn column in examineeExamTable.Columns)
                     {
@@ -385,16 +385,16 @@ namespace IS.DaldeNia.UI.Exam
                     examineeExamReader.Close();
 
 
-                    SqlCommand COMMEEXAMINEE = null;
-                    if (!Inspection_Id.HasValue)
+                    SqlCommand examineeCommand = null;
+                    if (!examInstitution_Id.HasValue)
                     {
-                        COMMEEXAMINEE = new SqlCommand(String.Format("SELECT es.Id,es.FirstName,es.Name,es.LastName,es.BirthDate,es.Institution,es.EducationDate,es.EducationDocumentSerie,es.EducationDocumentNumber,es.DriverLicenseSerie,es.DriverLicenseNumber,es.IsActive,es.EducationDocumentType_Id,es.EducationDocumentTypeName,es.Number,es.IdentityDocumentType_Id,es.IdentityDocumentNumber,es.IdentityDocumentIssued,es.IdentityDocumentIssueDate,es.DriverLicenseIssued,es.DriverLicenseIssueDate,es.RegistrationAddress,es.BirthPlace,es.PhoneNumber,es.Email,es.MedicalCertificateNumber,es.MedicalCertificateIssued,es.MedicalCertificateIssueDate,es.Profession,es.MedicalAttest,es.EducationDocumentQualification,es.EducationDocumentCategories,es.CertificateSerie,es.CertificateNumber,es.CertificateIssued,es.CertificateIssueDate,es.CertificateCategory, es.Institution_Id, es.Institution_Guid FROM ExamineeSet es JOIN ExamineeExamset ees on ees.Examinee_Id=es.Id Where ees.Exam_Id={0}", current_Id.ToString()), _connection);
+                        examineeCommand = new SqlCommand(String.Format("SELECT es.Id,es.FirstName,es.Name,es.LastName,es.BirthDate,es.Institution,es.EducationDate,es.EducationDocumentSerie,es.EducationDocumentNumber,es.DriverLicenseSerie,es.DriverLicenseNumber,es.IsActive,es.EducationDocumentType_Id,es.EducationDocumentTypeName,es.Number,es.IdentityDocumentType_Id,es.IdentityDocumentNumber,es.IdentityDocumentIssued,es.IdentityDocumentIssueDate,es.DriverLicenseIssued,es.DriverLicenseIssueDate,es.RegistrationAddress,es.BirthPlace,es.PhoneNumber,es.Email,es.MedicalCertificateNumber,es.MedicalCertificateIssued,es.MedicalCertificateIssueDate,es.Profession,es.MedicalAttest,es.EducationDocumentQualification,es.EducationDocumentCategories,es.CertificateSerie,es.CertificateNumber,es.CertificateIssued,es.CertificateIssueDate,es.CertificateCategory, es.Institution_Id, es.Institution_Guid FROM ExamineeSet es JOIN ExamineeExamset ees on ees.Examinee_Id=es.Id Where ees.Exam_Id={0}", current_Id.ToString()), _connection);
                     }
                     else
                     {
-                        COMMEEXAMINEE = new SqlCommand(String.Format("SELECT es.Id,es.FirstName,es.Name,es.LastName,es.BirthDate,es.Institution,es.EducationDate,es.EducationDocumentSerie,es.EducationDocumentNumber,es.DriverLicenseSerie,es.DriverLicenseNumber,es.IsActive,es.EducationDocumentType_Id,es.EducationDocumentTypeName,es.Number,es.IdentityDocumentType_Id,es.IdentityDocumentNumber,es.IdentityDocumentIssued,es.IdentityDocumentIssueDate,es.DriverLicenseIssued,es.DriverLicenseIssueDate,es.RegistrationAddress,es.BirthPlace,es.PhoneNumber,es.Email,es.MedicalCertificateNumber,es.MedicalCertificateIssued,es.MedicalCertificateIssueDate,es.Profession,es.MedicalAttest,es.EducationDocumentQualification,es.EducationDocumentCategories,es.CertificateSerie,es.CertificateNumber,es.CertificateIssued,es.CertificateIssueDate,es.CertificateCategory, es.Institution_Id, es.Institution_Guid FROM ExamineeSet es JOIN ExamineeExamset ees on (ees.InstitutionExaminee_Id=es.Institution_Id OR ees.Examinee_Id=es.Id) Where ees.Exam_Id={0}", current_Id.ToString()), _connection);
+                        examineeCommand = new SqlCommand(String.Format("SELECT es.Id,es.FirstName,es.Name,es.LastName,es.BirthDate,es.Institution,es.EducationDate,es.EducationDocumentSerie,es.EducationDocumentNumber,es.DriverLicenseSerie,es.DriverLicenseNumber,es.IsActive,es.EducationDocumentType_Id,es.EducationDocumentTypeName,es.Number,es.IdentityDocumentType_Id,es.IdentityDocumentNumber,es.IdentityDocumentIssued,es.IdentityDocumentIssueDate,es.DriverLicenseIssued,es.DriverLicenseIssueDate,es.RegistrationAddress,es.BirthPlace,es.PhoneNumber,es.Email,es.MedicalCertificateNumber,es.MedicalCertificateIssued,es.MedicalCertificateIssueDate,es.Profession,es.MedicalAttest,es.EducationDocumentQualification,es.EducationDocumentCategories,es.CertificateSerie,es.CertificateNumber,es.CertificateIssued,es.CertificateIssueDate,es.CertificateCategory, es.Institution_Id, es.Institution_Guid FROM ExamineeSet es JOIN ExamineeExamset ees on (ees.InstitutionExaminee_Id=es.Institution_Id OR ees.Examinee_Id=es.Id) Where ees.Exam_Id={0}", current_Id.ToString()), _connection);
                     }
-                    SqlDataReader examineeReader = COMMEEXAMINEE.ExecuteReader();
+                    SqlDataReader examineeReader = examineeCommand.ExecuteReader();
 
                     examineeTable.Load(examineeReader);
                     foreach (DataColumn column in examineeTable.Columns)
@@ -407,8 +407,8 @@ namespace IS.DaldeNia.UI.Exam
                     examineeTable.TableName = "ExamineeSet";
                     examineeReader.Close();
                     
-                    SqlCommand COMMSYNCVERSION = new SqlCommand("SELECT * FROM vwExamSyncVersion", _connection);
-                    SqlDataReader syncReader = COMMSYNCVERSION.ExecuteReader();
+                    SqlCommand syncVersionCommand = new SqlCommand("SELECT * FROM vwExamSyncVersion", _connection);
+                    SqlDataReader syncReader = syncVersionCommand.ExecuteReader();
 
                     syncTable.Load(syncReader);
                     foreach (DataColumn column in syncTable.Columns)
@@ -421,16 +421,16 @@ namespace IS.DaldeNia.UI.Exam
                     syncTable.TableName = "vwExamSyncVersion";
                     syncReader.Close();
 
-                    SqlCommand COMMEEXAMINEEEXAMETDOCUMENT = null;
-                    if (!Inspection_Id.HasValue)
+                    SqlCommand educationDocumentCommand = null;
+                    if (!examInstitution_Id.HasValue)
                     {
-                        COMMEEXAMINEEEXAMETDOCUMENT = new SqlCommand(string.Format("SELECT es.Id,es.Serie,es.Number,es.Type,es.IssueDate,es.Categories,es.Qualification,es.IsActive,es.Issued,es.Examinee_Id, es.Institution_Id, es.Institution_Guid FROM ExamineeEducationDocumentSet es JOIN ExamineeSet examinee on examinee.Id = es.examinee_Id JOIN ExamineeExamset ees on ees.Examinee_Id=examinee.Id Where ees.Exam_Id={0} AND ees.Institution_Id IS NULL", current_Id.ToString()), _connection);
+                        educationDocumentCommand = new SqlCommand(string.Format("SELECT es.Id,es.Serie,es.Number,es.Type,es.IssueDate,es.Categories,es.Qualification,es.IsActive,es.Issued,es.Examinee_Id, es.Institution_Id, es.Institution_Guid FROM ExamineeEducationDocumentSet es JOIN ExamineeSet examinee on examinee.Id = es.examinee_Id JOIN ExamineeExamset ees on ees.Examinee_Id=examinee.Id Where ees.Exam_Id={0} AND ees.Institution_Id IS NULL", current_Id.ToString()), _connection);
                     }
                     else
                     {
-                        COMMEEXAMINEEEXAMETDOCUMENT = new SqlCommand(string.Format("SELECT es.Id,es.Serie,es.Number,es.Type,es.IssueDate,es.Categories,es.Qualification,es.IsActive,es.Issued,es.Examinee_Id, es.Institution_Id, es.Institution_Guid FROM ExamineeEducationDocumentSet es JOIN ExamineeSet examinee on examinee.Id = es.examinee_Id JOIN ExamineeExamSet ees on ees.Examinee_Id=examinee.Id Where (ees.InstitutionExam_Id={0} AND ees.Institution_Guid='{1}') OR ees.Exam_Id={2}", Inspection_Id.ToString(), Inspection_Guid.ToString(), current_Id.ToString()), _connection);
+                        educationDocumentCommand = new SqlCommand(string.Format("SELECT es.Id,es.Serie,es.Number,es.Type,es.IssueDate,es.Categories,es.Qualification,es.IsActive,es.Issued,es.Examinee_Id, es.Institution_Id, es.Institution_Guid FROM ExamineeEducationDocumentSet es JOIN ExamineeSet examinee on examinee.Id = es.examinee_Id JOIN ExamineeExamSet ees on ees.Examinee_Id=examinee.Id Where (ees.InstitutionExam_Id={0} AND ees.Institution_Guid='{1}') OR ees.Exam_Id={2}", examInstitution_Id.ToString(), examInstitution_Guid.ToString(), current_Id.ToString()), _connection);
                     }
-                    SqlDataReader reader = COMMEEXAMINEEEXAMETDOCUMENT.ExecuteReader();
+                    SqlDataReader reader = educationDocumentCommand.ExecuteReader();
 
                     examineeEducationDocument.Load(reader);
                     foreach (DataColumn column in examineeEducationDocument.Columns)
