@@ -54,39 +54,39 @@ namespace IS.DaldeNia.UI.Exam
             try
             {
                 _logger.WriteLog("Начало загрузки данных из файла "+fileName+". ");
-                FileStream myfile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
+                FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
-                int fileLength = Convert.ToInt32(myfile.Length);
-                MemoryStream _tempStream = new MemoryStream();
+                int fileLength = Convert.ToInt32(file.Length);
+                MemoryStream fileContent = new MemoryStream();
 
                 byte[] buffer = new byte[fileLength];
-                myfile.Read(buffer, 0, (int)fileLength);
-                _tempStream.Write(buffer, 0, buffer.Length);
+                file.Read(buffer, 0, fileLength);
+                fileContent.Write(buffer, 0, buffer.Length);
                 
                 Guid? institutionGuid=null;
-                int? protocolSets=null;
+                int? version=null;
 
-                if (_tempStream.Length > 0)
+                if (fileContent.Length > 0)
                 {
-                    _tempStream.Position = 0;
+                    fileContent.Position = 0;
 
-                    var ext = ZipMethods.Extract(_tempStream);
+                    var ext = ZipMethods.Extract(fileContent);
                     var str = Encoding.UTF8.GetString(ext.ToArray());
-                    var dsTest = new DataSet();
-                    dsTest.ReadXml(new XmlTextReader(new StringReader(str)), XmlReadMode.ReadSchema);
+                    var receivedData = new DataSet();
+                    receivedData.ReadXml(new XmlTextReader(new StringReader(str)), XmlReadMode.ReadSchema);
                     List<ExamIds> merged_exam_ids = new List<ExamIds>();
                     List<ExamIds> merged_examineeexamset_ids = new List<ExamIds>();
                     countErrors = 0;
-                    foreach (DataTable changeHistory in dsTest.Tables)
+                    foreach (DataTable table in receivedData.Tables)
                     {
-                        if (changeHistory.TableName.Contains("vwExamSyncVersion"))
+                        if (table.TableName.Contains("vwExamSyncVersion"))
                         {
-                            protocolSets = changeHistory.Rows[0].ItemArray[0] as int?;
+                            version = table.Rows[0].ItemArray[0] as int?;
                             continue;
                         }
-                        if (changeHistory.TableName.Contains("DbVersionSet"))
+                        if (table.TableName.Contains("DbVersionSet"))
                         {
-                            institutionGuid = (Guid?)changeHistory.Rows[0].ItemArray[0];
+                            institutionGuid = (Guid?)table.Rows[0].ItemArray[0];
                             continue;
                         }
                         else
@@ -94,28 +94,28 @@ namespace IS.DaldeNia.UI.Exam
                             if (institutionGuid == null)
                             {
                                 _logger.WriteLog("Не заполнен Guid учебного заведения");
-                                myfile.Close();
+                                file.Close();
                                 return;
                             }
                         }
 
-                        int? s1;
+                        int? currentVersion;
                         using (UnitOfWork db = new UnitOfWork(false))
                         {
-                            s1 = db.ExecuteQuery<int>("Select SyncVersion from vwExamSyncVersion").FirstOrDefault();
+                            currentVersion = db.ExecuteQuery<int>("Select SyncVersion from vwExamSyncVersion").FirstOrDefault();
                         }
                         {
-                            if (protocolSets == null)
+                            if (version == null)
                             {
-                                _logger.WriteLog("Версия протокола обмена файлами АИС Гостехнадзор Экзамен устарела. Текущая версия: ОТСУТСТВУЕТ. Необходима версия: " + s1);
-                                myfile.Close();
+                                _logger.WriteLog("Версия протокола обмена файлами АИС Гостехнадзор Экзамен устарела. Текущая версия: ОТСУТСТВУЕТ. Необходима версия: " + currentVersion);
+                                file.Close();
                                 return;
                             }
 
-                            if (protocolSets != s1)
+                            if (version != currentVersion)
                             {
-                                _logger.WriteLog("Версия протокола обмена файлами АИС Гостехнадзор Экзамен не соответствует версии протокола ГТН Эксперт. Текущая версия: " + protocolSets + ". Необходима версия: " + s1);
-                                myfile.Close();
+                                _logger.WriteLog("Версия протокола обмена файлами АИС Гостехнадзор Экзамен не соответствует версии протокола ГТН Эксперт. Текущая версия: " + version + ". Необходима версия: " + currentVersion);
+                                file.Close();
                                 return;
                             }
 
@@ -124,27 +124,27 @@ namespace IS.DaldeNia.UI.Exam
                             {
                                 using (SqlCommand tableCheck = new SqlCommand("SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @TableName", _connection))
                                 {
-                                    tableCheck.Parameters.AddWithValue("@TableName", changeHistory.TableName);
+                                    tableCheck.Parameters.AddWithValue("@TableName", table.TableName);
                                     if (Convert.ToInt32(tableCheck.ExecuteScalar()) == 0)
-                                        throw new InvalidDataException("Таблица " + changeHistory.TableName + " отсутствует в базе данных");
+                                        throw new InvalidDataException("Таблица " + table.TableName + " отсутствует в базе данных");
                                 }
 
                                 StringBuilder updateParams = new StringBuilder();
                                 StringBuilder addParams = new StringBuilder();
                                 StringBuilder insertFields = new StringBuilder();
                                 StringBuilder insertParams = new StringBuilder();
-                                foreach (DataColumn col in changeHistory.Columns)
+                                foreach (DataColumn col in table.Columns)
                                 {
                                     string quotedColumn = QuoteIdentifier(col.ColumnName);
-                                    string columnParam = ParameterName(changeHistory, col.ColumnName);
-                                    if (changeHistory.TableName.Contains("ExamineeExamSet"))
+                                    string columnParam = ParameterName(table, col.ColumnName);
+                                    if (table.TableName.Contains("ExamineeExamSet"))
                                     {
                                         if (col.ColumnName != "Exam_Id" && col.ColumnName != "Examinee_Id")
                                         {
                                             addParams.Append(string.Format("{0} AS {1},", columnParam, quotedColumn));
                                         }
                                     }
-                                    else if (changeHistory.TableName.Contains("ExamineeEducationDocumentSet"))
+                                    else if (table.TableName.Contains("ExamineeEducationDocumentSet"))
                                     {
                                         if (col.ColumnName != "Examinee_Id")
                                         {
@@ -173,53 +173,53 @@ namespace IS.DaldeNia.UI.Exam
                                 insertParams.Append(string.Format("n.{0},", "Institution_Id"));
 
                                 //обновление для сохранения id инспекции
-                                if (!changeHistory.TableName.Contains("ExamineeExamSet") && !changeHistory.TableName.Contains("ExamineeEducationDocumentSet"))
+                                if (!table.TableName.Contains("ExamineeExamSet") && !table.TableName.Contains("ExamineeEducationDocumentSet"))
                                 {
                                     insertFields.Append(string.Format("{0},", "Inspectorate_Id"));
                                     insertParams.Append(string.Format("n.{0},", "Inspectorate_Id"));
                                 }
                                 //обновление для синхронизации
-                                if (changeHistory.TableName.Contains("ExamineeExamSet"))
+                                if (table.TableName.Contains("ExamineeExamSet"))
                                 {
                                     insertFields.Append(string.Format("{0},", "InstitutionExam_Id"));
                                     insertFields.Append(string.Format("{0},", "InstitutionExaminee_Id"));
                                     insertParams.Append(string.Format("n.{0},", "InstitutionExam_Id"));
                                     insertParams.Append(string.Format("n.{0},", "InstitutionExaminee_Id"));
                                 }
-                                if (changeHistory.TableName.Contains("ExamineeEducationDocumentSet"))
+                                if (table.TableName.Contains("ExamineeEducationDocumentSet"))
                                 {
                                     insertFields.Append(string.Format("{0},", "InstitutionExaminee_Id"));
                                     insertParams.Append(string.Format("n.{0},", "InstitutionExaminee_Id"));
                                 }
 
-                                if (changeHistory.TableName == "ExamSet")
+                                if (table.TableName == "ExamSet")
                                 {
                                     insertFields.Append(string.Format("{0},", "Inspector_Id"));
                                     insertParams.Append(string.Format("n.{0},", "Inspector_Id"));
                                 }
 
 
-                                addParams.Append(ParameterName(changeHistory, "Id") + " AS Institution_Id,");
+                                addParams.Append(ParameterName(table, "Id") + " AS Institution_Id,");
 
-                                if (!changeHistory.TableName.Contains("ExamineeExamSet") && !changeHistory.TableName.Contains("ExamineeEducationDocumentSet"))
+                                if (!table.TableName.Contains("ExamineeExamSet") && !table.TableName.Contains("ExamineeEducationDocumentSet"))
                                 {
                                     addParams.Append(currentInspectorate_Id.ToString() + " AS Inspectorate_Id,");
                                 }
-                                if (changeHistory.TableName == "ExamSet")
+                                if (table.TableName == "ExamSet")
                                 {
                                     addParams.Append(currentInspector_Id.ToString() + " AS Inspector_Id,");
                                 }
-                                if (changeHistory.TableName.Contains("ExamineeExamSet"))
+                                if (table.TableName.Contains("ExamineeExamSet"))
                                 {
-                                    addParams.Append(ParameterName(changeHistory, "Exam_Id") + " AS InstitutionExam_Id,");
-                                    addParams.Append(ParameterName(changeHistory, "Examinee_Id") + " AS InstitutionExaminee_Id,");
+                                    addParams.Append(ParameterName(table, "Exam_Id") + " AS InstitutionExam_Id,");
+                                    addParams.Append(ParameterName(table, "Examinee_Id") + " AS InstitutionExaminee_Id,");
                                     addParams.Append("NULL AS Exam_Id,");
                                     addParams.Append("NULL AS Examinee_Id,");
                                 }
 
-                                if (changeHistory.TableName.Contains("ExamineeEducationDocumentSet"))
+                                if (table.TableName.Contains("ExamineeEducationDocumentSet"))
                                 {
-                                    addParams.Append(ParameterName(changeHistory, "Examinee_Id") + " AS InstitutionExaminee_Id,");
+                                    addParams.Append(ParameterName(table, "Examinee_Id") + " AS InstitutionExaminee_Id,");
                                     addParams.Append("NULL AS Examinee_Id,");
                                 }
 
@@ -230,11 +230,11 @@ namespace IS.DaldeNia.UI.Exam
 
                                 SqlCommand command =
                                     new SqlCommand(
-                                        string.Format(Consts.GetMergeExamInsertCommand(_connection, changeHistory.TableName), changeHistory.TableName, addParams.ToString(), updateParams.ToString(),
-                                                      insertFields.ToString(), insertParams.ToString(), changeHistory.TableName),
+                                        string.Format(Consts.GetMergeExamInsertCommand(_connection, table.TableName), table.TableName, addParams.ToString(), updateParams.ToString(),
+                                                      insertFields.ToString(), insertParams.ToString(), table.TableName),
                                         _connection);
 
-                                foreach (DataRow rec in changeHistory.Select())
+                                foreach (DataRow rec in table.Select())
                                 {
                                     try
                                     {
@@ -243,7 +243,7 @@ namespace IS.DaldeNia.UI.Exam
                                         long? Inspection_Id = null;
                                         long? InstitutionId = null;
 
-                                        foreach (DataColumn col in changeHistory.Columns)
+                                        foreach (DataColumn col in table.Columns)
                                         {
                                             if (col.ColumnName == "Id")
                                                 InstitutionId = rec[col] is DBNull ? (long?)null : Convert.ToInt64(rec[col]);
@@ -253,7 +253,7 @@ namespace IS.DaldeNia.UI.Exam
                                                 if (Inspection_Id != null)
                                                    SaveIt=false;
                                            }
-                                            command.Parameters.AddWithValue(ParameterName(changeHistory, col.ColumnName), rec[col]);
+                                            command.Parameters.AddWithValue(ParameterName(table, col.ColumnName), rec[col]);
                 
                                         }
                                         if (SaveIt)
@@ -262,26 +262,26 @@ namespace IS.DaldeNia.UI.Exam
                                         }
                                         else { 
 
-                                            if (changeHistory.TableName == "ExamineeExamSet")
+                                            if (table.TableName == "ExamineeExamSet")
                                             {
                                                 SqlCommand rowCommand =
                                                     new SqlCommand(
-                                                        string.Format(Consts.GetMergeExamInsertCommand(_connection, changeHistory.TableName), changeHistory.TableName, addParams.ToString(), "o.StartDate = n.StartDate,o.Questions=n.Questions,o.Answers=n.Answers,o.Resale=n.Resale,o.EndDate=n.EndDate,o.Passed=n.Passed,o.ExamineePassword=n.ExamineePassword,o.CurrentNumber=n.CurrentNumber,o.IsNotEnded=n.IsNotEnded,o.TypeExam_Id=n.TypeExam_Id,o.Category=n.Category,o.IsActive=n.IsActive,o.HandMadePassed=n.HandMadePassed,o.RightAnswers=n.RightAnswers,o.TextQuestions=n.TextQuestions,o.TextAnswers=n.TextAnswers ",
-                                                                      insertFields.ToString(), insertParams.ToString(), changeHistory.TableName),
+                                                        string.Format(Consts.GetMergeExamInsertCommand(_connection, table.TableName), table.TableName, addParams.ToString(), "o.StartDate = n.StartDate,o.Questions=n.Questions,o.Answers=n.Answers,o.Resale=n.Resale,o.EndDate=n.EndDate,o.Passed=n.Passed,o.ExamineePassword=n.ExamineePassword,o.CurrentNumber=n.CurrentNumber,o.IsNotEnded=n.IsNotEnded,o.TypeExam_Id=n.TypeExam_Id,o.Category=n.Category,o.IsActive=n.IsActive,o.HandMadePassed=n.HandMadePassed,o.RightAnswers=n.RightAnswers,o.TextQuestions=n.TextQuestions,o.TextAnswers=n.TextAnswers ",
+                                                                      insertFields.ToString(), insertParams.ToString(), table.TableName),
                                                         _connection);
 
-                                                foreach (DataColumn col in changeHistory.Columns)
+                                                foreach (DataColumn col in table.Columns)
                                                 {
-                                                    rowCommand.Parameters.AddWithValue(ParameterName(changeHistory, col.ColumnName), rec[col]);
+                                                    rowCommand.Parameters.AddWithValue(ParameterName(table, col.ColumnName), rec[col]);
                                                 }
                                                 rowCommand.ExecuteNonQuery();
                                             }
                                         }
-                                        if (changeHistory.TableName == "ExamSet" && Inspection_Id != null && InstitutionId != null)
+                                        if (table.TableName == "ExamSet" && Inspection_Id != null && InstitutionId != null)
                                         {
                                             merged_exam_ids.Add(new ExamIds() { Id = InstitutionId.Value, Inspection_Id = Inspection_Id.Value });
                                         }
-                                        if (changeHistory.TableName == "ExamineeSet" && Inspection_Id != null && InstitutionId != null)
+                                        if (table.TableName == "ExamineeSet" && Inspection_Id != null && InstitutionId != null)
                                         {
                                             merged_examineeexamset_ids.Add(new ExamIds() { Id = InstitutionId.Value, Inspection_Id = Inspection_Id.Value });
                                         }
@@ -289,20 +289,20 @@ namespace IS.DaldeNia.UI.Exam
                                     catch (Exception ex1)
                                     {
                                         countErrors++;
-                                        myfile.Close();
-                                        _logger.WriteLog("Ошибка сохранения записи из таблицы " + changeHistory.TableName + ". " + ExceptionHelper.GetFullMessage(ex1));
+                                        file.Close();
+                                        _logger.WriteLog("Ошибка сохранения записи из таблицы " + table.TableName + ". " + ExceptionHelper.GetFullMessage(ex1));
                                     }
                                 }
 
                                 if (countErrors - tableErrorsStart == 0)
-                                    _logger.WriteLog("Данные для таблицы " + changeHistory.TableName + " успешно загружены. Количество загруженных записей: " + (changeHistory.Rows.Count));
+                                    _logger.WriteLog("Данные для таблицы " + table.TableName + " успешно загружены. Количество загруженных записей: " + (table.Rows.Count));
                                 else
-                                    _logger.WriteLog("Данные для таблицы " + changeHistory.TableName + " загружены c ошибками. Количество загруженных записей: " + (changeHistory.Rows.Count-(countErrors - tableErrorsStart)) +" Ошибок: "+(countErrors - tableErrorsStart));
+                                    _logger.WriteLog("Данные для таблицы " + table.TableName + " загружены c ошибками. Количество загруженных записей: " + (table.Rows.Count-(countErrors - tableErrorsStart)) +" Ошибок: "+(countErrors - tableErrorsStart));
                             }
                             catch (Exception ex1)
                             {
                                 countErrors++;
-                                _logger.WriteLog("Ошибка сохранения записей из таблицы " + changeHistory.TableName + ". " + ExceptionHelper.GetFullMessage(ex1));
+                                _logger.WriteLog("Ошибка сохранения записей из таблицы " + table.TableName + ". " + ExceptionHelper.GetFullMessage(ex1));
                             }
                         }
                     }
@@ -313,9 +313,9 @@ namespace IS.DaldeNia.UI.Exam
                     }
                 }
 
-                _tempStream.Dispose();
-                _tempStream = null;
-                myfile.Close();
+                fileContent.Dispose();
+                fileContent = null;
+                file.Close();
                 if (countErrors == 0)
                     _logger.WriteLog("Обмен данными завершен корректно");
                 else
@@ -363,10 +363,10 @@ namespace IS.DaldeNia.UI.Exam
             string result = string.Empty;
             try
             {
-                DataTable dt1 = new DataTable();
-                DataTable dt2 = new DataTable();
-                DataTable dt3 = new DataTable();
-                DataTable dt4 = new DataTable();
+                DataTable examTable = new DataTable();
+                DataTable examineeExamTable = new DataTable();
+                DataTable examineeTable = new DataTable();
+                DataTable syncTable = new DataTable();
               try
                 {
                     long? examInstitution_Id;
@@ -384,11 +384,11 @@ namespace IS.DaldeNia.UI.Exam
                                 selectedExam_Id.ToString()), _connection);
 
                     SqlDataReader reader = command.ExecuteReader();
-                    dt1.Load(reader);
-                    foreach (DataColumn col in dt1.Columns)
+                    examTable.Load(reader);
+                    foreach (DataColumn col in examTable.Columns)
                         if (col.DataType == typeof(DateTime))
                             col.DateTimeMode = DataSetDateTime.Unspecified;
-                    dt1.TableName = "ExamSet";
+                    examTable.TableName = "ExamSet";
                     reader.Close();
                     
                     SqlCommand commandExamineeExamSet = null;
@@ -410,11 +410,11 @@ namespace IS.DaldeNia.UI.Exam
                     }
                     
                     SqlDataReader readerExamineeExamSet = commandExamineeExamSet.ExecuteReader();
-                    dt2.Load(readerExamineeExamSet);
-                    foreach (DataColumn col in dt2.Columns)
+                    examineeExamTable.Load(readerExamineeExamSet);
+                    foreach (DataColumn col in examineeExamTable.Columns)
                         if (col.DataType == typeof(DateTime))
                             col.DateTimeMode = DataSetDateTime.Unspecified;
-                    dt2.TableName = "ExamineeExamSet";
+                    examineeExamTable.TableName = "ExamineeExamSet";
                     readerExamineeExamSet.Close();
 
                     
@@ -432,11 +432,11 @@ namespace IS.DaldeNia.UI.Exam
                     }
 
                     SqlDataReader readerExaminee = commandExaminee.ExecuteReader();
-                    dt3.Load(readerExaminee);
-                    foreach (DataColumn col in dt3.Columns)
+                    examineeTable.Load(readerExaminee);
+                    foreach (DataColumn col in examineeTable.Columns)
                         if (col.DataType == typeof(DateTime))
                             col.DateTimeMode = DataSetDateTime.Unspecified;
-                    dt3.TableName = "ExamineeSet";
+                    examineeTable.TableName = "ExamineeSet";
                     readerExaminee.Close();
                     SqlCommand commandProtocol =
                         new SqlCommand(
@@ -444,11 +444,11 @@ namespace IS.DaldeNia.UI.Exam
                                 selectedExam_Id.ToString()), _connection);
 
                     SqlDataReader readerProtocol = commandProtocol.ExecuteReader();
-                    dt4.Load(readerProtocol);
-                    foreach (DataColumn col in dt4.Columns)
+                    syncTable.Load(readerProtocol);
+                    foreach (DataColumn col in syncTable.Columns)
                         if (col.DataType == typeof(DateTime))
                             col.DateTimeMode = DataSetDateTime.Unspecified;
-                    dt4.TableName = "vwExamSyncVersion";
+                    syncTable.TableName = "vwExamSyncVersion";
                     readerProtocol.Close();
 
                 }
@@ -459,11 +459,11 @@ namespace IS.DaldeNia.UI.Exam
                 }
 
                 DataSet ds = new DataSet();
-                ds.Tables.Add(dt4);
-                ds.Tables.Add(dt1);
-                ds.Tables.Add(dt3);
-                ds.Tables.Add(dt2);
-                _logger.WriteLog("Данные сформированы. Количество сдаваемых категорий в протоколе, отправленных для передачи: "+(dt2.Rows.Count));
+                ds.Tables.Add(syncTable);
+                ds.Tables.Add(examTable);
+                ds.Tables.Add(examineeTable);
+                ds.Tables.Add(examineeExamTable);
+                _logger.WriteLog("Данные сформированы. Количество сдаваемых категорий в протоколе, отправленных для передачи: "+(examineeExamTable.Rows.Count));
                 StringBuilder sb = new StringBuilder();
                 ds.WriteXml(new XmlTextWriter(new StringWriter(sb)), XmlWriteMode.WriteSchema);
                 MemoryStream stream = new MemoryStream(ZipMethods.Archive(sb).ToArray());
