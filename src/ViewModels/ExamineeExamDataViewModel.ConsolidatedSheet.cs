@@ -109,12 +109,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             // TypeExam.Name of each entry they pass. Categories are printed in the
                             // fixed order of these lookups, not in the order of the ids. Exams
                             // whose type name matches none of them are not printed at all.
-                            ExamineeExam ek1 = exams.Where(x => x.TypeExam.Name == "AI").FirstOrDefault();
-                            if (ek1 != null) {
+                            ExamineeExam examineeExamAI = exams.Where(x => x.TypeExam.Name == "AI").FirstOrDefault();
+                            if (examineeExamAI != null) {
                             // An AI exam with type id 101 gets the five-question, four-wide
                             // layout. Any other AI exam gets the eight-question layout in the else
                             // branch. Both branches add the same text to buf, allCat and str.
-                            if (ek1.TypeExam_Id == 101) {
+                            if (examineeExamAI.TypeExam_Id == 101) {
                                 stealingFirst = true;
                                 // AI is checked first, so buf and allCat are still empty here. The
                                 // text is added without a separator and without testing
@@ -154,14 +154,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else if (i == 1) {
                                         rowValues[i, 1] = "Ответы экзаменуемого";
-                                        if (!String.IsNullOrEmpty(ek1.Answers)) {
+                                        if (!String.IsNullOrEmpty(examineeExamAI.Answers)) {
                                             // RemoveEmptyEntries drops empty pieces, so "a##b"
                                             // yields two entries. An empty answer therefore does
                                             // not keep its position, and the answers after it
                                             // shift left. Each question needs a stored value, such
                                             // as "НЕТ ОТВЕТА", for answer n to land under question
                                             // n.
-                                            string[] ans = ek1.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                            string[] ans = examineeExamAI.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                                 // ans must hold at least questionColumnsMax entries,
                                                 // here five, once empty pieces are dropped. The loop
@@ -182,8 +182,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else {
                                         rowValues[i, 1] = "Правильные ответы";
-                                        if (!String.IsNullOrEmpty(ek1.RightAnswers)) {
-                                            string[] ans = ek1.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAI.RightAnswers)) {
+                                            string[] ans = examineeExamAI.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                                 // Correct answers are printed exactly as stored.
                                                 // Unlike the examinee row, no "НЕТ ОТВЕТА"
@@ -223,8 +223,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 // HandMadePassed, when set, decides the result and Passed is not
                                 // consulted. With both unset, only "AI-" is added, with nothing
                                 // after the dash.
-                                if (ek1.HandMadePassed.HasValue) str += (ek1.HandMadePassed.Value ? "сдан" : "не сдан");
-                                else str                             += (ek1.Passed.HasValue ? (ek1.Passed.Value ? "сдан" : "не сдан") : "");
+                                if (examineeExamAI.HandMadePassed.HasValue) str += (examineeExamAI.HandMadePassed.Value ? "сдан" : "не сдан");
+                                else str                             += (examineeExamAI.Passed.HasValue ? (examineeExamAI.Passed.Value ? "сдан" : "не сдан") : "");
                                 // Each category ends with one spacer row, so a block takes four
                                 // rows: three table rows and one blank row. rowMerge then moves to
                                 // the first row of the next block.
@@ -280,8 +280,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else if (i == 1) {
                                         rowValues[i, 1] = "Ответы экзаменуемого";
-                                        if (!String.IsNullOrEmpty(ek1.Answers)) {
-                                            string[] ans = ek1.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAI.Answers)) {
+                                            string[] ans = examineeExamAI.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             // This uses the same two-wide/four-wide stepping as
                                             // the question row, so each answer lands under its
                                             // question number.
@@ -317,8 +317,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else {
                                         rowValues[i, 1] = "Правильные ответы";
-                                        if (!String.IsNullOrEmpty(ek1.RightAnswers)) {
-                                            string[] ans = ek1.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAI.RightAnswers)) {
+                                            string[] ans = examineeExamAI.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             // The correct answers follow the same stepping and
                                             // need the same eight entries.
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
@@ -354,8 +354,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                                 ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                                 str += "AI-";
-                                if (ek1.HandMadePassed.HasValue) str += (ek1.HandMadePassed.Value ? "сдан" : "не сдан");
-                                else str                             += (ek1.Passed.HasValue ? (ek1.Passed.Value ? "сдан" : "не сдан") : "");
+                                if (examineeExamAI.HandMadePassed.HasValue) str += (examineeExamAI.HandMadePassed.Value ? "сдан" : "не сдан");
+                                else str                             += (examineeExamAI.Passed.HasValue ? (examineeExamAI.Passed.Value ? "сдан" : "не сдан") : "");
                                 ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                                 headerRowNum++;
                                 rowMerge = headerRowNum;
@@ -365,8 +365,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                         // AII always uses the five-question, four-wide layout with no type-id
                         // split. The block goes after AI's block when AI was printed, otherwise at
                         // the first block position.
-                        ExamineeExam ek2 = exams.Where(x => x.TypeExam.Name == "AII").FirstOrDefault();
-                        if (ek2 != null) {
+                        ExamineeExam examineeExamAII = exams.Where(x => x.TypeExam.Name == "AII").FirstOrDefault();
+                        if (examineeExamAII != null) {
                             // The machine-operation phrase is added only if AI has not added it
                             // already.
                             if (!stealingFirst) {
@@ -393,8 +393,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek2.Answers)) {
-                                        string[] ans = ek2.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamAII.Answers)) {
+                                        string[] ans = examineeExamAII.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         // The same five-entry minimum applies to the AII answers.
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
@@ -409,8 +409,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek2.RightAnswers)) {
-                                        string[] ans = ek2.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamAII.RightAnswers)) {
+                                        string[] ans = examineeExamAII.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 4, headerRowNum, true);
@@ -431,19 +431,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             str += String.IsNullOrEmpty(str) ? "AII-" : ", AII-";
                             // The hand-set result takes precedence here too. With neither value
                             // set, only "AII-" is added.
-                            if (ek2.HandMadePassed.HasValue) str += (ek2.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek2.Passed.HasValue ? (ek2.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamAII.HandMadePassed.HasValue) str += (examineeExamAII.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamAII.Passed.HasValue ? (examineeExamAII.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
-                        ExamineeExam ek3 = exams.Where(x => x.TypeExam.Name == "AIII").FirstOrDefault();
-                        if (ek3 != null) {
+                        ExamineeExam examineeExamAIII = exams.Where(x => x.TypeExam.Name == "AIII").FirstOrDefault();
+                        if (examineeExamAIII != null) {
                             // An AIII exam with type id 108 gets six questions at three columns
                             // each. Other AIII exams get the eight-question layout in the else
                             // branch.
-                            if (ek3.TypeExam_Id == 108) {
+                            if (examineeExamAIII.TypeExam_Id == 108) {
                                 if (!stealingFirst) {
                                     stealingFirst = true;
                                     buf += "правила безопасной эксплуатации машин";
@@ -473,8 +473,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else if (i == 1) {
                                         rowValues[i, 1] = "Ответы экзаменуемого";
-                                        if (!String.IsNullOrEmpty(ek3.Answers)) {
-                                            string[] ans = ek3.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAIII.Answers)) {
+                                            string[] ans = examineeExamAIII.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 3, num++) {
                                                 // These answers need at least six entries once empty
                                                 // pieces are dropped.
@@ -492,8 +492,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else {
                                         rowValues[i, 1] = "Правильные ответы";
-                                        if (!String.IsNullOrEmpty(ek3.RightAnswers)) {
-                                            string[] ans = ek3.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAIII.RightAnswers)) {
+                                            string[] ans = examineeExamAIII.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 3, num++) {
                                                 rowValues[i, fColumn] = ans[num - 1];
                                                 // Here the last correct answer is also merged up to
@@ -515,8 +515,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                                 ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                                 str += String.IsNullOrEmpty(str) ? "AIII-" : ", AIII-";
-                                if (ek3.HandMadePassed.HasValue) str += (ek3.HandMadePassed.Value ? "сдан" : "не сдан");
-                                else str                             += (ek3.Passed.HasValue ? (ek3.Passed.Value ? "сдан" : "не сдан") : "");
+                                if (examineeExamAIII.HandMadePassed.HasValue) str += (examineeExamAIII.HandMadePassed.Value ? "сдан" : "не сдан");
+                                else str                             += (examineeExamAIII.Passed.HasValue ? (examineeExamAIII.Passed.Value ? "сдан" : "не сдан") : "");
                                 ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                                 headerRowNum++;
                                 rowMerge = headerRowNum;
@@ -561,8 +561,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     else if (i == 1)
                                     {
                                         rowValues[i, 1] = "Ответы экзаменуемого";
-                                        if (!String.IsNullOrEmpty(ek3.Answers)) {
-                                            string[] ans = ek3.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAIII.Answers)) {
+                                            string[] ans = examineeExamAIII.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                                 // The answers for this AIII type need at least eight
                                                 // entries once empty pieces are dropped.
@@ -594,8 +594,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                     }
                                     else {
                                         rowValues[i, 1] = "Правильные ответы";
-                                        if (!String.IsNullOrEmpty(ek3.RightAnswers)) {
-                                            string[] ans = ek3.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                        if (!String.IsNullOrEmpty(examineeExamAIII.RightAnswers)) {
+                                            string[] ans = examineeExamAIII.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                             for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                                 rowValues[i, fColumn] = ans[num - 1];
                                                 if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -629,16 +629,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                                 ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                                 str += String.IsNullOrEmpty(str) ? "AIII-" : ", AIII-";
-                                if (ek3.HandMadePassed.HasValue) str += (ek3.HandMadePassed.Value ? "сдан" : "не сдан");
-                                else str                             += (ek3.Passed.HasValue ? (ek3.Passed.Value ? "сдан" : "не сдан") : "");
+                                if (examineeExamAIII.HandMadePassed.HasValue) str += (examineeExamAIII.HandMadePassed.Value ? "сдан" : "не сдан");
+                                else str                             += (examineeExamAIII.Passed.HasValue ? (examineeExamAIII.Passed.Value ? "сдан" : "не сдан") : "");
                                 ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                                 headerRowNum++;
                                 rowMerge = headerRowNum;
                             }
                         }
 
-                        ExamineeExam ek4 = exams.Where(x => x.TypeExam.Name == "AIV").FirstOrDefault();
-                        if (ek4 != null) {
+                        ExamineeExam examineeExamAIV = exams.Where(x => x.TypeExam.Name == "AIV").FirstOrDefault();
+                        if (examineeExamAIV != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -665,8 +665,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek4.Answers)) {
-                                        string[] ans = ek4.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamAIV.Answers)) {
+                                        string[] ans = examineeExamAIV.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             // The AIV answers need one entry for each question the
                                             // loop reaches. That is at most six.
@@ -682,8 +682,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek4.RightAnswers)) {
-                                        string[] ans = ek4.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamAIV.RightAnswers)) {
+                                        string[] ans = examineeExamAIV.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 4, headerRowNum, true);
@@ -701,15 +701,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "AIV-" : ", AIV-";
-                            if (ek4.HandMadePassed.HasValue) str += (ek4.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek4.Passed.HasValue ? (ek4.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamAIV.HandMadePassed.HasValue) str += (examineeExamAIV.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamAIV.Passed.HasValue ? (examineeExamAIV.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
-                        ExamineeExam ek5 = exams.Where(x => x.TypeExam.Name == "Эл.пр.").FirstOrDefault();
-                        if (ek5 != null) {
+                        ExamineeExam examineeExamEP = exams.Where(x => x.TypeExam.Name == "Эл.пр.").FirstOrDefault();
+                        if (examineeExamEP != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -736,8 +736,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek5.Answers)) {
-                                        string[] ans = ek5.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEP.Answers)) {
+                                        string[] ans = examineeExamEP.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             // Entries are read only for the questions whose start
                                             // index stays below XL_MAXCOLUMN.
@@ -753,8 +753,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek5.RightAnswers)) {
-                                        string[] ans = ek5.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEP.RightAnswers)) {
+                                        string[] ans = examineeExamEP.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 4, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 4, headerRowNum, true);
@@ -772,8 +772,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "Эл.пр.-" : ", Эл.пр.-";
-                            if (ek5.HandMadePassed.HasValue) str += (ek5.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek5.Passed.HasValue ? (ek5.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamEP.HandMadePassed.HasValue) str += (examineeExamEP.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamEP.Passed.HasValue ? (examineeExamEP.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
@@ -781,8 +781,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
 
                         // B(БЭ) is a safety category, so it adds the machine-operation phrase when
                         // no earlier category did.
-                        ExamineeExam ek6 = exams.Where(x => x.TypeExam.Name == "B (Безопасная эксплуатация)").FirstOrDefault();
-                        if (ek6 != null) {
+                        ExamineeExam examineeExamBBE = exams.Where(x => x.TypeExam.Name == "B (Безопасная эксплуатация)").FirstOrDefault();
+                        if (examineeExamBBE != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -819,8 +819,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 else if (i == 1)
                                 {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek6.Answers)) {
-                                        string[] ans = ek6.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamBBE.Answers)) {
+                                        string[] ans = examineeExamBBE.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -852,8 +852,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 else
                                 {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek6.RightAnswers)) {
-                                        string[] ans = ek6.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamBBE.RightAnswers)) {
+                                        string[] ans = examineeExamBBE.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -887,8 +887,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "B(БЭ)-" : ", B(БЭ)-";
-                            if (ek6.HandMadePassed.HasValue) str += (ek6.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek6.Passed.HasValue ? (ek6.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamBBE.HandMadePassed.HasValue) str += (examineeExamBBE.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamBBE.Passed.HasValue ? (examineeExamBBE.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
@@ -896,8 +896,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
 
                         // B(ЭМ) adds to allCat and str but not to buf. An exam set made only of ЭМ
                         // categories leaves the rule-set cell empty.
-                        ExamineeExam ek7 = exams.Where(x => x.TypeExam.Name == "B (Эксплуатация машин)").FirstOrDefault();
-                        if (ek7 != null) {
+                        ExamineeExam examineeExamBEM = exams.Where(x => x.TypeExam.Name == "B (Эксплуатация машин)").FirstOrDefault();
+                        if (examineeExamBEM != null) {
                             // This uses the same separator rule as the other categories, so
                             // "B(БЭ), B(ЭМ)" results when both are present.
                             allCat           += String.IsNullOrEmpty(allCat) ? "B(ЭМ)" : ", B(ЭМ)";
@@ -925,8 +925,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek7.Answers)) {
-                                        string[] ans = ek7.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamBEM.Answers)) {
+                                        string[] ans = examineeExamBEM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -957,8 +957,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek7.RightAnswers)) {
-                                        string[] ans = ek7.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamBEM.RightAnswers)) {
+                                        string[] ans = examineeExamBEM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -992,8 +992,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "B(ЭМ)-" : ", B(ЭМ)-";
-                            if (ek7.HandMadePassed.HasValue) str += (ek7.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek7.Passed.HasValue ? (ek7.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamBEM.HandMadePassed.HasValue) str += (examineeExamBEM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamBEM.Passed.HasValue ? (examineeExamBEM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
@@ -1001,8 +1001,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
 
                         // C(БЭ) sets stealingFirst, like the other Безопасная эксплуатация
                         // categories.
-                        ExamineeExam ek8 = exams.Where(x => x.TypeExam.Name == "C (Безопасная эксплуатация)").FirstOrDefault();
-                        if (ek8 != null) {
+                        ExamineeExam examineeExamCBE = exams.Where(x => x.TypeExam.Name == "C (Безопасная эксплуатация)").FirstOrDefault();
+                        if (examineeExamCBE != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -1032,8 +1032,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek8.Answers)) {
-                                        string[] ans = ek8.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamCBE.Answers)) {
+                                        string[] ans = examineeExamCBE.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1064,8 +1064,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek8.RightAnswers)) {
-                                        string[] ans = ek8.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamCBE.RightAnswers)) {
+                                        string[] ans = examineeExamCBE.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1099,16 +1099,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "C(БЭ)-" : ", C(БЭ)-";
-                            if (ek8.HandMadePassed.HasValue) str += (ek8.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek8.Passed.HasValue ? (ek8.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamCBE.HandMadePassed.HasValue) str += (examineeExamCBE.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamCBE.Passed.HasValue ? (examineeExamCBE.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // C(ЭМ) uses the eight-question layout and does not touch buf.
-                        ExamineeExam ek9 = exams.Where(x => x.TypeExam.Name == "C (Эксплуатация машин)").FirstOrDefault();
-                        if (ek9 != null) {
+                        ExamineeExam examineeExamCEM = exams.Where(x => x.TypeExam.Name == "C (Эксплуатация машин)").FirstOrDefault();
+                        if (examineeExamCEM != null) {
                             allCat           += String.IsNullOrEmpty(allCat) ? "C(ЭМ)" : ", C(ЭМ)";
                             questionColumnsMax = 8;
                             object[,] rowValues;
@@ -1134,8 +1134,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek9.Answers)) {
-                                        string[] ans = ek9.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamCEM.Answers)) {
+                                        string[] ans = examineeExamCEM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1165,8 +1165,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek9.RightAnswers)) {
-                                        string[] ans = ek9.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamCEM.RightAnswers)) {
+                                        string[] ans = examineeExamCEM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1200,8 +1200,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "C(ЭМ)-" : ", C(ЭМ)-";
-                            if (ek9.HandMadePassed.HasValue) str += (ek9.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                             += (ek9.Passed.HasValue ? (ek9.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamCEM.HandMadePassed.HasValue) str += (examineeExamCEM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                             += (examineeExamCEM.Passed.HasValue ? (examineeExamCEM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             // rowMerge is set to the next free row so the following category
@@ -1211,8 +1211,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
 
                         // D(БЭ) adds the machine-operation phrase only when buf does not hold it
                         // yet.
-                        ExamineeExam ek10 = exams.Where(x => x.TypeExam.Name == "D (Безопасная эксплуатация)").FirstOrDefault();
-                        if (ek10 != null) {
+                        ExamineeExam examineeExamDBE = exams.Where(x => x.TypeExam.Name == "D (Безопасная эксплуатация)").FirstOrDefault();
+                        if (examineeExamDBE != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -1242,8 +1242,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek10.Answers)) {
-                                        string[] ans = ek10.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamDBE.Answers)) {
+                                        string[] ans = examineeExamDBE.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1273,8 +1273,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek10.RightAnswers)) {
-                                        string[] ans = ek10.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamDBE.RightAnswers)) {
+                                        string[] ans = examineeExamDBE.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1308,16 +1308,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "D(БЭ)-" : ", D(БЭ)-";
-                            if (ek10.HandMadePassed.HasValue) str += (ek10.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek10.Passed.HasValue ? (ek10.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamDBE.HandMadePassed.HasValue) str += (examineeExamDBE.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamDBE.Passed.HasValue ? (examineeExamDBE.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // D(ЭМ) is left out of buf, like the other ЭМ categories.
-                        ExamineeExam ek11 = exams.Where(x => x.TypeExam.Name == "D (Эксплуатация машин)").FirstOrDefault();
-                        if (ek11 != null) {
+                        ExamineeExam examineeExamDEM = exams.Where(x => x.TypeExam.Name == "D (Эксплуатация машин)").FirstOrDefault();
+                        if (examineeExamDEM != null) {
                             allCat           += String.IsNullOrEmpty(allCat) ? "D(ЭМ)" : ", D(ЭМ)";
                             questionColumnsMax = 8;
                             object[,] rowValues;
@@ -1343,8 +1343,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek11.Answers)) {
-                                        string[] ans = ek11.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamDEM.Answers)) {
+                                        string[] ans = examineeExamDEM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             // The D(ЭМ) answers need eight entries once empty
                                             // pieces are dropped.
@@ -1376,8 +1376,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek11.RightAnswers)) {
-                                        string[] ans = ek11.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamDEM.RightAnswers)) {
+                                        string[] ans = examineeExamDEM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1411,16 +1411,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "D(ЭМ)-" : ", D(ЭМ)-";
-                            if (ek11.HandMadePassed.HasValue) str += (ek11.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek11.Passed.HasValue ? (ek11.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamDEM.HandMadePassed.HasValue) str += (examineeExamDEM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamDEM.Passed.HasValue ? (examineeExamDEM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // E(БЭ) follows the same rules as the other safety categories.
-                        ExamineeExam ek12 = exams.Where(x => x.TypeExam.Name == "E (Безопасная эксплуатация)").FirstOrDefault();
-                        if (ek12 != null) {
+                        ExamineeExam examineeExamEBE = exams.Where(x => x.TypeExam.Name == "E (Безопасная эксплуатация)").FirstOrDefault();
+                        if (examineeExamEBE != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -1450,8 +1450,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek12.Answers)) {
-                                        string[] ans = ek12.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEBE.Answers)) {
+                                        string[] ans = examineeExamEBE.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1481,8 +1481,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek12.RightAnswers)) {
-                                        string[] ans = ek12.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEBE.RightAnswers)) {
+                                        string[] ans = examineeExamEBE.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1516,16 +1516,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "E(БЭ)-" : ", E(БЭ)-";
-                            if (ek12.HandMadePassed.HasValue) str += (ek12.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek12.Passed.HasValue ? (ek12.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamEBE.HandMadePassed.HasValue) str += (examineeExamEBE.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamEBE.Passed.HasValue ? (examineeExamEBE.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // E(ЭМ) uses the eight-question layout and is not listed in buf.
-                        ExamineeExam ek13 = exams.Where(x => x.TypeExam.Name == "E (Эксплуатация машин)").FirstOrDefault();
-                        if (ek13 != null) {
+                        ExamineeExam examineeExamEEM = exams.Where(x => x.TypeExam.Name == "E (Эксплуатация машин)").FirstOrDefault();
+                        if (examineeExamEEM != null) {
                             allCat           += String.IsNullOrEmpty(allCat) ? "E(ЭМ)" : ", E(ЭМ)";
                             questionColumnsMax = 8;
                             object[,] rowValues;
@@ -1551,8 +1551,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek13.Answers)) {
-                                        string[] ans = ek13.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEEM.Answers)) {
+                                        string[] ans = examineeExamEEM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1582,8 +1582,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek13.RightAnswers)) {
-                                        string[] ans = ek13.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamEEM.RightAnswers)) {
+                                        string[] ans = examineeExamEEM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1617,16 +1617,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "E(ЭМ)-" : ", E(ЭМ)-";
-                            if (ek13.HandMadePassed.HasValue) str += (ek13.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek13.Passed.HasValue ? (ek13.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamEEM.HandMadePassed.HasValue) str += (examineeExamEEM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamEEM.Passed.HasValue ? (examineeExamEEM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // F(БЭ) uses eight questions, unlike F(ЭМ) below, which uses fifteen.
-                        ExamineeExam ek14 = exams.Where(x => x.TypeExam.Name == "F (Безопасная эксплуатация)").FirstOrDefault();
-                        if (ek14 != null) {
+                        ExamineeExam examineeExamFBE = exams.Where(x => x.TypeExam.Name == "F (Безопасная эксплуатация)").FirstOrDefault();
+                        if (examineeExamFBE != null) {
                             if (!stealingFirst) {
                                 stealingFirst = true;
                                 buf          += "правила безопасной эксплуатации машин";
@@ -1656,8 +1656,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek14.Answers)) {
-                                        string[] ans = ek14.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamFBE.Answers)) {
+                                        string[] ans = examineeExamFBE.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = (ans[num - 1] != "НЕТ ОТВЕТА") ? ans[num - 1] : "-";
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1687,8 +1687,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek14.RightAnswers)) {
-                                        string[] ans = ek14.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamFBE.RightAnswers)) {
+                                        string[] ans = examineeExamFBE.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num == questionColumnsMax - 1 || num == questionColumnsMax)
@@ -1722,15 +1722,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "F(БЭ)-" : ", F(БЭ)-";
-                            if (ek14.HandMadePassed.HasValue) str += (ek14.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek14.Passed.HasValue ? (ek14.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamFBE.HandMadePassed.HasValue) str += (examineeExamFBE.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamFBE.Passed.HasValue ? (examineeExamFBE.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
-                        ExamineeExam ek15 = exams.Where(x => x.TypeExam.Name == "F (Эксплуатация машин)").FirstOrDefault();
-                        if (ek15 != null) {
+                        ExamineeExam examineeExamFEM = exams.Where(x => x.TypeExam.Name == "F (Эксплуатация машин)").FirstOrDefault();
+                        if (examineeExamFEM != null) {
                             // F(ЭМ) adds to allCat and str only. buf is not changed.
                             allCat           += String.IsNullOrEmpty(allCat) ? "F(ЭМ)" : ", F(ЭМ)";
                             // F(ЭМ) shows fifteen questions. Questions 1 to 10 take one column
@@ -1766,8 +1766,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek15.Answers)) {
-                                        string[] ans = ek15.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamFEM.Answers)) {
+                                        string[] ans = examineeExamFEM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn++, num++) {
                                             // The F(ЭМ) answers need fifteen entries once empty
                                             // pieces are dropped.
@@ -1791,8 +1791,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek15.RightAnswers)) {
-                                        string[] ans = ek15.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamFEM.RightAnswers)) {
+                                        string[] ans = examineeExamFEM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn++, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             if (num > 10)
@@ -1822,15 +1822,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "F(ЭМ)-" : ", F(ЭМ)-";
-                            if (ek15.HandMadePassed.HasValue) str += (ek15.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek15.Passed.HasValue ? (ek15.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamFEM.HandMadePassed.HasValue) str += (examineeExamFEM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamFEM.Passed.HasValue ? (examineeExamFEM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
-                        ExamineeExam ek16 = exams.Where(x => x.TypeExam.Name == "ТМ").FirstOrDefault();
-                        if (ek16 != null) {
+                        ExamineeExam examineeExamTM = exams.Where(x => x.TypeExam.Name == "ТМ").FirstOrDefault();
+                        if (examineeExamTM != null) {
                             allCat           += String.IsNullOrEmpty(allCat) ? "ТМ" : ", ТМ";
                             // ТМ shows ten questions at two columns each. The indices are 2, 4, …,
                             // 20 and the merges run from 3–4 to 21–22.
@@ -1853,8 +1853,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
-                                    if (!String.IsNullOrEmpty(ek16.Answers)) {
-                                        string[] ans = ek16.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamTM.Answers)) {
+                                        string[] ans = examineeExamTM.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             // The examinee row needs ten entries once empty pieces
                                             // are dropped.
@@ -1870,8 +1870,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek16.RightAnswers)) {
-                                        string[] ans = ek16.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamTM.RightAnswers)) {
+                                        string[] ans = examineeExamTM.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int fColumn = firstColumnMerge - 1, num = 1; num < questionColumnsMax + 1 && fColumn < ExcelHelper.XL_MAXCOLUMN; fColumn += 2, num++) {
                                             rowValues[i, fColumn] = ans[num - 1];
                                             ExcelHelper.MergeCells(sheet, fColumn + 1, headerRowNum, fColumn + 2, headerRowNum, true);
@@ -1889,16 +1889,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "ТМ-" : ", ТМ-";
-                            if (ek16.HandMadePassed.HasValue) str += (ek16.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek16.Passed.HasValue ? (ek16.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamTM.HandMadePassed.HasValue) str += (examineeExamTM.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamTM.Passed.HasValue ? (examineeExamTM.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             headerRowNum++;
                             rowMerge = headerRowNum;
                         }
 
                         // ПДД is looked up last, so its block is always the last one drawn.
-                        ExamineeExam ek17 = exams.Where(x => x.TypeExam.Name == "ПДД").FirstOrDefault();
-                        if (ek17 != null) {
+                        ExamineeExam examineeExamPDD = exams.Where(x => x.TypeExam.Name == "ПДД").FirstOrDefault();
+                        if (examineeExamPDD != null) {
                             // The traffic-rules phrase gets ", " when buf already holds the
                             // machine-operation phrase. This gives "правила безопасной
                             // эксплуатации машин, правила дорожного движения".
@@ -1923,8 +1923,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 else if (i == 1) {
                                     rowValues[i, 1] = "Ответы экзаменуемого";
                                     // With no stored answers, the row keeps only its caption.
-                                    if (!String.IsNullOrEmpty(ek17.Answers)) {
-                                        string[] ans = ek17.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamPDD.Answers)) {
+                                        string[] ans = examineeExamPDD.Answers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int num = 0; num < questionColumnsMax; num++) {
                                             // num starts at 0 here, so ans[num] is used directly.
                                             // At least twenty entries must remain after empty
@@ -1935,8 +1935,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                                 }
                                 else {
                                     rowValues[i, 1] = "Правильные ответы";
-                                    if (!String.IsNullOrEmpty(ek17.RightAnswers)) {
-                                        string[] ans = ek17.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
+                                    if (!String.IsNullOrEmpty(examineeExamPDD.RightAnswers)) {
+                                        string[] ans = examineeExamPDD.RightAnswers.Split(new[] {"#"}, StringSplitOptions.RemoveEmptyEntries);
                                         for (int num = 0; num < questionColumnsMax; num++) {
                                             // The correct answers are also read for all twenty
                                             // positions and printed as stored.
@@ -1950,8 +1950,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels {
                             ExcelHelper.SetCellValues(sheet, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, ExcelHelper.XL_MAXCOLUMN, rowValues);
                             ExcelHelper.MergeCells(sheet, ExcelHelper.XL_FIRST_COLUMN, rowMerge, ExcelHelper.XL_FIRST_COLUMN, headerRowNum - 1, true);
                             str += String.IsNullOrEmpty(str) ? "ПДД-" : ", ПДД-";
-                            if (ek17.HandMadePassed.HasValue) str += (ek17.HandMadePassed.Value ? "сдан" : "не сдан");
-                            else str                              += (ek17.Passed.HasValue ? (ek17.Passed.Value ? "сдан" : "не сдан") : "");
+                            if (examineeExamPDD.HandMadePassed.HasValue) str += (examineeExamPDD.HandMadePassed.Value ? "сдан" : "не сдан");
+                            else str                              += (examineeExamPDD.Passed.HasValue ? (examineeExamPDD.Passed.Value ? "сдан" : "не сдан") : "");
                             ExcelHelper.AddRows(sheet, headerRowNum, 1, headerRowNum, ExcelHelper.XL_MAXCOLUMN);
                             // After this, headerRowNum is one past the spacer row of the last
                             // drawn block.
