@@ -22,9 +22,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (examineeExamView != null)
             {
                 //открываем рабочую книгу
-                object wordBook = WordHelper.OpenWorkbook();
+                object wordApp = WordHelper.OpenWorkbook();
                 //открываем документ
-                object wordApp = null;
+                object document = null;
 
                 // This stays null when no AI exam of type 1 or 101 is found. The later "!= true"
                 // tests treat null the same as false, so a missing exam clears the shorter AI
@@ -40,7 +40,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     if (category == "AI")
                     {
                         // Every exam row is checked. When several rows match, the last one decides
-                        // both the template and the flag. If none match, wordApp stays null.
+                        // both the template and the flag. If none match, document stays null.
                         foreach (ExamineeExam ee in examineeExamView.ExamineeExams)
                         {
                             // Type 101 selects the older AI template, and type 1 selects the newer
@@ -48,19 +48,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // code further down depends on this flag.
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 101)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordApp, null, true);
                                 oldPrintTicket = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 1)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAINew, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAINew, ref wordApp, null, true);
                                 oldPrintTicket = true;
                             }
                         }
                     }                   
                     else if (category == "AII" || category == "AIV")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordApp, null, true);
                     }
                     else if (category == "AIII")
                     {
@@ -71,19 +71,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // older one and 8 for the newer one.
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 108)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII, ref wordApp, null, true);
                                 oldPrintTicketBCDE = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 8)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIINew, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIINew, ref wordApp, null, true);
                                 oldPrintTicketBCDE = true;
                             }
                         }
                     }                   
                     else if (category == "F (Эксплуатация машин)")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM, ref wordApp, null, true);
                     }
                     else if (category == "ПДД")
                     {
@@ -91,37 +91,37 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // The workbook opened above is released first.
                         if (templatesType == "2")
                         {
-                            WordHelper.ReleaseWord(wordBook, wordApp);
+                            WordHelper.ReleaseWord(wordApp, document);
                             return;
                         }
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref wordApp, null, true);
                     }
                     else if (category.Contains("Эксплуатация машин"))
                     {
                         if (templatesType == "2")
                         {
-                            WordHelper.ReleaseWord(wordBook, wordApp);
+                            WordHelper.ReleaseWord(wordApp, document);
                             return;
                         }
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref wordApp, null, true);
                     }
                     else if (category == "ТМ")
                     {
                         if (templatesType == "2")
                         {
-                            WordHelper.ReleaseWord(wordBook, wordApp);
+                            WordHelper.ReleaseWord(wordApp, document);
                             return;
                         }
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref wordApp, null, true);
                     }
                     else
                     {
                         if (templatesType == "2")
                         {
-                            WordHelper.ReleaseWord(wordBook, wordApp);
+                            WordHelper.ReleaseWord(wordApp, document);
                             return;
                         }
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref wordApp, null, true);
                     }
                 }
                 else
@@ -134,19 +134,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 101)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50, ref wordApp, null, true);
                                 oldPrintTicket = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 1)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50New, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50New, ref wordApp, null, true);
                                 oldPrintTicket = true;
                             }
                         }
                     }
                     else if (category == "AII" || category == "AIV")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIAIV50, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIAIV50, ref wordApp, null, true);
                     }
                     else if (category == "AIII")
                     {
@@ -154,39 +154,39 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 108)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50, ref wordApp, null, true);
                                 oldPrintTicketBCDE = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 8)
                             {
-                                wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50New, ref wordBook, null, true);
+                                document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50New, ref wordApp, null, true);
                                 oldPrintTicketBCDE = true;
                             }
                         }
                     }
                     else if (category == "F (Эксплуатация машин)")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM50, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM50, ref wordApp, null, true);
                     }
                     else if (category == "ПДД")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD50, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD50, ref wordApp, null, true);
                     }
                     else if (category == "ТМ")
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM50, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM50, ref wordApp, null, true);
                     }
                     else
                     {
-                        wordApp = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBCDE50, ref wordBook, null, true);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBCDE50, ref wordApp, null, true);
                     }
                 }
                 // This covers AI or AIII in other regions with templatesType "2" when no matching
                 // exam row was found. For any other templatesType, filling continues even if
-                // wordApp is null.
-                if (templatesType == "2" && wordApp == null)
+                // document is null.
+                if (templatesType == "2" && document == null)
                 {
-                    WordHelper.ReleaseWord(wordBook, wordApp);
+                    WordHelper.ReleaseWord(wordApp, document);
                     return;
                 }
 
@@ -205,23 +205,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // The date is printed as day.month.year followed by " г.". The three date
                         // fields receive the same value because the template repeats the date in
                         // three places.
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
                         // This is kept for the initials block near the end of the method. When no
                         // exam is found it stays "", and that clears every INSPECTOR_FIO field.
                         inspectorFIO = examCache.InspectorFIO;
 
                         // Post and full name are joined with a single space. A null part becomes
                         // an empty string, which leaves a leading or trailing space.
-                        WordHelper.SetTemplate(wordApp, wordBook, "POST_AND_FIO", string.Format("{0} {1}", examCache.InspectorPost, inspectorFIO));
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", examCache.InspectorPost, inspectorFIO));
                     }
                     else
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE2", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE3", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "POST_AND_FIO", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                     }
                 }
                 else if (examineeExamView.InstitutionExam_Id != null && examineeExamView.Institution_Guid != null)
@@ -232,28 +232,28 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     if (examCache != null)
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", examCache.ProtocolDate));
                         inspectorFIO = examCache.InspectorFIO;
-                        WordHelper.SetTemplate(wordApp, wordBook, "POST_AND_FIO", string.Format("{0} {1}", examCache.InspectorPost, inspectorFIO));
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", examCache.InspectorPost, inspectorFIO));
                     }
                     else
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE2", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE3", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "POST_AND_FIO", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                     }
                 }
                 else
                 {
                     // With no exam reference at all, the header fields are cleared so the
                     // placeholders do not show in the printout.
-                    WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE2", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "EXAM_DATE3", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "POST_AND_FIO", "");
+                    WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                    WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                    WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                    WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                 }
                 // Licence fields below read examineeCache without a null check, so the view is
                 // expected to always carry an Examinee.
@@ -261,30 +261,30 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                 // ExamineeFirstName is written to the SURNAME field. Null or empty values become
                 // "" so the placeholder is replaced rather than left in place.
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_SURNAME", !string.IsNullOrEmpty(examineeExamView.ExamineeFirstName) ? examineeExamView.ExamineeFirstName : "");
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_NAME", !string.IsNullOrEmpty(examineeExamView.ExamineeName) ? examineeExamView.ExamineeName : "");
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_LASTNAME", !string.IsNullOrEmpty(examineeExamView.ExamineeLastName) ? examineeExamView.ExamineeLastName : "");
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_SURNAME", !string.IsNullOrEmpty(examineeExamView.ExamineeFirstName) ? examineeExamView.ExamineeFirstName : "");
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_NAME", !string.IsNullOrEmpty(examineeExamView.ExamineeName) ? examineeExamView.ExamineeName : "");
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_LASTNAME", !string.IsNullOrEmpty(examineeExamView.ExamineeLastName) ? examineeExamView.ExamineeLastName : "");
                 // There is no null check here. String.Format turns a null birth date into an empty
                 // string.
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_BIRTHDATE", string.Format("{0:dd.MM.yyyy г.}", examineeExamView.ExamineeBirthDate));
-                WordHelper.SetTemplate(wordApp, wordBook, "DL_SERIE", !string.IsNullOrEmpty(examineeCache.DriverLicenseSerie) ? examineeCache.DriverLicenseSerie : "");
-                WordHelper.SetTemplate(wordApp, wordBook, "DL_NUMBER", !string.IsNullOrEmpty(examineeCache.DriverLicenseNumber) ? examineeCache.DriverLicenseNumber : "");
-                WordHelper.SetTemplate(wordApp, wordBook, "DL_ISSUED", !string.IsNullOrEmpty(examineeCache.DriverLicenseIssued) ? examineeCache.DriverLicenseIssued : "");
-                WordHelper.SetTemplate(wordApp, wordBook, "DL_ISSUEDATE", examineeCache.DriverLicenseIssueDate != null ? string.Format("{0:dd.MM.yyyy г.}", examineeCache.DriverLicenseIssueDate) : "");
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_BIRTHDATE", string.Format("{0:dd.MM.yyyy г.}", examineeExamView.ExamineeBirthDate));
+                WordHelper.SetTemplate(document, wordApp, "DL_SERIE", !string.IsNullOrEmpty(examineeCache.DriverLicenseSerie) ? examineeCache.DriverLicenseSerie : "");
+                WordHelper.SetTemplate(document, wordApp, "DL_NUMBER", !string.IsNullOrEmpty(examineeCache.DriverLicenseNumber) ? examineeCache.DriverLicenseNumber : "");
+                WordHelper.SetTemplate(document, wordApp, "DL_ISSUED", !string.IsNullOrEmpty(examineeCache.DriverLicenseIssued) ? examineeCache.DriverLicenseIssued : "");
+                WordHelper.SetTemplate(document, wordApp, "DL_ISSUEDATE", examineeCache.DriverLicenseIssueDate != null ? string.Format("{0:dd.MM.yyyy г.}", examineeCache.DriverLicenseIssueDate) : "");
 
                 // Certificate fields are always blanked, because nothing in this method supplies
                 // them.
-                WordHelper.SetTemplate(wordApp, wordBook, "CERTIFICATE_SERIE", "");
-                WordHelper.SetTemplate(wordApp, wordBook, "CERTIFICATE_NUMBER", "");
-                WordHelper.SetTemplate(wordApp, wordBook, "CERTIFICATE_ISSUED", "");
-                WordHelper.SetTemplate(wordApp, wordBook, "CERTIFICATE_CATEGORY", "");
-                WordHelper.SetTemplate(wordApp, wordBook, "CERTIFICATE_DATE", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_SERIE", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_NUMBER", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_ISSUED", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_CATEGORY", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_DATE", "");
                 // CATEGORY is not written for ПДД.
                 if (category != "ПДД")
                 {
                     // Long category names are shortened. For example, "F (Эксплуатация машин)"
                     // prints as "F (ЭМ)", and "Безопасная эксплуатация" is replaced by "БЭ".
-                    WordHelper.SetTemplate(wordApp, wordBook, "CATEGORY", category.Replace("Безопасная эксплуатация", "БЭ").Replace("Эксплуатация машин", "ЭМ"));
+                    WordHelper.SetTemplate(document, wordApp, "CATEGORY", category.Replace("Безопасная эксплуатация", "БЭ").Replace("Эксплуатация машин", "ЭМ"));
                 }
                 
 
@@ -303,7 +303,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             // If several rows match, the last one wins, because each match
                             // overwrites TICKET and the answer fields.
-                            WordHelper.SetTemplate(wordApp, wordBook, "TICKET", ee.TicketNumber.ToString());
+                            WordHelper.SetTemplate(document, wordApp, "TICKET", ee.TicketNumber.ToString());
                             if (!string.IsNullOrEmpty(ee.Answers))
                             {
                                 // Answers are '#'-separated, and empty entries are dropped, so
@@ -313,7 +313,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 string[] answers = ee.Answers.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                 for (int i = 0; i < answers.Length; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER" + (i + 1), answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER" + (i + 1), answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X");
                                 }
                             }
                             else
@@ -321,11 +321,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // The number of slots to clear follows the template. Older AI, AII
                                 // and AIV have 5, older AIII has 6, newer AI, newer AIII and other
                                 // categories have 8, ТМ has 10, and F (Эксплуатация машин) has 15.
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER1", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER2", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER3", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER4", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER5", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER1", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER2", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER3", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER4", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
                                 // The empty branch stops at 5 slots for the older AI template. A
                                 // null flag also lands here.
                                 if (category == "AI" && oldPrintTicket != true)
@@ -335,7 +335,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (category != "AII" && category != "AIV")
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER6", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
                                         // The empty branch stops at 6 slots for the older AIII
                                         // template or when no AIII row was found.
                                         if (category == "AIII" && oldPrintTicketBCDE != true)
@@ -343,19 +343,19 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER7", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER8", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER7", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER8", "");
                                             if (category == "F (Эксплуатация машин)" || category == "ТМ")
                                             {
-                                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER9", "");
-                                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER10", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER9", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER10", "");
                                                 if (category != "ТМ")
                                                 {
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER11", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER12", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER13", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER14", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER15", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER11", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER12", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER13", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER14", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER15", "");
                                                 }
                                             }
                                         }
@@ -371,16 +371,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 string[] rightanswers = ee.RightAnswers.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                 for (int i = 0; i < rightanswers.Length; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT" + (i + 1), rightanswers[i]);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT" + (i + 1), rightanswers[i]);
                                 }
                             }
                             else
                             {
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT1", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT2", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT3", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT4", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT5", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT1", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT2", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
                                 if (category == "AI" && oldPrintTicket != true)
                                 {
                                 }
@@ -388,25 +388,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (category != "AII" && category != "AIV")
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT6", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
                                         if (category == "AIII" && oldPrintTicketBCDE != true)
                                         {
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT7", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT8", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT7", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT8", "");
                                             if (category == "F (Эксплуатация машин)" || category == "ТМ")
                                             {
-                                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT9", "");
-                                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT10", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT9", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT10", "");
                                                 if (category != "ТМ")
                                                 {
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT11", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT12", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT13", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT14", "");
-                                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT15", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT11", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT12", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT13", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT14", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT15", "");
                                                 }
                                             }
                                         }
@@ -421,7 +421,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // IsNotPassed.
                                 if (currentRegionCode != 50)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", ee.HandMadePassed.Value ? IsPassed : IsNotPassed);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", ee.HandMadePassed.Value ? IsPassed : IsNotPassed);
                                 }
                                 else
                                 {
@@ -431,17 +431,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // NOTPASSEDN, while failed fills PASSEDN and NOTPASSED.
                                     if (ee.HandMadePassed.Value)
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", NotPassedString);
                                     }
                                     else
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED", NotPassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "");
                                     }
                                 }
                             }
@@ -451,23 +451,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (currentRegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", ee.Passed.Value ? IsPassed : IsNotPassed);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", ee.Passed.Value ? IsPassed : IsNotPassed);
                                     }
                                     else
                                     {
                                         if (ee.Passed.Value)
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", PassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN", NotPassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", PassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", NotPassedString);
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN", PassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED", NotPassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", PassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", NotPassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "");
                                         }
                                     }
                                 }
@@ -476,10 +476,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // With neither mark, PASSEDN and NOTPASSEDN are filled in
                                     // every region. In other regions this writes to fields that
                                     // their template may not contain.
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", NotPassedString);
                                 }
                             }
                         }
@@ -498,25 +498,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             {
                                 if (ee.HandMadePassed.Value)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", NotPassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", NotPassedString);
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", NotPassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", NotPassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "");
                                 }
                             }
                             else
@@ -525,37 +525,37 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (ee.Passed.Value)
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", NotPassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", NotPassedString);
                                     }
                                     else
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", NotPassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", NotPassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "");
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", NotPassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", NotPassedString);
                                 }
                             }
                         }
@@ -566,25 +566,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // Other regions leave those fields untouched.
                     if (!hasPracticeTest && currentRegionCode == 50)
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED3", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN3", PassedString);
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED3", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN3", NotPassedString);
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED4", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN4", PassedString);
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED4", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN4", NotPassedString);
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", PassedString);
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", NotPassedString);
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", PassedString);
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", NotPassedString);
                     }
 
                 }
                 else
                 {
                     //нет билета
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER1", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER2", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER3", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER4", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER5", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER1", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER2", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER3", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER4", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
                     if (category == "AI" && oldPrintTicket != true)
                     {
                     }
@@ -592,25 +592,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (category != "AII" && category != "AIV")
                         {
-                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER6", "");
+                            WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
                             if (category == "AIII" && oldPrintTicketBCDE != true)
                             {
                             }
                             else
                             {
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER7", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER8", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER7", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER8", "");
                                 if (category == "F (Эксплуатация машин)" || category == "ТМ")
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER9", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER10", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER9", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER10", "");
                                     if (category != "ТМ")
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER11", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER12", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER13", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER14", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_ANSWER15", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER11", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER12", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER13", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER14", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER15", "");
                                     }
                                 }
                             }
@@ -618,11 +618,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
 
                     // Correct-answer slots are cleared using the same counts as the answer slots.
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT1", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT2", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT3", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT4", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT5", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT1", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT2", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
                     if (category == "AI" && oldPrintTicket != true)
                     {
                     }
@@ -630,25 +630,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (category != "AII" && category != "AIV")
                         {
-                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT6", "");
+                            WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
                             if (category == "AIII" && oldPrintTicketBCDE != true)
                             {
                             }
                             else
                             {
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT7", "");
-                                WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT8", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT7", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT8", "");
                                 if (category == "F (Эксплуатация машин)" || category == "ТМ")
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT9", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT10", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT9", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT10", "");
                                     if (category != "ТМ")
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT11", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT12", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT13", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT14", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_CORRECT15", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT11", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT12", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT13", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT14", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT15", "");
                                     }
                                 }
                             }
@@ -666,11 +666,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // EXAMINEE_FIO1 is not written for ПДД. Fields 2–4 are always written.
                 if (category != "ПДД")
                 {
-                    WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_FIO1", examineeFIO);
+                    WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO1", examineeFIO);
                 }
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_FIO2", examineeFIO);
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_FIO3", examineeFIO);
-                WordHelper.SetTemplate(wordApp, wordBook, "EXAMINEE_FIO4", examineeFIO);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO2", examineeFIO);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO3", examineeFIO);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO4", examineeFIO);
 
                 #region InspectorFIO
                 string inspectorFIO1 = "";
@@ -691,24 +691,24 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // INSPECTOR_FIO1 is skipped for ПДД, like EXAMINEE_FIO1.
                     if (category != "ПДД")
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO1", inspectorFIO1);
+                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", inspectorFIO1);
                     }
 
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO", inspectorFIO1);
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO2", inspectorFIO1);
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO3", inspectorFIO1);
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO4", inspectorFIO1);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", inspectorFIO1);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", inspectorFIO1);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", inspectorFIO1);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", inspectorFIO1);
                 }
                 else
                 {
                     if (category != "ПДД")
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO1", "");
+                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", "");
                     }
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO2", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO3", "");
-                    WordHelper.SetTemplate(wordApp, wordBook, "INSPECTOR_FIO4", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", "");
                 }
                 #endregion
 
@@ -725,13 +725,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // block.
                         if (ee.TypeExam.Name == "ПДД")
                         {
-                            WordHelper.SetTemplate(wordApp, wordBook, "TICKET2", ee.TicketNumber.ToString());
+                            WordHelper.SetTemplate(document, wordApp, "TICKET2", ee.TicketNumber.ToString());
                             if (!string.IsNullOrEmpty(ee.Answers))
                             {
                                 string[] answers = ee.Answers.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                 for (int i = 0; i < answers.Length; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_ANSWER" + (i + 1), answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X");
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X");
                                 }
                             }
                             else
@@ -740,7 +740,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // that fixed count.
                                 for (int i = 0; i < 20; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_ANSWER" + (i + 1), "");
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
                                 }
                             }
 
@@ -749,14 +749,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 string[] rightanswers = ee.RightAnswers.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                 for (int i = 0; i < rightanswers.Length; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_CORRECT" + (i + 1), rightanswers[i]);
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), rightanswers[i]);
                                 }
                             }
                             else
                             {
                                 for (int i = 0; i < 20; i++)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_CORRECT" + (i + 1), "");
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                                 }
                             }
 
@@ -767,23 +767,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // pattern as the theory part.
                                 if (currentRegionCode != 50)
                                 {
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_PASSED", ee.HandMadePassed.Value ? IsPassed : IsNotPassed);
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", ee.HandMadePassed.Value ? IsPassed : IsNotPassed);
                                 }
                                 else
                                 {
                                     if (ee.HandMadePassed.Value)
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", NotPassedString);
                                     }
                                     else
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", "");
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", PassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", NotPassedString);
-                                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", PassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", NotPassedString);
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "");
                                     }
                                 }
                             }
@@ -793,23 +793,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (currentRegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(wordApp, wordBook, "PDD_PASSED", ee.Passed.Value ? IsPassed : IsNotPassed);
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", ee.Passed.Value ? IsPassed : IsNotPassed);
                                     }
                                     else
                                     {
                                         if (ee.Passed.Value)
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", PassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", NotPassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", PassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", NotPassedString);
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", "");
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", PassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", NotPassedString);
-                                            WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", PassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", NotPassedString);
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "");
                                         }
                                     }
                                 }
@@ -817,11 +817,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     // With no mark, both the single field and the region 50 group
                                     // are written so either template shows "no result".
-                                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_PASSED", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", PassedString);
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", "");
-                                    WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", NotPassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", PassedString);
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", NotPassedString);
                                 }
                             }
                             // The flag lets the block after the loop know that the ПДД fields were
@@ -831,7 +831,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         }
                         // Each non-ПДД row met before the ПДД row sets TICKET2 to a space. The ПДД
                         // row overwrites it afterwards, and after the break nothing resets it.
-                        WordHelper.SetTemplate(wordApp, wordBook, "TICKET2", " ");
+                        WordHelper.SetTemplate(document, wordApp, "TICKET2", " ");
                     }
                     // With no ПДД row, all 20 slots and every ПДД result field are cleared,
                     // including the region 50 "no result" group.
@@ -839,14 +839,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         for (int i = 0; i < 20; i++)
                         {
-                            WordHelper.SetTemplate(wordApp, wordBook, "PDD_ANSWER" + (i + 1), "");
-                            WordHelper.SetTemplate(wordApp, wordBook, "PDD_CORRECT" + (i + 1), "");
+                            WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
+                            WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                         }
-                        WordHelper.SetTemplate(wordApp, wordBook, "PDD_PASSED", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSED2", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_PASSEDN2", PassedString);
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSED2", "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "THEORY_NOTPASSEDN2", NotPassedString);
+                        WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", PassedString);
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", NotPassedString);
                     }
                 }
                 else
@@ -855,14 +855,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // THEORY_*2 fields and TICKET2 are not written.
                     for (int i = 0; i < 20; i++)
                     {
-                        WordHelper.SetTemplate(wordApp, wordBook, "PDD_ANSWER" + (i + 1), "");
-                        WordHelper.SetTemplate(wordApp, wordBook, "PDD_CORRECT" + (i + 1), "");
+                        WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
+                        WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                     }
-                    WordHelper.SetTemplate(wordApp, wordBook, "PDD_PASSED", "");
+                    WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
                 }
 
                 // This is reached only when the method did not return early above.
-                WordHelper.ReleaseWord(wordBook, wordApp);
+                WordHelper.ReleaseWord(wordApp, document);
             }
         }        
     }
