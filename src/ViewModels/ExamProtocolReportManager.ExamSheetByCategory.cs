@@ -29,9 +29,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // This stays null when no AI exam of type 1 or 101 is found. The later "!= true"
                 // tests treat null the same as false, so a missing exam clears the shorter AI
                 // answer set.
-                bool? oldPrintTicket = null;
-                // This works the same way as oldPrintTicket, but for AIII exams of type 8 or 108.
-                bool? oldPrintTicketBCDE = null;
+                bool? isNewAITemplate = null;
+                // This works the same way as isNewAITemplate, but for AIII exams of type 8 or 108.
+                bool? isNewAIIITemplate = null;
 
                 // The template choice depends on both region and category. Region 50 has its own
                 // template for every branch and no templatesType "2" exits.
@@ -49,12 +49,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 101)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordApp, null, true);
-                                oldPrintTicket = false;
+                                isNewAITemplate = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 1)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAINew, ref wordApp, null, true);
-                                oldPrintTicket = true;
+                                isNewAITemplate = true;
                             }
                         }
                     }                   
@@ -72,12 +72,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 108)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII, ref wordApp, null, true);
-                                oldPrintTicketBCDE = false;
+                                isNewAIIITemplate = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 8)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIINew, ref wordApp, null, true);
-                                oldPrintTicketBCDE = true;
+                                isNewAIIITemplate = true;
                             }
                         }
                     }                   
@@ -135,12 +135,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 101)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50, ref wordApp, null, true);
-                                oldPrintTicket = false;
+                                isNewAITemplate = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 1)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50New, ref wordApp, null, true);
-                                oldPrintTicket = true;
+                                isNewAITemplate = true;
                             }
                         }
                     }
@@ -155,12 +155,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 108)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50, ref wordApp, null, true);
-                                oldPrintTicketBCDE = false;
+                                isNewAIIITemplate = false;
                             }
                             if (ee.TypeExam.Name == category && ee.TypeExam_Id == 8)
                             {
                                 document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50New, ref wordApp, null, true);
-                                oldPrintTicketBCDE = true;
+                                isNewAIIITemplate = true;
                             }
                         }
                     }
@@ -328,7 +328,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
                                 // The empty branch stops at 5 slots for the older AI template. A
                                 // null flag also lands here.
-                                if (category == "AI" && oldPrintTicket != true)
+                                if (category == "AI" && isNewAITemplate != true)
                                 {
                                 }
                                 else
@@ -338,7 +338,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
                                         // The empty branch stops at 6 slots for the older AIII
                                         // template or when no AIII row was found.
-                                        if (category == "AIII" && oldPrintTicketBCDE != true)
+                                        if (category == "AIII" && isNewAIIITemplate != true)
                                         {
                                         }
                                         else
@@ -381,7 +381,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
                                 WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
                                 WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
-                                if (category == "AI" && oldPrintTicket != true)
+                                if (category == "AI" && isNewAITemplate != true)
                                 {
                                 }
                                 else
@@ -389,7 +389,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     if (category != "AII" && category != "AIV")
                                     {
                                         WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
-                                        if (category == "AIII" && oldPrintTicketBCDE != true)
+                                        if (category == "AIII" && isNewAIIITemplate != true)
                                         {
                                         }
                                         else
@@ -585,7 +585,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER3", "");
                     WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER4", "");
                     WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
-                    if (category == "AI" && oldPrintTicket != true)
+                    if (category == "AI" && isNewAITemplate != true)
                     {
                     }
                     else
@@ -593,7 +593,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         if (category != "AII" && category != "AIV")
                         {
                             WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
-                            if (category == "AIII" && oldPrintTicketBCDE != true)
+                            if (category == "AIII" && isNewAIIITemplate != true)
                             {
                             }
                             else
@@ -623,7 +623,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
                     WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
                     WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
-                    if (category == "AI" && oldPrintTicket != true)
+                    if (category == "AI" && isNewAITemplate != true)
                     {
                     }
                     else
@@ -631,7 +631,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         if (category != "AII" && category != "AIV")
                         {
                             WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
-                            if (category == "AIII" && oldPrintTicketBCDE != true)
+                            if (category == "AIII" && isNewAIIITemplate != true)
                             {
                             }
                             else
