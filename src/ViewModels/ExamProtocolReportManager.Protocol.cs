@@ -77,12 +77,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // One array row is reserved per exam record, not per examinee. Each record in a
                 // group yields at most one printed row, so this count bounds the number of rows
                 // written.
-                int numbPP = listExamineeExams.Count;
+                int examineeExamCount = listExamineeExams.Count;
                 // The array's 14 columns map to sheet columns 1..14: 0 number, 1 full name, 2
                 // birth date, 3 licence, 4 category label, 5 education, 6/7 first exam
                 // resale/result, 8/9 second exam resale/result, 10/11 type 6 exam resale/result,
                 // 12/13 third exam resale/result.
-                object[,] arrAll = new object[numbPP, 14];
+                object[,] arrAll = new object[examineeExamCount, 14];
 
                 // Row 16 is the last template row above the data. The first examinee row is
                 // therefore 17, which matches the start row used by SetCellValues and
@@ -100,7 +100,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 Func<ExamineeExam, bool> isExamPassed = exam => exam.Allowed != false
                     && (exam.HandMadePassed == true || (exam.HandMadePassed == null && exam.Passed == true));
 
-                if (numbPP > 0)
+                if (examineeExamCount > 0)
                 {
                     // iR is the array row and tracks the sheet row being filled: sheet row = 17 +
                     // iR for the rows written so far.
@@ -168,11 +168,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // Type 6 exam result goes into the merged columns 11/12 for the whole
                         // block and does not take a row of its own. Its pass state also gates
                         // every third-stage exam below.
-                        ExamineeExam email = examineeGroup.FirstOrDefault(x => x.TypeExam_Id.HasValue && x.TypeExam_Id.Value == 6);
-                        if (email != null)
+                        ExamineeExam examineeExamPdd = examineeGroup.FirstOrDefault(x => x.TypeExam_Id.HasValue && x.TypeExam_Id.Value == 6);
+                        if (examineeExamPdd != null)
                         {
-                            arrAll[iR, 10] = !String.IsNullOrEmpty(email.Resale) ? email.Resale : "";
-                            if (email.Allowed == false)
+                            arrAll[iR, 10] = !String.IsNullOrEmpty(examineeExamPdd.Resale) ? examineeExamPdd.Resale : "";
+                            if (examineeExamPdd.Allowed == false)
                             {
                                 // A refused admission overrides any recorded result.
                                 arrAll[iR, 11] = NotAllowed;
@@ -181,11 +181,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             {
                                 // The manual mark wins over the automatic Passed flag. If neither
                                 // is set, the "not even passed" text is shown.
-                                arrAll[iR, 11] = email.HandMadePassed != null
-                                ? (email.HandMadePassed.Value ? IsPassed : IsNotPassed)
+                                arrAll[iR, 11] = examineeExamPdd.HandMadePassed != null
+                                ? (examineeExamPdd.HandMadePassed.Value ? IsPassed : IsNotPassed)
                                 : (
-                                    email.Passed != null
-                                    ? (email.Passed.Value ? IsPassed : IsNotPassed)
+                                    examineeExamPdd.Passed != null
+                                    ? (examineeExamPdd.Passed.Value ? IsPassed : IsNotPassed)
                                     : NotEvenPassedString
                                 );
                             }
@@ -250,7 +250,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // isExamPassed, or if a type 6 exam exists and is not passed.
                                 if (examineeExamAI2.Allowed == false
                                     || !isExamPassed(examineeExamAI)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -284,7 +284,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 4] = "AI";
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAI2.Resale) ? examineeExamAI2.Resale : "";
 
-                                if (examineeExamAI2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamAI2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -342,7 +342,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAII2.Resale) ? examineeExamAII2.Resale : "";
                                 if (examineeExamAII2.Allowed == false
                                     || !isExamPassed(examineeExamAII)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -375,7 +375,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 4] = "AII";
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAII2.Resale) ? examineeExamAII2.Resale : "";
 
-                                if (examineeExamAII2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamAII2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -425,7 +425,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAIII2.Resale) ? examineeExamAIII2.Resale : "";
                                 if (examineeExamAIII2.Allowed == false
                                     || !isExamPassed(examineeExamAIII)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -458,7 +458,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 4] = "AIII";
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAIII2.Resale) ? examineeExamAIII2.Resale : "";
 
-                                if (examineeExamAIII2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamAIII2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -507,7 +507,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAIV2.Resale) ? examineeExamAIV2.Resale : "";
                                 if (examineeExamAIV2.Allowed == false
                                     || !isExamPassed(examineeExamAIV)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -540,7 +540,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 4] = "AIV";
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamAIV2.Resale) ? examineeExamAIV2.Resale : "";
 
-                                if (examineeExamAIV2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamAIV2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -591,7 +591,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamElectronic2.Resale) ? examineeExamElectronic2.Resale : "";
                                 if (examineeExamElectronic2.Allowed == false
                                     || !isExamPassed(examineeExamElectronic)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -624,7 +624,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 4] = "Эл.пр.";
                                 arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamElectronic2.Resale) ? examineeExamElectronic2.Resale : "";
 
-                                if (examineeExamElectronic2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamElectronic2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -708,7 +708,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 if (examineeExamB3.Allowed == false
                                     || !isExamPassed(examineeExamB)
                                     || (examineeExamB2 != null && !isExamPassed(examineeExamB2))
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -765,7 +765,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // the first, because no first-stage record exists.
                                     if (examineeExamB3.Allowed == false
                                         || !isExamPassed(examineeExamB2)
-                                        || (email != null && !isExamPassed(email)))
+                                        || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -799,7 +799,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                     arrAll[iR, 4] = "B"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamB3.Resale) ? examineeExamB3.Resale : "";
 
-                                    if (examineeExamB3.Allowed == false || (email != null && !isExamPassed(email)))
+                                    if (examineeExamB3.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -874,7 +874,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 if (examineeExamC3.Allowed == false
                                     || !isExamPassed(examineeExamC)
                                     || (examineeExamC2 != null && !isExamPassed(examineeExamC2))
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -927,7 +927,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamC3.Resale) ? examineeExamC3.Resale : "";
                                     if (examineeExamC3.Allowed == false
                                         || !isExamPassed(examineeExamC2)
-                                        || (email != null && !isExamPassed(email)))
+                                        || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -959,7 +959,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                     arrAll[iR, 4] = "C"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamC3.Resale) ? examineeExamC3.Resale : "";
 
-                                    if (examineeExamC3.Allowed == false || (email != null && !isExamPassed(email)))
+                                    if (examineeExamC3.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1033,7 +1033,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 if (examineeExamD3.Allowed == false
                                     || !isExamPassed(examineeExamD)
                                     || (examineeExamD2 != null && !isExamPassed(examineeExamD2))
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -1086,7 +1086,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamD3.Resale) ? examineeExamD3.Resale : "";
                                     if (examineeExamD3.Allowed == false
                                         || !isExamPassed(examineeExamD2)
-                                        || (email != null && !isExamPassed(email)))
+                                        || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1118,7 +1118,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                     arrAll[iR, 4] = "D"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamD3.Resale) ? examineeExamD3.Resale : "";
 
-                                    if (examineeExamD3.Allowed == false || (email != null && !isExamPassed(email)))
+                                    if (examineeExamD3.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1192,7 +1192,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 if (examineeExamE3.Allowed == false
                                     || !isExamPassed(examineeExamE)
                                     || (examineeExamE2 != null && !isExamPassed(examineeExamE2))
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -1245,7 +1245,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamE3.Resale) ? examineeExamE3.Resale : "";
                                     if (examineeExamE3.Allowed == false
                                         || !isExamPassed(examineeExamE2)
-                                        || (email != null && !isExamPassed(email)))
+                                        || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1277,7 +1277,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                     arrAll[iR, 4] = "E"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamE3.Resale) ? examineeExamE3.Resale : "";
 
-                                    if (examineeExamE3.Allowed == false || (email != null && !isExamPassed(email)))
+                                    if (examineeExamE3.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1351,7 +1351,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 if (examineeExamF3.Allowed == false
                                     || !isExamPassed(examineeExamF)
                                     || (examineeExamF2 != null && !isExamPassed(examineeExamF2))
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -1404,7 +1404,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamF3.Resale) ? examineeExamF3.Resale : "";
                                     if (examineeExamF3.Allowed == false
                                         || !isExamPassed(examineeExamF2)
-                                        || (email != null && !isExamPassed(email)))
+                                        || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1436,7 +1436,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                     arrAll[iR, 4] = "F"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamF3.Resale) ? examineeExamF3.Resale : "";
 
-                                    if (examineeExamF3.Allowed == false || (email != null && !isExamPassed(email)))
+                                    if (examineeExamF3.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                     {
                                         arrAll[iR, 13] = NotAllowed;
                                     }
@@ -1490,7 +1490,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // exam only.
                                 if (examineeExamTM2.Allowed == false
                                     || !isExamPassed(examineeExamTM)
-                                    || (email != null && !isExamPassed(email)))
+                                    || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -1522,7 +1522,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 arrAll[iR, 6] = "-"; arrAll[iR, 7] = "-"; arrAll[iR, 8] = "-"; arrAll[iR, 9] = "-";
                                 arrAll[iR, 4] = "ТМ"; arrAll[iR, 12] = !String.IsNullOrEmpty(examineeExamTM2.Resale) ? examineeExamTM2.Resale : "";
 
-                                if (examineeExamTM2.Allowed == false || (email != null && !isExamPassed(email)))
+                                if (examineeExamTM2.Allowed == false || (examineeExamPdd != null && !isExamPassed(examineeExamPdd)))
                                 {
                                     arrAll[iR, 13] = NotAllowed;
                                 }
@@ -1559,7 +1559,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 // Without exam records no table is built and no values are written. The header
                 // cells above stay filled.
-                if (numbPP > 0)
+                if (examineeExamCount > 0)
                 {
                     // The inspector's name goes three rows below the last data row, so its
                     // position depends on how many rows were inserted.
