@@ -43,14 +43,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             worksheet = ExcelHelper.GetSheet(workbook, 1);
             // Empty fields leave extra spaces, since the separators are always written.
-            string reportName = string.Format("{0} {1} {2}",
+            string examineeFullName = string.Format("{0} {1} {2}",
                !string.IsNullOrEmpty(examineeExamView.ExamineeFirstName) ? examineeExamView.ExamineeFirstName : "",
                !string.IsNullOrEmpty(examineeExamView.ExamineeName) ? examineeExamView.ExamineeName : "",
                !string.IsNullOrEmpty(examineeExamView.ExamineeLastName) ? examineeExamView.ExamineeLastName : "");
 
             // Short name keeps the first field whole and takes one letter from each of the other
             // two, skipping any that are empty.
-            string reportShortFIO = string.Format("{0}{1}{2}",
+            string examineeShortFio = string.Format("{0}{1}{2}",
                 !string.IsNullOrEmpty(examineeExamView.ExamineeFirstName) ? examineeExamView.ExamineeFirstName + " " : "",
                 !string.IsNullOrEmpty(examineeExamView.ExamineeName) ? examineeExamView.ExamineeName[0] + "." : "",
                 !string.IsNullOrEmpty(examineeExamView.ExamineeLastName) ? examineeExamView.ExamineeLastName[0] + "." : "");
@@ -64,11 +64,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             {
                 // Split on spaces, dropping empty parts; a count other than three falls back to
                 // the full name.
-                string[] str_sg = exam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                if (str_sg.Length == 3)
+                string[] inspectorFioParts = exam.InspectorFIO.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (inspectorFioParts.Length == 3)
                 {
                     // Three parts become surname plus initials, e.g. "A B C" gives "A B. C.".
-                    inspectorName = string.Format("{0} {1}. {2}.", str_sg[0], str_sg[1][0], str_sg[2][0]);
+                    inspectorName = string.Format("{0} {1}. {2}.", inspectorFioParts[0], inspectorFioParts[1][0], inspectorFioParts[2][0]);
                 }
                 else
                 {
@@ -87,13 +87,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // Full name and exam types go in column 8, short name and inspector in column 25, on
             // rows 8 and 10.
             ExcelHelper.SetCell(worksheet, 8, 8, 
-                reportName);
+                examineeFullName);
             
             ExcelHelper.SetCell(worksheet, 10, 8, 
                 examTypeShortNames);
 
             ExcelHelper.SetCell(worksheet, 8, 25, 
-                reportShortFIO);
+                examineeShortFio);
             
             ExcelHelper.SetCell(worksheet, 10, 25, 
                 inspectorName);
