@@ -25,7 +25,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             if (SelectedItem != null)
             {
                 object document = null;
-                object oTemplate = WordHelper.OpenWorkbook();
+                object wordApp = WordHelper.OpenWorkbook();
 
                 bool? haveCameraOptional = null;
                 bool? haveCameraConstruction = null;
@@ -50,7 +50,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // each match.
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 101))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordApp);
                                     // haveCameraOptional stays null when no row matches. Later
                                     // checks compare it with "== true", so null behaves like
                                     // false: the AI blanking then stops at
@@ -59,7 +59,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 }
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 1))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAINew, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAINew, ref wordApp);
                                     haveCameraOptional = true;
                                 }
                             }
@@ -67,7 +67,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     else if ((category == "AII") || (category == "AIV"))
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI, ref wordApp);
                     }
                     // "AIII"
                     else if (category == "AIII")
@@ -84,12 +84,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // when true, lets blanking go on past field 6.
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 108))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII, ref wordApp);
                                     haveCameraConstruction = false;
                                 }
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 8))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIINew, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIINew, ref wordApp);
                                     haveCameraConstruction = true;
                                 }
                             }
@@ -101,7 +101,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // This exact-match check must stay before the Contains("Эксплуатация
                         // машин") branch below. Otherwise category F would fall into the generic
                         // EM template.
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM, ref wordApp);
                     }
                     // PDD
                     else if (category == "ПДД")
@@ -114,7 +114,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             _view.ShowMessage(PrintTypeConsts.UnsupportedOpenOffice, MessageBoxButton.OK, MessageBoxImage.Warning);
                             return;
                         }
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD, ref wordApp);
                     }
                     else if (category.Contains("Эксплуатация машин"))
                     {
@@ -123,7 +123,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             _view.ShowMessage(PrintTypeConsts.UnsupportedOpenOffice, MessageBoxButton.OK, MessageBoxImage.Warning);
                             return;
                         }
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamEM, ref wordApp);
                     }
                     // "TM"
                     else if (category == "ТМ")
@@ -133,7 +133,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             _view.ShowMessage(PrintTypeConsts.UnsupportedOpenOffice, MessageBoxButton.OK, MessageBoxImage.Warning);
                             return;
                         }
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM, ref wordApp);
                     }
                     else
                     {
@@ -142,7 +142,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             _view.ShowMessage(PrintTypeConsts.UnsupportedOpenOffice, MessageBoxButton.OK, MessageBoxImage.Warning);
                             return;
                         }
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBE, ref wordApp);
                     }
                 }
                 else
@@ -160,12 +160,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 var examineeExam = GetDAO<ExamineeExamDAO>().GetById(examineeExamId);
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 101))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50, ref wordApp);
                                     haveCameraOptional = false;
                                 }
                                 if ((examineeExam.TypeExam.Name == category) && (examineeExam.TypeExam_Id == 1))
                                 {
-                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50New, ref oTemplate);
+                                    document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAI50New, ref wordApp);
                                     haveCameraOptional = true;
                                 }
                             }
@@ -175,29 +175,29 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     else if ((category == "AII") || (category=="AIV"))
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIAIV50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIIAIV50, ref wordApp);
                     }
                     else if (category == "AIII")
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamAIII50, ref wordApp);
                     }
                     else if (category == "F (Эксплуатация машин)")
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamFEM50, ref wordApp);
                     }
                     // PDD
                     else if (category == "ПДД")
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamPDD50, ref wordApp);
                     }
                     // TM
                     else if (category == "ТМ")
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamTM50, ref wordApp);
                     }
                     else
                     {
-                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBCDE50, ref oTemplate);
+                        document = WordHelper.GetDoc(PrintTypeConsts.PrintExamineeExamBCDE50, ref wordApp);
                     }
                 }
 
@@ -230,17 +230,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // The same protocol date is written into three separate template fields,
                         // because the template shows it in three places. Example output:
                         // "05.03.2014 г.".
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                        WordHelper.SetTemplate(document, oTemplate, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));
                     }
                     else
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE", "");
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE2", "");
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE3", "");
-                        WordHelper.SetTemplate(document, oTemplate, "POST_AND_FIO", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                     }
                 }
                 else
@@ -251,25 +251,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         if (exam != null)
                         {
                             tmp = exam.InspectorFIO;
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                            WordHelper.SetTemplate(document, oTemplate, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));                            
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
+                            WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));                            
                         }
                         else
                         {
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE", "");
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE2", "");
-                            WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE3", "");
-                            WordHelper.SetTemplate(document, oTemplate, "POST_AND_FIO", "");
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                            WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                            WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                         }
                     }
                     else
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE", "");
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE2", "");
-                        WordHelper.SetTemplate(document, oTemplate, "EXAM_DATE3", "");
-                        WordHelper.SetTemplate(document, oTemplate, "POST_AND_FIO", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", "");
+                        WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", "");
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", "");
                     }
                 }
 
@@ -291,39 +291,39 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                 // The SURNAME field is filled from ExamineeFirstName. The name fields come from
                 // SelectedItem, not from the examinee row.
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_SURNAME",
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_SURNAME",
                                        (!string.IsNullOrEmpty(SelectedItem.ExamineeFirstName) ? SelectedItem.ExamineeFirstName : ""));
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_NAME",
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_NAME",
                                        (!string.IsNullOrEmpty(SelectedItem.ExamineeName) ? SelectedItem.ExamineeName : ""));
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_LASTNAME",
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_LASTNAME",
                                        (!string.IsNullOrEmpty(SelectedItem.ExamineeLastName)
                                             ? SelectedItem.ExamineeLastName
                                             : ""));
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_BIRTHDATE", string.Format("{0:dd.MM.yyyy г.}", SelectedItem.ExamineeBirthDate));
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_BIRTHDATE", string.Format("{0:dd.MM.yyyy г.}", SelectedItem.ExamineeBirthDate));
                                       
-                WordHelper.SetTemplate(document, oTemplate, "DL_SERIE", 
+                WordHelper.SetTemplate(document, wordApp, "DL_SERIE", 
                     (!string.IsNullOrEmpty(examinee.DriverLicenseSerie) ? examinee.DriverLicenseSerie : ""));
-                WordHelper.SetTemplate(document, oTemplate, "DL_NUMBER", 
+                WordHelper.SetTemplate(document, wordApp, "DL_NUMBER", 
                     (!string.IsNullOrEmpty(examinee.DriverLicenseNumber) ? examinee.DriverLicenseNumber : ""));
-                WordHelper.SetTemplate(document, oTemplate, "DL_ISSUED", 
+                WordHelper.SetTemplate(document, wordApp, "DL_ISSUED", 
                     (!string.IsNullOrEmpty(examinee.DriverLicenseIssued) ? examinee.DriverLicenseIssued : ""));
-                WordHelper.SetTemplate(document, oTemplate, "DL_ISSUEDATE", 
+                WordHelper.SetTemplate(document, wordApp, "DL_ISSUEDATE", 
                     (examinee.DriverLicenseIssueDate != null ? string.Format("{0:dd.MM.yyyy г.}", examinee.DriverLicenseIssueDate) : ""));
 
                 // The certificate fields are always written as empty, so their placeholders never
                 // show in the printed protocol.
-                WordHelper.SetTemplate(document, oTemplate, "CERTIFICATE_SERIE", "");
-                WordHelper.SetTemplate(document, oTemplate, "CERTIFICATE_NUMBER", "");
-                WordHelper.SetTemplate(document, oTemplate, "CERTIFICATE_ISSUED", "");
-                WordHelper.SetTemplate(document, oTemplate, "CERTIFICATE_CATEGORY", "");
-                WordHelper.SetTemplate(document, oTemplate, "CERTIFICATE_DATE", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_SERIE", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_NUMBER", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_ISSUED", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_CATEGORY", "");
+                WordHelper.SetTemplate(document, wordApp, "CERTIFICATE_DATE", "");
 
                 // The ПДД template gets no CATEGORY field. Other categories are shortened by text
                 // replacement. For example, "Безопасная эксплуатация ..." becomes "БЭ ...", and
                 // "Эксплуатация машин" becomes "ЭМ".
                 if (category != "ПДД")
                 {
-                    WordHelper.SetTemplate(document, oTemplate, "CATEGORY", 
+                    WordHelper.SetTemplate(document, wordApp, "CATEGORY", 
                         category.Replace("Безопасная эксплуатация","БЭ").Replace("Эксплуатация машин","ЭМ"));
                 }
 
@@ -341,7 +341,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // theory is filled by the later loop into the PDD_* fields instead.
                             if (examineeExam.TypeExam.Name == category && category != "ПДД")
                             {
-                                WordHelper.SetTemplate(document, oTemplate, "TICKET", examineeExam.TicketNumber.ToString());
+                                WordHelper.SetTemplate(document, wordApp, "TICKET", examineeExam.TicketNumber.ToString());
                                 if (!string.IsNullOrEmpty(examineeExam.Answers))
                                 {
                                     // Answers are stored '#'-separated, and empty entries are
@@ -352,17 +352,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     var answers = examineeExam.Answers.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                     for (int i = 0; i < answers.Length; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER" + (i + 1),
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER" + (i + 1),
                                                                (answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X"));
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER1", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER2", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER3", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER4", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER5", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER1", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
                                     // The number of blanked answer slots follows the template. The
                                     // counts are: AI without camera, 5; AII and AIV, 5; AIII
                                     // without camera, 6; ТМ, 10; F, 15; others, 8. Blanking a
@@ -371,22 +371,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         if (category != "AII" && category != "AIV")
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER6", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
                                             if (category != "AIII" || haveCameraConstruction == true)
                                             {
-                                                WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER7", "");
-                                                WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER8", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER7", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER8", "");
                                                 if (category == "F (Эксплуатация машин)" || category=="ТМ")
                                                 {
-                                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER9", "");
-                                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER10", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER9", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER10", "");
                                                     if (category != "ТМ")
                                                     {
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER11", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER12", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER13", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER14", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER15", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER11", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER12", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER13", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER14", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER15", "");
                                                     }                                                
                                                 }
                                             }
@@ -399,17 +399,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     var answers = examineeExam.RightAnswers.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                     for (int i = 0; i < answers.Length; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT" + (i + 1),
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT" + (i + 1),
                                                                 answers[i]);
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT1", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT2", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT3", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT4", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT5", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT1", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
 
                                     // This uses the same slot counts as the answer fields above.
                                     // Both must change together with the templates.
@@ -417,22 +417,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         if (category != "AII" && category != "AIV")
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT6", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
                                             if (category != "AIII" || haveCameraConstruction == true)
                                             {
-                                                WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT7", "");
-                                                WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT8", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT7", "");
+                                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT8", "");
                                                 if (category == "F (Эксплуатация машин)" || category=="ТМ")
                                                 {
-                                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT9", "");
-                                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT10", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT9", "");
+                                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT10", "");
                                                     if (category != "ТМ")
                                                     {
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT11", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT12", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT13", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT14", "");
-                                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT15", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT11", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT12", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT13", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT14", "");
+                                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT15", "");
                                                     }
                                                 }
                                             }
@@ -448,7 +448,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (Current.RegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", (examineeExam.HandMadePassed.Value ? "сдан" : "не сдан"));
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", (examineeExam.HandMadePassed.Value ? "сдан" : "не сдан"));
                                     }
                                     //Для региона 50 нужен вариант печати пустых чекбоксов на протоколе и вариант печати с отметками в зависимости 
                                     //от экзамена.
@@ -456,17 +456,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         if (examineeExam.HandMadePassed.Value)
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN", ""); 
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", ""); 
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "не сдал");
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED", "не сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "");
                                         }
                                     }
                                 }
@@ -474,32 +474,32 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (Current.RegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", (examineeExam.Passed.Value ? "сдан" : "не сдан"));
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", (examineeExam.Passed.Value ? "сдан" : "не сдан"));
                                     }
                                     else
                                     {
                                         if (examineeExam.Passed.Value)
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "не сдал");
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED", "не сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "");
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN", "сдал");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN", "не сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN", "сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN", "не сдал");
                                 }
                             }
                             // A practical exam is recognised by the category name followed by
@@ -512,67 +512,67 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (examineeExam.HandMadePassed.Value)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", ""); 
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", ""); 
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "не сдал");
 
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "не сдал");
                                     }
                                     else
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "не сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "");
 
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "не сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "");
                                     }
                                 }
                                 else if (examineeExam.Passed != null)
                                 {
                                     if (examineeExam.Passed.Value)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "не сдал");
 
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "не сдал");
                                     }
                                     else
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "не сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "");
 
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "не сдал");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "не сдал");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "");
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", "сдал");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "не сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "не сдал");
 
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "сдал");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "не сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "не сдал");
                                 }
                             }
                         }
@@ -581,79 +581,79 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // row was found, they get the unmarked pair so that no placeholder is left.
                     if (!pdd_prac && Current.RegionCode == 50)
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED3", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN3", "сдал");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED3", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN3", "не сдал");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "сдал");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED3", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN3", "не сдал");
 
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED4", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN4", "сдал");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED4", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN4", "не сдал");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED4", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN4", "сдал");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED4", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN4", "не сдал");
                     }
                 }
                 else
                 {
                     // When the examinee has no exam rows, every answer and correct-answer slot is
                     // blanked. The slot counts per category are the same as above.
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER1", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER2", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER3", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER4", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER5", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER1", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER2", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER3", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER4", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER5", "");
 
                     if (category != "AI" || haveCameraOptional == true)
                     {
                         if (category != "AII" && category != "AIV")
                         {
-                            WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER6", "");
+                            WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER6", "");
                             if (category != "AIII" || haveCameraConstruction == true)
                             {
-                                WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER7", "");
-                                WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER8", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER7", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER8", "");
                                 if (category == "F (Эксплуатация машин)" || category=="ТМ")
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER9", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER10", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER9", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER10", "");
                                     if (category != "ТМ")
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER11", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER12", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER13", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER14", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_ANSWER15", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER11", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER12", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER13", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER14", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_ANSWER15", "");
                                     }                                    
                                 }
                             }
                         }
                     }
 
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT1", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT2", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT3", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT4", "");
-                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT5", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT1", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT2", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT3", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT4", "");
+                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT5", "");
 
                     if (category != "AI" || haveCameraOptional == true)
                     {
                         if (category != "AII" && category != "AIV")
                         {
-                            WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT6", "");
+                            WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT6", "");
                             if (category != "AIII" || haveCameraConstruction == true)
                             {
-                                WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT7", "");
-                                WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT8", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT7", "");
+                                WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT8", "");
                                 if (category == "F (Эксплуатация машин)" || category=="ТМ")
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT9", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT10", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT9", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT10", "");
                                     if (category != "ТМ")
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT11", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT12", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT13", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT14", "");
-                                        WordHelper.SetTemplate(document, oTemplate, "THEORY_CORRECT15", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT11", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT12", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT13", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT14", "");
+                                        WordHelper.SetTemplate(document, wordApp, "THEORY_CORRECT15", "");
                                     }                                    
                                 }
                             }
@@ -673,11 +673,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // has only the fields numbered 2 to 4.
                 if (category != "ПДД")
                 {
-                    WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_FIO1", tmp_fio);
+                    WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO1", tmp_fio);
                 }
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_FIO2", tmp_fio);
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_FIO3", tmp_fio);
-                WordHelper.SetTemplate(document, oTemplate, "EXAMINEE_FIO4", tmp_fio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO2", tmp_fio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO3", tmp_fio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO4", tmp_fio);
 
                 string tmp_inspector = "";
                 if (!string.IsNullOrEmpty(tmp))
@@ -697,23 +697,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     if (category != "ПДД")
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO1", tmp_inspector);
+                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", tmp_inspector);
                     }
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO", tmp_inspector);
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO2", tmp_inspector);
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO3", tmp_inspector);
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO4", tmp_inspector);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", tmp_inspector);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", tmp_inspector);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", tmp_inspector);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", tmp_inspector);
                 }
                 else
                 {
                     if (category != "ПДД")
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO1", "");
+                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", "");
                     }
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO", "");
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO2", "");
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO3", "");
-                    WordHelper.SetTemplate(document, oTemplate, "INSPECTOR_FIO4", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", "");
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", "");
                 }
 
                 // ПДД theory is printed on every protocol, not only for the ПДД category. The
@@ -732,13 +732,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             {
                                 // TICKET2 comes from the ПДД row. TICKET, above, comes from the
                                 // row of the printed category.
-                                WordHelper.SetTemplate(document, oTemplate, "TICKET2", examineeExam.TicketNumber.ToString());
+                                WordHelper.SetTemplate(document, wordApp, "TICKET2", examineeExam.TicketNumber.ToString());
                                 if (!string.IsNullOrEmpty(examineeExam.Answers))
                                 {
                                     var answers = examineeExam.Answers.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                     for (int i = 0; i < answers.Length; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_ANSWER" + (i + 1),
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1),
                                                                (answers[i] != "НЕТ ОТВЕТА" ? answers[i] : "X"));
                                     }
                                 }
@@ -748,7 +748,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // stored, all of them are blanked.
                                     for (int i = 0; i < 20; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_ANSWER" + (i + 1), "");
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
                                     }
                                 }
                                 if (!string.IsNullOrEmpty(examineeExam.RightAnswers))
@@ -756,7 +756,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     var answers = examineeExam.RightAnswers.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                                     for (int i = 0; i < answers.Length; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_CORRECT" + (i + 1),
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1),
                                                                 answers[i]);
                                     }
                                 }
@@ -764,7 +764,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     for (int i = 0; i < 20; i++)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_CORRECT" + (i + 1), "");
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                                     }
                                 }
                                 // Outside region 50, a single PDD_PASSED word is written. Region
@@ -774,23 +774,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (Current.RegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_PASSED", (examineeExam.HandMadePassed.Value ? "сдан" : "не сдан"));
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", (examineeExam.HandMadePassed.Value ? "сдан" : "не сдан"));
                                     }
                                     else
                                     {
                                         if (examineeExam.HandMadePassed.Value)
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", ""); 
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", ""); 
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "не сдал");
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "не сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "");
                                         }
                                     }
                                 }
@@ -798,33 +798,33 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     if (Current.RegionCode != 50)
                                     {
-                                        WordHelper.SetTemplate(document, oTemplate, "PDD_PASSED", (examineeExam.Passed.Value ? "сдан" : "не сдан"));
+                                        WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", (examineeExam.Passed.Value ? "сдан" : "не сдан"));
                                     }
                                     else
                                     {
                                         if (examineeExam.Passed.Value)
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "не сдал");
                                         }
                                         else
                                         {
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", "сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "не сдал");
-                                            WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "не сдал");
+                                            WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "");
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    WordHelper.SetTemplate(document, oTemplate, "PDD_PASSED", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", "сдал");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "");
-                                    WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "не сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "сдал");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                                    WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "не сдал");
                                 }
                                 haveTheoryPDD = true;
                                 break;
@@ -833,7 +833,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             {
                                 // Non-ПДД rows only reset TICKET2 to a space. A later ПДД row
                                 // overwrites it.
-                                WordHelper.SetTemplate(document, oTemplate, "TICKET2", " ");
+                                WordHelper.SetTemplate(document, wordApp, "TICKET2", " ");
                             }
                         }
                     }
@@ -843,15 +843,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         for (int i = 0; i < 20; i++)
                         {
-                            WordHelper.SetTemplate(document, oTemplate, "PDD_ANSWER" + (i + 1), "");
-                            WordHelper.SetTemplate(document, oTemplate, "PDD_CORRECT" + (i + 1), "");
+                            WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
+                            WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                         }
 
-                        WordHelper.SetTemplate(document, oTemplate, "PDD_PASSED", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSED2", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_PASSEDN2", "сдал");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSED2", "");
-                        WordHelper.SetTemplate(document, oTemplate, "THEORY_NOTPASSEDN2", "не сдал");
+                        WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED2", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN2", "сдал");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSED2", "");
+                        WordHelper.SetTemplate(document, wordApp, "THEORY_NOTPASSEDN2", "не сдал");
                     }
 
                 }
@@ -859,16 +859,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     for (int i = 0; i < 20; i++)
                     {
-                        WordHelper.SetTemplate(document, oTemplate, "PDD_ANSWER" + (i + 1), "");
-                        WordHelper.SetTemplate(document, oTemplate, "PDD_CORRECT" + (i + 1), "");
+                        WordHelper.SetTemplate(document, wordApp, "PDD_ANSWER" + (i + 1), "");
+                        WordHelper.SetTemplate(document, wordApp, "PDD_CORRECT" + (i + 1), "");
                     }
 
-                    WordHelper.SetTemplate(document, oTemplate, "PDD_PASSED", "");
+                    WordHelper.SetTemplate(document, wordApp, "PDD_PASSED", "");
                 }
 
                 // Releases the Word instance opened at the start. This is reached only on the
                 // normal path; the early returns above exit before it.
-                WordHelper.ReleaseWord(oTemplate);
+                WordHelper.ReleaseWord(wordApp);
             }
         }
     }
