@@ -216,24 +216,24 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 Examinee examinee = null;
                 //Examinee
 
-                string tmp = "";
+                string inspectorFio = "";
                 // The exam is looked up by its own id first. Failing that, it is looked up by the
                 // institution-local id paired with the institution Guid; both must be present.
-                // Whenever no exam is found, the date and inspector fields are blanked. tmp then
+                // Whenever no exam is found, the date and inspector fields are blanked. inspectorFio then
                 // stays "", which also blanks the inspector initials further down.
                 if (SelectedItem.Exam_Id != null)
                 {
                     exam = GetDAO<ExamDAO>().GetById((long)SelectedItem.Exam_Id);
                     if (exam != null)
                     {
-                        tmp = exam.InspectorFIO;
+                        inspectorFio = exam.InspectorFIO;
                         // The same protocol date is written into three separate template fields,
                         // because the template shows it in three places. Example output:
                         // "05.03.2014 г.".
                         WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
                         WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
                         WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));
+                        WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, inspectorFio));
                     }
                     else
                     {
@@ -250,11 +250,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         exam = GetDAO<ExamDAO>().GetByInstitutionId((long)SelectedItem.InstitutionExam_Id, (Guid)SelectedItem.Institution_Guid);
                         if (exam != null)
                         {
-                            tmp = exam.InspectorFIO;
+                            inspectorFio = exam.InspectorFIO;
                             WordHelper.SetTemplate(document, wordApp, "EXAM_DATE", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
                             WordHelper.SetTemplate(document, wordApp, "EXAM_DATE2", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
                             WordHelper.SetTemplate(document, wordApp, "EXAM_DATE3", string.Format("{0:dd.MM.yyyy г.}", exam.ProtocolDate));
-                            WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, tmp));                            
+                            WordHelper.SetTemplate(document, wordApp, "POST_AND_FIO", string.Format("{0} {1}", exam.InspectorPost, inspectorFio));                            
                         }
                         else
                         {
@@ -327,7 +327,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         category.Replace("Безопасная эксплуатация","БЭ").Replace("Эксплуатация машин","ЭМ"));
                 }
 
-                bool pdd_prac = false;
+                bool hasPracticeTest = false;
                 if (!string.IsNullOrEmpty(SelectedItem.ExamineeExamIds))
                 {
                     var examineeExamIds = SelectedItem.ExamineeExamIds.Split(new[] { ',' });
@@ -507,7 +507,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // result fills both the 3 and 4 field sets with identical marks.
                             if (examineeExam.TypeExam.Name == category + "(Пр)")
                             {
-                                pdd_prac = true;
+                                hasPracticeTest = true;
                                 if (examineeExam.HandMadePassed != null)
                                 {
                                     if (examineeExam.HandMadePassed.Value)
@@ -579,7 +579,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
                     // Region 50 templates always contain the practical fields. When no practical
                     // row was found, they get the unmarked pair so that no placeholder is left.
-                    if (!pdd_prac && Current.RegionCode == 50)
+                    if (!hasPracticeTest && Current.RegionCode == 50)
                     {
                         WordHelper.SetTemplate(document, wordApp, "THEORY_PASSED3", "");
                         WordHelper.SetTemplate(document, wordApp, "THEORY_PASSEDN3", "сдал");
@@ -664,7 +664,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                 // Builds a short name such as "Ivanov I. P." from surname plus initials. Any empty
                 // part is omitted along with its separator.
-                string tmp_fio = string.Format("{0}{1}{2}",
+                string examineeShortFio = string.Format("{0}{1}{2}",
                     (!string.IsNullOrEmpty(SelectedItem.ExamineeFirstName) ? SelectedItem.ExamineeFirstName + " " : ""),
                     (!string.IsNullOrEmpty(SelectedItem.ExamineeName) ? SelectedItem.ExamineeName[0] + "." : ""),
                     (!string.IsNullOrEmpty(SelectedItem.ExamineeLastName) ? SelectedItem.ExamineeLastName[0] + "." : ""));
@@ -673,36 +673,36 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // has only the fields numbered 2 to 4.
                 if (category != "ПДД")
                 {
-                    WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO1", tmp_fio);
+                    WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO1", examineeShortFio);
                 }
-                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO2", tmp_fio);
-                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO3", tmp_fio);
-                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO4", tmp_fio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO2", examineeShortFio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO3", examineeShortFio);
+                WordHelper.SetTemplate(document, wordApp, "EXAMINEE_FIO4", examineeShortFio);
 
-                string tmp_inspector = "";
-                if (!string.IsNullOrEmpty(tmp))
+                string inspectorShortFio = "";
+                if (!string.IsNullOrEmpty(inspectorFio))
                 {
                     // Only a three-word inspector name is shortened to initials, e.g. "Petrov Ivan
                     // Sergeevich" becomes "Petrov I. S.". Any other word count is printed as
                     // stored.
-                    var insp = tmp.Split(new char[] {' ' });
-                    if (insp.Length == 3)
+                    var inspectorFioParts = inspectorFio.Split(new char[] {' ' });
+                    if (inspectorFioParts.Length == 3)
                     {
-                        tmp_inspector = string.Format("{0} {1}. {2}.", insp[0], insp[1][0], insp[2][0]);
+                        inspectorShortFio = string.Format("{0} {1}. {2}.", inspectorFioParts[0], inspectorFioParts[1][0], inspectorFioParts[2][0]);
                     }
                     else
                     {
-                        tmp_inspector = tmp;
+                        inspectorShortFio = inspectorFio;
                     }
 
                     if (category != "ПДД")
                     {
-                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", tmp_inspector);
+                        WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO1", inspectorShortFio);
                     }
-                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", tmp_inspector);
-                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", tmp_inspector);
-                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", tmp_inspector);
-                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", tmp_inspector);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO", inspectorShortFio);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO2", inspectorShortFio);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO3", inspectorShortFio);
+                    WordHelper.SetTemplate(document, wordApp, "INSPECTOR_FIO4", inspectorShortFio);
                 }
                 else
                 {
