@@ -423,10 +423,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             }
 
                             // Type 25 and its paired type 26 are printed under the label "Эл.пр.".
-                            // The variable named practCategoryA4Moto in this block holds the type
-                            // 26 record, not type 19.
-                            var theoreticalA3A4 = examineeExams.FirstOrDefault(x => (x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 25));
-                            if (theoreticalA3A4 != null)
+                            // practCategoryElectronic holds the type 25 record and
+                            // practCategoryElectronic2 the type 26 record.
+                            var practCategoryElectronic = examineeExams.FirstOrDefault(x => (x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 25));
+                            if (practCategoryElectronic != null)
                             {
                                 if (hasMultipleRows) k++;
                                 hasMultipleRows = true;
@@ -435,17 +435,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 cells_Value[k, 8] = "-";
                                 cells_Value[k, 9] = "-";
                                 cells_Value[k, 4] = "Эл.пр.";
-                                cells_Value[k, 6] = !String.IsNullOrEmpty(theoreticalA3A4.Resale) ? theoreticalA3A4.Resale : "";
-                                cells_Value[k, 7] = (theoreticalA3A4.Allowed == false) ? "не допущен" : (((theoreticalA3A4.HandMadePassed ?? theoreticalA3A4.Passed) == null) ? "не сдавал" : ((bool)(theoreticalA3A4.HandMadePassed ?? theoreticalA3A4.Passed) ? "сдан" : "не сдан"));
+                                cells_Value[k, 6] = !String.IsNullOrEmpty(practCategoryElectronic.Resale) ? practCategoryElectronic.Resale : "";
+                                cells_Value[k, 7] = (practCategoryElectronic.Allowed == false) ? "не допущен" : (((practCategoryElectronic.HandMadePassed ?? practCategoryElectronic.Passed) == null) ? "не сдавал" : ((bool)(practCategoryElectronic.HandMadePassed ?? practCategoryElectronic.Passed) ? "сдан" : "не сдан"));
 
-                                var practCategoryA4Moto = examineeExams.FirstOrDefault(x => ((x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 26)));
-                                if (practCategoryA4Moto != null)
+                                var practCategoryElectronic2 = examineeExams.FirstOrDefault(x => ((x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 26)));
+                                if (practCategoryElectronic2 != null)
                                 {
-                                    cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA4Moto.Resale) ? practCategoryA4Moto.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryA4Moto.Allowed == false || theoreticalA3A4.Allowed == false || theoreticalA3A4.HandMadePassed == false || (theoreticalA3A4.HandMadePassed == null && theoreticalA3A4.Passed != true) ||
+                                    cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryElectronic2.Resale) ? practCategoryElectronic2.Resale : "";
+                                    cells_Value[k, 13] = (practCategoryElectronic2.Allowed == false || practCategoryElectronic.Allowed == false || practCategoryElectronic.HandMadePassed == false || (practCategoryElectronic.HandMadePassed == null && practCategoryElectronic.Passed != true) ||
                                         (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
                                         ? "не допущен"
-                                        : ((practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) ? "сдан" : "не сдан");
+                                        : ((practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) ? "сдан" : "не сдан");
                                 }
                                 else
                                 {
@@ -457,8 +457,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             }
                             else
                             {
-                                var practCategoryA4Moto = examineeExams.FirstOrDefault(x => ((x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 26)));
-                                if (practCategoryA4Moto != null)
+                                var practCategoryElectronic2 = examineeExams.FirstOrDefault(x => ((x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 26)));
+                                if (practCategoryElectronic2 != null)
                                 {
                                     if (hasMultipleRows) k++;
                                     hasMultipleRows = true;
@@ -470,10 +470,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 8] = "-";
                                     cells_Value[k, 9] = "-";
                                     cells_Value[k, 4] = "Эл.пр.";
-                                    cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA4Moto.Resale) ? practCategoryA4Moto.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryA4Moto.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryElectronic2.Resale) ? practCategoryElectronic2.Resale : "";
+                                    cells_Value[k, 13] = (practCategoryElectronic2.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
                                         ? "не допущен"
-                                        : ((practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) ? "сдан" : "не сдан");
+                                        : ((practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) ? "сдан" : "не сдан");
                                 }
                             }
 
