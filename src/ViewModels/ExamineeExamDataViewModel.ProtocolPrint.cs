@@ -61,13 +61,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     (!String.IsNullOrEmpty(sectionChief) && Current.RegionCode == 50) ?
                     (", уч. зав.: " + sectionChief) : ""));
                     ExcelHelper.SetCell(worksheet, 10, 5, String.Format("{0} {1}", CurrentExam.InspectorPost, CurrentExam.InspectorFIO));
-                    var exEmineeExamList = GetDAO<ExamineeExamDAO>().GetExamineeExamByExamId(CurrentExam.Id);
+                    var examExamineeExams = GetDAO<ExamineeExamDAO>().GetExamineeExamByExamId(CurrentExam.Id);
                     // Records are collected from both the exam and the institution. A record
                     // returned by both calls is added twice and falls into the same group.
-                    var inExEmineeExamList = GetDAO<ExamineeExamDAO>().GetExamineeExamByInstitutionId(CurrentExam.Institution_Id, CurrentExam.Institution_Guid); ;
+                    var institutionExamineeExams = GetDAO<ExamineeExamDAO>().GetExamineeExamByInstitutionId(CurrentExam.Institution_Id, CurrentExam.Institution_Guid); ;
                     var examineesExam = new List<ExamineeExam>();
-                    if (exEmineeExamList != null) examineesExam.AddRange(exEmineeExamList);
-                    if (inExEmineeExamList != null) examineesExam.AddRange(inExEmineeExamList);
+                    if (examExamineeExams != null) examineesExam.AddRange(examExamineeExams);
+                    if (institutionExamineeExams != null) examineesExam.AddRange(institutionExamineeExams);
                         
                     // Sorting happens before grouping. GroupBy keeps the order in which keys first
                     // appear, so groups come out ordered by FirstName, then Name, of their
@@ -166,15 +166,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // The type 6 record fills columns 10 and 11 once per examinee on the
                             // first buffer row. Columns 11 and 12 of the sheet are merged over all
                             // of the examinee's lines.
-                            var resale = examineeExams.FirstOrDefault(x => (x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 6));
-                            if (resale != null)
+                            var examineeExamPDD = examineeExams.FirstOrDefault(x => (x.TypeExam_Id != null) && (x.TypeExam_Id.Value == 6));
+                            if (examineeExamPDD != null)
                             {
-                                cells_Value[k, 10] = !String.IsNullOrEmpty(resale.Resale) ? resale.Resale : "";
+                                cells_Value[k, 10] = !String.IsNullOrEmpty(examineeExamPDD.Resale) ? examineeExamPDD.Resale : "";
                                 // Status rule used for every result cell: Allowed == false prints
                                 // "не допущен" whatever the scores are. Otherwise HandMadePassed,
                                 // when set, overrides Passed. If both are null it prints "не
                                 // сдавал", true prints "сдан" and false prints "не сдан".
-                                cells_Value[k, 11] = (resale.Allowed == false) ? "не допущен" : (((resale.HandMadePassed ?? resale.Passed) == null) ? "не сдавал" : ((bool)(resale.HandMadePassed ?? resale.Passed) ? "сдан" : "не сдан"));
+                                cells_Value[k, 11] = (examineeExamPDD.Allowed == false) ? "не допущен" : (((examineeExamPDD.HandMadePassed ?? examineeExamPDD.Passed) == null) ? "не сдавал" : ((bool)(examineeExamPDD.HandMadePassed ?? examineeExamPDD.Passed) ? "сдан" : "не сдан"));
                                 // When type 6 is the examinee's only record type, no category
                                 // block below adds a line. So one sheet row is inserted here, and
                                 // the category columns are filled with "-".
@@ -230,7 +230,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // not-taken result prints a single space instead of "не
                                     // сдавал".
                                     cells_Value[k, 13] = (practCategoryA1Moto.Allowed == false || practCategoryA1.Allowed == false || practCategoryA1.HandMadePassed == false || (practCategoryA1.HandMadePassed == null && practCategoryA1.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA1Moto.HandMadePassed ?? practCategoryA1Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA1Moto.HandMadePassed ?? practCategoryA1Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -255,7 +255,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // Without a column 7 record only the type 6 record can block
                                     // this result. The column 7 prerequisite checks are left out
                                     // because there is nothing to check.
-                                    cells_Value[k, 13] = (practCategoryA1Moto.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryA1Moto.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA1Moto.HandMadePassed ?? practCategoryA1Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA1Moto.HandMadePassed ?? practCategoryA1Moto.Passed) ? "сдан" : "не сдан");
                                     cells_Value[k, 6] = "-";
@@ -285,7 +285,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA2Moto.Resale) ? practCategoryA2Moto.Resale : "";
                                     cells_Value[k, 13] = (practCategoryA2Moto.Allowed == false || practCategoryA2.Allowed == false || practCategoryA2.HandMadePassed == false || (practCategoryA2.HandMadePassed == null && practCategoryA2.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA2Moto.HandMadePassed ?? practCategoryA2Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA2Moto.HandMadePassed ?? practCategoryA2Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -312,7 +312,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 9] = "-";
                                     cells_Value[k, 4] = "AII";
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA2Moto.Resale) ? practCategoryA2Moto.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryA2Moto.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryA2Moto.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA2Moto.HandMadePassed ?? practCategoryA2Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA2Moto.HandMadePassed ?? practCategoryA2Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -338,7 +338,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA3Moto.Resale) ? practCategoryA3Moto.Resale : "";
                                     cells_Value[k, 13] = (practCategoryA3Moto.Allowed == false || practCategoryA3.Allowed == false || practCategoryA3.HandMadePassed == false || (practCategoryA3.HandMadePassed == null && practCategoryA3.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA3Moto.HandMadePassed ?? practCategoryA3Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA3Moto.HandMadePassed ?? practCategoryA3Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -365,7 +365,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 9] = "-";
                                     cells_Value[k, 4] = "AIII";
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA3Moto.Resale) ? practCategoryA3Moto.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryA3Moto.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryA3Moto.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA3Moto.HandMadePassed ?? practCategoryA3Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA3Moto.HandMadePassed ?? practCategoryA3Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -389,7 +389,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA4Moto.Resale) ? practCategoryA4Moto.Resale : "";
                                     cells_Value[k, 13] = (practCategoryA4Moto.Allowed == false || practCategoryA4.Allowed == false || practCategoryA4.HandMadePassed == false || (practCategoryA4.HandMadePassed == null && practCategoryA4.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -416,7 +416,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 9] = "-";
                                     cells_Value[k, 4] = "AIV";
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryA4Moto.Resale) ? practCategoryA4Moto.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryA4Moto.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryA4Moto.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryA4Moto.HandMadePassed ?? practCategoryA4Moto.Passed) ? "сдан" : "не сдан");
                                 }
@@ -443,7 +443,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryElectronic2.Resale) ? practCategoryElectronic2.Resale : "";
                                     cells_Value[k, 13] = (practCategoryElectronic2.Allowed == false || practCategoryElectronic.Allowed == false || practCategoryElectronic.HandMadePassed == false || (practCategoryElectronic.HandMadePassed == null && practCategoryElectronic.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) ? "сдан" : "не сдан");
                                 }
@@ -471,7 +471,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 9] = "-";
                                     cells_Value[k, 4] = "Эл.пр.";
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryElectronic2.Resale) ? practCategoryElectronic2.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryElectronic2.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryElectronic2.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryElectronic2.HandMadePassed ?? practCategoryElectronic2.Passed) ? "сдан" : "не сдан");
                                 }
@@ -516,7 +516,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // type 11 or type 6 records marks this cell "не допущен".
                                     cells_Value[k, 13] = (practCategoryB_Tram.Allowed == false || practCategoryB.Allowed == false || practCategoryB.HandMadePassed == false || (practCategoryB.HandMadePassed == null && practCategoryB.Passed != true) ||
                                         (practCategoryB_Trol != null && (practCategoryB_Trol.Allowed == false || practCategoryB_Trol.HandMadePassed == false || (practCategoryB_Trol.HandMadePassed == null && practCategoryB_Trol.Passed != true))) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) ? "сдан" : "не сдан");
                                 }
@@ -555,7 +555,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryB_Tram.Resale) ? practCategoryB_Tram.Resale : "";
                                         cells_Value[k, 13] = (practCategoryB_Tram.Allowed == false || practCategoryB_Trol.Allowed == false || practCategoryB_Trol.HandMadePassed == false || (practCategoryB_Trol.HandMadePassed == null && practCategoryB_Trol.Passed != true) ||
-                                            (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                            (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) ? "сдан" : "не сдан");
                                     }
@@ -582,7 +582,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         cells_Value[k, 9] = "-";
                                         cells_Value[k, 4] = "B";
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryB_Tram.Resale) ? practCategoryB_Tram.Resale : "";
-                                        cells_Value[k, 13] = (practCategoryB_Tram.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        cells_Value[k, 13] = (practCategoryB_Tram.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryB_Tram.HandMadePassed ?? practCategoryB_Tram.Passed) ? "сдан" : "не сдан");
                                     }
@@ -621,7 +621,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryC_Tram.Resale) ? practCategoryC_Tram.Resale : "";
                                     cells_Value[k, 13] = (practCategoryC_Tram.Allowed == false || practCategoryC.Allowed == false || practCategoryC.HandMadePassed == false || (practCategoryC.HandMadePassed == null && practCategoryC.Passed != true) ||
                                         (practCategoryC_Trol != null && (practCategoryC_Trol.Allowed == false || practCategoryC_Trol.HandMadePassed == false || (practCategoryC_Trol.HandMadePassed == null && practCategoryC_Trol.Passed != true))) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) ? "сдан" : "не сдан");
                                 }
@@ -653,7 +653,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryC_Tram.Resale) ? practCategoryC_Tram.Resale : "";
                                         cells_Value[k, 13] = (practCategoryC_Tram.Allowed == false || practCategoryC_Trol.Allowed == false || practCategoryC_Trol.HandMadePassed == false || (practCategoryC_Trol.HandMadePassed == null && practCategoryC_Trol.Passed != true) ||
-                                            (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                            (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) ? "сдан" : "не сдан");
                                     }
@@ -678,7 +678,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         cells_Value[k, 9] = "-";
                                         cells_Value[k, 4] = "C";
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryC_Tram.Resale) ? practCategoryC_Tram.Resale : "";
-                                        cells_Value[k, 13] = (practCategoryC_Tram.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        cells_Value[k, 13] = (practCategoryC_Tram.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryC_Tram.HandMadePassed ?? practCategoryC_Tram.Passed) ? "сдан" : "не сдан");
                                     }
@@ -720,7 +720,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // for type 22 to print anything other than "не допущен".
                                     cells_Value[k, 13] = (practCategoryD1Trol.Allowed == false || practCategoryD.Allowed == false || practCategoryD.HandMadePassed == false || (practCategoryD.HandMadePassed == null && practCategoryD.Passed != true) ||
                                         (practCategoryD1 != null && (practCategoryD1.Allowed == false || practCategoryD1.HandMadePassed == false || (practCategoryD1.HandMadePassed == null && practCategoryD1.Passed != true))) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) ? "сдан" : "не сдан");
                                 }
@@ -752,7 +752,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryD1Trol.Resale) ? practCategoryD1Trol.Resale : "";
                                         cells_Value[k, 13] = (practCategoryD1Trol.Allowed == false || practCategoryD1.Allowed == false || practCategoryD1.HandMadePassed == false || (practCategoryD1.HandMadePassed == null && practCategoryD1.Passed != true) ||
-                                            (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                            (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) ? "сдан" : "не сдан");
                                     }
@@ -778,7 +778,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         cells_Value[k, 4] = "D";
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryD1Trol.Resale) ? practCategoryD1Trol.Resale : "";
 
-                                        cells_Value[k, 13] = (practCategoryD1Trol.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        cells_Value[k, 13] = (practCategoryD1Trol.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryD1Trol.HandMadePassed ?? practCategoryD1Trol.Passed) ? "сдан" : "не сдан");
 
@@ -816,7 +816,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryE1Trol.Resale) ? practCategoryE1Trol.Resale : "";
                                     cells_Value[k, 13] = (practCategoryE1Trol.Allowed == false || practCategoryE.Allowed == false || practCategoryE.HandMadePassed == false || (practCategoryE.HandMadePassed == null && practCategoryE.Passed != true) ||
                                         (practCategoryE1 != null && (practCategoryE1.Allowed == false || practCategoryE1.HandMadePassed == false || (practCategoryE1.HandMadePassed == null && practCategoryE1.Passed != true))) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) ? "сдан" : "не сдан");
                                 }
@@ -847,7 +847,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryE1Trol.Resale) ? practCategoryE1Trol.Resale : "";
                                         cells_Value[k, 13] = (practCategoryE1Trol.Allowed == false || practCategoryE1.Allowed == false || practCategoryE1.HandMadePassed == false || (practCategoryE1.HandMadePassed == null && practCategoryE1.Passed != true) ||
-                                            (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                            (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) ? "сдан" : "не сдан");
                                     }
@@ -874,7 +874,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         cells_Value[k, 4] = "E";
 
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryE1Trol.Resale) ? practCategoryE1Trol.Resale : "";
-                                        cells_Value[k, 13] = (practCategoryE1Trol.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        cells_Value[k, 13] = (practCategoryE1Trol.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryE1Trol.HandMadePassed ?? practCategoryE1Trol.Passed) ? "сдан" : "не сдан");
 
@@ -911,7 +911,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryF1Trol.Resale) ? practCategoryF1Trol.Resale : "";
                                     cells_Value[k, 13] = (practCategoryF1Trol.Allowed == false || practCategoryF.Allowed == false || practCategoryF.HandMadePassed == false || (practCategoryF.HandMadePassed == null && practCategoryF.Passed != true) ||
                                         (practCategoryF1 != null && (practCategoryF1.Allowed == false || practCategoryF1.HandMadePassed == false || (practCategoryF1.HandMadePassed == null && practCategoryF1.Passed != true))) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) ? "сдан" : "не сдан");
                                 }
@@ -943,7 +943,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     {
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryF1Trol.Resale) ? practCategoryF1Trol.Resale : "";
                                         cells_Value[k, 13] = (practCategoryF1Trol.Allowed == false || practCategoryF1.Allowed == false || practCategoryF1.HandMadePassed == false || (practCategoryF1.HandMadePassed == null && practCategoryF1.Passed != true) ||
-                                            (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                            (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                             ? "не допущен"
                                             : ((practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) ? "сдан" : "не сдан");
                                     }
@@ -970,7 +970,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         cells_Value[k, 4] = "F";
 
                                         cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryF1Trol.Resale) ? practCategoryF1Trol.Resale : "";
-                                        cells_Value[k, 13] = (practCategoryF1Trol.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        cells_Value[k, 13] = (practCategoryF1Trol.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                              ? "не допущен"
                                             : ((practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryF1Trol.HandMadePassed ?? practCategoryF1Trol.Passed) ? "сдан" : "не сдан");
 
@@ -999,7 +999,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryTrol.Resale) ? practCategoryTrol.Resale : "";
                                     cells_Value[k, 13] = (practCategoryTrol.Allowed == false || practCategoryTram.Allowed == false || practCategoryTram.HandMadePassed == false || (practCategoryTram.HandMadePassed == null && practCategoryTram.Passed != true) ||
-                                        (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                        (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryTrol.HandMadePassed ?? practCategoryTrol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryTrol.HandMadePassed ?? practCategoryTrol.Passed) ? "сдан" : "не сдан");
                                 }
@@ -1026,7 +1026,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     cells_Value[k, 4] = "ТМ";
 
                                     cells_Value[k, 12] = !String.IsNullOrEmpty(practCategoryTrol.Resale) ? practCategoryTrol.Resale : "";
-                                    cells_Value[k, 13] = (practCategoryTrol.Allowed == false || (resale != null && (resale.HandMadePassed == false || resale.Allowed == false || (resale.HandMadePassed == null && resale.Passed != true))))
+                                    cells_Value[k, 13] = (practCategoryTrol.Allowed == false || (examineeExamPDD != null && (examineeExamPDD.HandMadePassed == false || examineeExamPDD.Allowed == false || (examineeExamPDD.HandMadePassed == null && examineeExamPDD.Passed != true))))
                                         ? "не допущен"
                                         : ((practCategoryTrol.HandMadePassed ?? practCategoryTrol.Passed) == null) ? (Current.RegionCode == 50 ? " " : "не сдавал") : ((bool)(practCategoryTrol.HandMadePassed ?? practCategoryTrol.Passed) ? "сдан" : "не сдан");
                                 }
