@@ -90,7 +90,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     long operationTypeId = isTempIssueOperation ? OperationTypeValue.ISSUE_CERTIFICATE_TEMP : OperationTypeValue.ISSUE_CERTIFICATE;
                     object[] objects = new object[] { };
-                    long createdId = 0;
+                    long personId = 0;
 
                     var persons = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(examinee.Name, 
                                                                                      examinee.FirstName, 
@@ -117,10 +117,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     }
 
                     var foundPersonByExamineeExamWinForm = new FoundPersonByExamineeExamWinForm(persons, examinee, epguCertificateIssueStatement);
-                    // The callback stores the chosen person's Id in createdId. If the dialog
-                    // closes without a person, createdId stays 0, the issue form is never executed
+                    // The callback stores the chosen person's Id in personId. If the dialog
+                    // closes without a person, personId stays 0, the issue form is never executed
                     // and the payment is not linked to a person.
-                    foundPersonByExamineeExamWinForm.GetPersonViewMethod = () => createdId = foundPersonByExamineeExamWinForm.PersonView.Id;
+                    foundPersonByExamineeExamWinForm.GetPersonViewMethod = () => personId = foundPersonByExamineeExamWinForm.PersonView.Id;
                     foundPersonByExamineeExamWinForm.ShowDialog();
 
                     // This only applies to a permanent issue with a chosen person. If that person
@@ -142,7 +142,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     if (IS.DaldeNia.Platform.DAL.Common.Current.RegionCode == 50)
                     {
                         objects = new object[] { 
-                            createdId,
+                            personId,
                             (isTempIssueOperation ? TypeCertificate.TEMP :  TypeCertificate.CERTIFICATE), //Флаг того, что выдаем временное удостоверения а не бланк
                             operationTypeId, 
                             false, 
@@ -152,7 +152,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     else
                     {
                         objects = new object[] { 
-                            createdId,
+                            personId,
                             (isTempIssueOperation ? TypeCertificate.TEMP :  TypeCertificate.CERTIFICATE), //Флаг того, что выдаем временное удостоверения а не бланк
                             operationTypeId, 
                             false, 
@@ -160,7 +160,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             true, false };
                     }
                     var commonCertificateIssueEditWinForm = new CommonCertificateIssueEditWinForm();
-                    if (createdId != 0)
+                    if (personId != 0)
                     {
                         ((IExecutableForm<CommonCertificateOperation>)commonCertificateIssueEditWinForm).Execute(ExecuteType.Add, null, null, objects);
                     }
@@ -180,9 +180,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         }
                     }
 
-                    if (createdId != 0)
+                    if (personId != 0)
                     {
-                        GetDAO<GISGMPPaymentDAO>().SetPersonId(createdId, SelectedItem.PguId);
+                        GetDAO<GISGMPPaymentDAO>().SetPersonId(personId, SelectedItem.PguId);
                     }
                     
                     RefreshCollection();
@@ -296,12 +296,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     throw new ApplicationException("Создание начисления невозможно. Отсутствует тип документа, удостоверяющего личность!");
                 }
-                var IdD = GetDAO<IdentityDocumentTypeDAO>().GetCodeById(SelectedItem.ExamineeIdentityDocumentTypeId.Value);
+                var identityDocumentTypeCode = GetDAO<IdentityDocumentTypeDAO>().GetCodeById(SelectedItem.ExamineeIdentityDocumentTypeId.Value);
                 // This is passed together with the document number and type code to build the
                 // payer identifier.
                 var idRussia = 643;
 
-                var idData = GISGMPHelper.GetPhysicalIdentifierDocument(SelectedItem.ExamineeIdentityDocumentNumber, IdD, idRussia, GetDAO<RegionOptionDAO>().Get(221L).ValueData);
+                var idData = GISGMPHelper.GetPhysicalIdentifierDocument(SelectedItem.ExamineeIdentityDocumentNumber, identityDocumentTypeCode, idRussia, GetDAO<RegionOptionDAO>().Get(221L).ValueData);
                 // An empty identifier means the document could not be converted, and the charge is
                 // not created.
                 if (string.IsNullOrWhiteSpace(idData))
@@ -335,7 +335,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
 
                 
-                long createdId = 0;
+                long personId = 0;
 
                 var persons = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(SelectedItem.ExamineeName, SelectedItem.ExamineeFirstName, SelectedItem.ExamineeBirthDate, null, Common.Current.Inspectorate_Id);
                 if (persons.Count == 0)
@@ -343,7 +343,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     persons = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdateAllInspectorates(SelectedItem.ExamineeName, SelectedItem.ExamineeFirstName, SelectedItem.ExamineeBirthDate, null);
                 }
                 var foundPersonByExamineeExamWinForm = new FoundPersonByExamineeExamWinForm(persons, examinee);
-                foundPersonByExamineeExamWinForm.GetPersonViewMethod = () => createdId = foundPersonByExamineeExamWinForm.PersonView.Id;
+                foundPersonByExamineeExamWinForm.GetPersonViewMethod = () => personId = foundPersonByExamineeExamWinForm.PersonView.Id;
                 foundPersonByExamineeExamWinForm.ShowDialog();
 
 
@@ -394,7 +394,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             throw new Exception(correspondentAccount.Message);
                         }
-                        entity.Person_Id = createdId;
+                        entity.Person_Id = personId;
                         // The password is stored with a prefix so the charge can be tied back to
                         // the examinee's exam rows.
                         entity.PguId = "ExamineePassword=" + SelectedItem.ExamineePassword;
