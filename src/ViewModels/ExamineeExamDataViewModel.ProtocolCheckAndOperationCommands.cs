@@ -41,14 +41,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
       var form = new ProgressBarForm();
       form.Show();
       var i = 1;
-      var j = 0;
+      var notAllowedCount = 0;
       foreach (var e in list)
       {
-        var proto = examineeExamDao.GetByPassword(e.ExamineePassword, e.InstitutionExam_Id, e.Institution_Guid);
+        var examineeExams = examineeExamDao.GetByPassword(e.ExamineePassword, e.InstitutionExam_Id, e.Institution_Guid);
         form.setFirstLabel("Запись " + i.ToString() + " из " + list.Count.ToString());
         form.setFirstProgressBar(Convert.ToInt32((i*100)/list.Count));
         var allowed=true;
-        foreach (var examineeExam in proto)
+        foreach (var examineeExam in examineeExams)
         {
           Examinee examinee=null;
           if (examineeExam.Institution_Guid!=null&&examineeExam.InstitutionExaminee_Id!=null)
@@ -56,22 +56,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
           else
             examinee = GetDAO<ExamineeDAO>().GetById(examineeExam.Examinee_Id.Value);
 
-          var cats = "";
+          var certificateCategories = "";
           var isDep = false;
-          var dao = new UnitOfWork(false);
+          var uow = new UnitOfWork(false);
           // Names are compared after stripping spaces, quotes, apostrophes, brackets, asterisks,
           // hyphens, underscores and '#' and upper-casing, on both the SQL side and the C# side,
           // so "Ivanov-Petrov I." and "IVANOVPETROVI." match. Both sides must strip the same
           // characters or the match silently fails.
           var cert =
-            dao.ExecuteQuery<FoundPersonCert>(
+            uow.ExecuteQuery<FoundPersonCert>(
               "Select id, Categories, NameNew, BirthDate from (\r\n                            Select id, Categories,UPPER(\r\n                            REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Fullname,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'\"',''),'''','')) as NameNew,\r\n                            BirthDate\r\n                            from vwRegisterCertificate where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p\r\n                            where p.NameNew={0}",
                 examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
                 null).ToList().Where(x =>
                 {
                   // The name is compared again in memory and the birth date is added to it. Only a
                   // certificate whose normalized name and birth date both equal the examinee's
-                  // counts toward cats.
+                  // counts toward certificateCategories.
                   if (x.NameNew ==
                       (examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper()))
                   {
@@ -86,13 +86,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             foreach (var foundPersonCert in cert)
             {
               // Each certificate's Categories value is followed by a comma so that the later check
-              // for okNow+"," finds a category at the end of the list too. "B,C" becomes "B,C,"
+              // for category+"," finds a category at the end of the list too. "B,C" becomes "B,C,"
               // and contains "C,".
-              cats += foundPersonCert.Categories;
-              cats += ",";
+              certificateCategories += foundPersonCert.Categories;
+              certificateCategories += ",";
             }
           }
-          var res = dao.ExecuteQuery<FoundPerson>(
+          var res = uow.ExecuteQuery<FoundPerson>(
           "Select Id, NameNew, BirthDate from (\r\n                            Select\r\n                            id,UPPER(\r\n                            REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Name,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'\"',''),'''','')) as NameNew,\r\n                            BirthDate\r\n                            from vwPersonCommon where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p\r\n                            where p.NameNew={0}",
           examinee.FirstName==null ? null : (examinee.FirstName + " " + examinee.Name + " " + examinee.LastName).Replace("\"", "").Replace("'", "").Replace("*", "").Replace("(", "").Replace(")", "").Replace("-", "").Replace("_", "").Replace("#", "").Replace(" ", "").ToUpper(),
           null);
@@ -117,7 +117,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
           // Deprivations are matched on the case-insensitive surname, first name and middle name
           // plus the exact birth date, without the character stripping used above. Any matching
           // row marks the examinee as deprived.
-          var deps = dao.ExecuteQuery<GibddDeprivation>("Select p.* from GibddDeprivationSet p\r\n                            where UPPER(p.Surname)=UPPER({0}) AND UPPER(p.Firstname)=UPPER({1}) AND UPPER(p.Middlename)=UPPER({2}) AND p.BirthDate={3}", examinee.FirstName, examinee.Name, examinee.LastName, examinee.BirthDate).ToList();
+          var deps = uow.ExecuteQuery<GibddDeprivation>("Select p.* from GibddDeprivationSet p\r\n                            where UPPER(p.Surname)=UPPER({0}) AND UPPER(p.Firstname)=UPPER({1}) AND UPPER(p.Middlename)=UPPER({2}) AND p.BirthDate={3}", examinee.FirstName, examinee.Name, examinee.LastName, examinee.BirthDate).ToList();
           if (deps != null&&deps.Count>0)
           {
             isDep = true;
@@ -139,51 +139,51 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
               dao1.GetById(examineeExam.Id).Allowed = false;
               dao1.GetById(examineeExam.Id).AllowedNote = "Есть лишение удостоверения";
             }
-            var okNow = "";
+            var category = "";
             // This maps the exam type to the category label held in the certificate register.
             // Several exam types share one label, for example 2, 11 and 20 all give "B".
             switch (examineeExam.TypeExam_Id)
             {
 
-              case 1: okNow = "AI"; break;
-              case 2: okNow = "B"; break;
-              case 3: okNow = "C"; break;
-              case 4: okNow = "D"; break;
-              case 5: okNow = "E"; break;
-              case 6: okNow = "ПДД"; break;
-              case 7: okNow = "AII"; break;
-              case 8: okNow = "AIII"; break;
-              case 9: okNow = "AIV"; break;
-              case 10: okNow = "F"; break;
-              case 11: okNow = "B"; break;
-              case 12: okNow = "C"; break;
-              case 13: okNow = "D"; break;
-              case 14: okNow = "E"; break;
-              case 16: okNow = "AI"; break;
-              case 17: okNow = "AII"; break;
-              case 18: okNow = "AIII"; break;
-              case 19: okNow = "AIV"; break;
-              case 20: okNow = "B"; break;
-              case 21: okNow = "C"; break;
-              case 22: okNow = "D"; break;
-              case 23: okNow = "E"; break;
-              case 24: okNow = "F"; break;
-              case 25: okNow = "Эл.пр."; break;
-              case 26: okNow = "Эл.пр."; break;
-              case 27: okNow = "ТМ"; break;
-              case 28: okNow = "ТМ"; break;
+              case 1: category = "AI"; break;
+              case 2: category = "B"; break;
+              case 3: category = "C"; break;
+              case 4: category = "D"; break;
+              case 5: category = "E"; break;
+              case 6: category = "ПДД"; break;
+              case 7: category = "AII"; break;
+              case 8: category = "AIII"; break;
+              case 9: category = "AIV"; break;
+              case 10: category = "F"; break;
+              case 11: category = "B"; break;
+              case 12: category = "C"; break;
+              case 13: category = "D"; break;
+              case 14: category = "E"; break;
+              case 16: category = "AI"; break;
+              case 17: category = "AII"; break;
+              case 18: category = "AIII"; break;
+              case 19: category = "AIV"; break;
+              case 20: category = "B"; break;
+              case 21: category = "C"; break;
+              case 22: category = "D"; break;
+              case 23: category = "E"; break;
+              case 24: category = "F"; break;
+              case 25: category = "Эл.пр."; break;
+              case 26: category = "Эл.пр."; break;
+              case 27: category = "ТМ"; break;
+              case 28: category = "ТМ"; break;
             }
             // An exam type not in the list gets "*", so the existing-category check only hits if
             // the certificate categories contain "*,".
-            if (okNow == "")
-              okNow = "*";
+            if (category == "")
+              category = "*";
             // A current certificate in the same category blocks admission. This check runs after
             // the deprivation check, so its note replaces the deprivation note when both apply.
-            if (!string.IsNullOrEmpty(cats) && cats.Contains(okNow+","))
+            if (!string.IsNullOrEmpty(certificateCategories) && certificateCategories.Contains(category+","))
             {
               allowed = false;
               dao1.GetById(examineeExam.Id).Allowed = false;
-              dao1.GetById(examineeExam.Id).AllowedNote = "Есть действующее удостоверение данной категории (" + okNow + ")";
+              dao1.GetById(examineeExam.Id).AllowedNote = "Есть действующее удостоверение данной категории (" + category + ")";
             }
             unitOfWork.SaveChanges();
 
@@ -193,7 +193,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         // counts people in list, not protocol rows.
         if (!allowed)
         {
-          j++;
+          notAllowedCount++;
         }
         i++;
       }
@@ -201,7 +201,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
       // The collection is reloaded after the loop because the rows were changed through separate
       // units of work, not through the view's own collection.
       CollectionHelper.Refresh(DataCollection, Client.Get(CurrentExam.Id, CurrentExam.Institution_Id, CurrentExam.Institution_Guid), SelectedItem);
-      _view.ShowMessage(StartMessage + "Проверено " + list.Count.ToString()+ Environment.NewLine + "Допущено "+ (list.Count-j).ToString()+", не допущено "+ j +".", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+      _view.ShowMessage(StartMessage + "Проверено " + list.Count.ToString()+ Environment.NewLine + "Допущено "+ (list.Count-notAllowedCount).ToString()+", не допущено "+ notAllowedCount +".", MessageBoxButton.OK, MessageBoxImage.Exclamation);
     }
 
     // <summary>
@@ -268,8 +268,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // Every protocol row that shares the examinee password, institution exam and
                 // institution Guid gets the new statement id. All of that person's rows then point
                 // to the same statement.
-                var proto = new ExamineeExamDAO(unitOfWork).GetByPassword(SelectedItem.ExamineePassword, SelectedItem.InstitutionExam_Id, SelectedItem.Institution_Guid);
-                foreach (var ee in proto)
+                var examineeExams = new ExamineeExamDAO(unitOfWork).GetByPassword(SelectedItem.ExamineePassword, SelectedItem.InstitutionExam_Id, SelectedItem.Institution_Guid);
+                foreach (var ee in examineeExams)
                 {
                   ee.EPGU_Id = form.GetCreatedId();
                 }
