@@ -203,7 +203,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             {
                 // All exam records of this examinee's password within the same institution exam
                 // are checked together.
-                List<ExamineeExam> _exm = this.GetDAO<ExamineeExamDAO>().GetByPassword(SelectedItem.ExamineePassword, SelectedItem.InstitutionExam_Id, SelectedItem.Institution_Guid);
+                List<ExamineeExam> examineeExams = this.GetDAO<ExamineeExamDAO>().GetByPassword(SelectedItem.ExamineePassword, SelectedItem.InstitutionExam_Id, SelectedItem.Institution_Guid);
                 string allowedItem = "";
                 string notAllowedItem = "";
                 #region Progress
@@ -218,7 +218,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 ExamProgress.setFirstProgressBar(Convert.ToInt32(50));
                 #endregion
                
-                foreach (ExamineeExam exam in _exm)
+                foreach (ExamineeExam exam in examineeExams)
                 {
 
                     Examinee examinee = null;
@@ -233,7 +233,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         examinee = this.GetDAO<ExamineeDAO>().GetById(exam.Examinee_Id.Value);
                     }
                    
-                    var bl = "";
+                    var certificateCategories = "";
                     bool isDeprivated = false; 
 
                       // The name is flattened the same way the SQL REPLACE chains flatten Fullname
@@ -247,22 +247,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // Inspectorate_Id is passed as null, so ISNULL makes that filter compare
                         // the column with itself and all inspectorates are searched. The rows are
                         // then filtered again in memory by normalized name and exact birth date.
-                        var founded = uow.ExecuteQuery<FoundPersonCert>(@"Select id, Categories, NameNew, BirthDate from (
+                        var foundCertificates = uow.ExecuteQuery<FoundPersonCert>(@"Select id, Categories, NameNew, BirthDate from (
                                 Select id, Categories,UPPER(
                                 REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Fullname,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'""',''),'''','')) as NameNew,
                                 BirthDate
                             from vwRegisterCertificate where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p
                             where p.NameNew={0}", newName, (long?)null).ToList().Where(x => x.NameNew == newName && x.BirthDate == examinee.BirthDate).ToList();
 
-                        if (founded.Count > 0)
+                        if (foundCertificates.Count > 0)
                         {
-                            foreach (var p in founded)
+                            foreach (var p in foundCertificates)
                             {
                                 // Categories of every matching certificate are joined with a
                                 // trailing comma, e.g. "B,C" and "D" give "B,C,D,". This lets the
-                                // check below look for "txt," as a whole entry.
-                                bl += p.Categories;
-                                bl += ",";
+                                // check below look for "category," as a whole entry.
+                                certificateCategories += p.Categories;
+                                certificateCategories += ",";
                             }
                         }
 
@@ -271,16 +271,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // Only the first person found with the same normalized name and birth date
                         // is used. Its IsDeprivation flag marks the examinee as having a withdrawn
                         // licence.
-                        var founded2 = uow.ExecuteQuery<FoundPerson>(@"Select Id, NameNew, BirthDate from (
+                        var foundPersonId = uow.ExecuteQuery<FoundPerson>(@"Select Id, NameNew, BirthDate from (
                             Select
                             id,UPPER(
                             REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(Name,' ',''),'#',''),'_',''),'-',''),')',''),'(',''),'*',''),'""',''),'''','')) as NameNew,
                             BirthDate
                             from vwPersonCommon where Inspectorate_Id=ISNULL({1},Inspectorate_Id)) p
                             where p.NameNew={0}", newName, (long?)null).Where(x => x.NameNew == newName && x.BirthDate == examinee.BirthDate).Select(x => x.Id).ToList().FirstOrDefault();
-                    if (founded2!=null)
+                    if (foundPersonId!=null)
                         {
-                            var r = GetDAO<PersonViewDAO>().GetById(founded2.Value).IsDeprivation;
+                            var r = GetDAO<PersonViewDAO>().GetById(foundPersonId.Value).IsDeprivation;
                             if (r == true)
                             {
                                 isDeprivated =true;
@@ -319,7 +319,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     #region switch
                    
-                            string txt = "";
+                            string category = "";
 
                   
                         // Several exam types share one category letter (2, 11 and 20 all give
@@ -328,104 +328,104 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         switch (exam.TypeExam_Id)
                         {
                             case 1: //"AI":
-                                txt = "AI";
+                                category = "AI";
                                 break;
                             case 2: //"B":
-                                txt = "B";
+                                category = "B";
                                 break;
                             case 3: //"C":
-                                txt = "C";
+                                category = "C";
                                 break;
                             case 4: //"D":
-                                txt = "D";
+                                category = "D";
                                 break;
                             case 5: //"E":
-                                txt = "E";
+                                category = "E";
                                 break;
                             case 6: //"ПДД":
-                                txt = "ПДД";
+                                category = "ПДД";
                                 break;
                             case 7: //"AII":
-                                txt = "AII";
+                                category = "AII";
                                 break;
                             case 8: //"AIII":
-                                txt = "AIII";
+                                category = "AIII";
                                 break;
                             case 9: //"AIV":
-                                txt = "AIV";
+                                category = "AIV";
                                 break;
                             case 10: //"F":
-                                txt = "F";
+                                category = "F";
                                 break;
                             case 11: //"B":
-                                txt = "B";
+                                category = "B";
                                 break;
                             case 12: //"C":
-                                txt = "C";
+                                category = "C";
                                 break;
                             case 13: //"D":
-                                txt = "D";
+                                category = "D";
                                 break;
                             case 14: //"E":
-                                txt = "E";
+                                category = "E";
                                 break;
                             case 15: //"F":
-                                txt = "F";
+                                category = "F";
                                 break;
 
                             //Кандидат в инструкторы
                             case 16: //"AI":
-                                txt = "AI";
+                                category = "AI";
                                 break;
                             case 17: //"AII":
-                                txt = "AII";
+                                category = "AII";
                                 break;
                             case 18: //"AIII":
-                                txt = "AIII";
+                                category = "AIII";
                                 break;
                             case 19: //"AIV":
-                                txt = "AIV";
+                                category = "AIV";
                                 break;
                             case 20: //"B":
-                                txt = "B";
+                                category = "B";
                                 break;
                             case 21: //"C":
-                                txt = "C";
+                                category = "C";
                                 break;
                             case 22: //"D":
-                                txt = "D";
+                                category = "D";
                                 break;
                             case 23: //"E":
-                                txt = "E";
+                                category = "E";
                                 break;
                             case 24: //"F":
-                                txt = "F";
+                                category = "F";
                                 break;
                             case 25: //"Предрейсовый (Теоретический экзамен)":
-                                txt = "Эл.пр.";
+                                category = "Эл.пр.";
                                 break;
                             case 26:
-                                txt = "Эл.пр.";
+                                category = "Эл.пр.";
                                 break;
                             case 27:
-                                txt = "ТМ";
+                                category = "ТМ";
                                 break;
                             case 28:
-                                txt = "ТМ";
+                                category = "ТМ";
                                 break;
                             default:
-                                txt = "*";
+                                category = "*";
                                 break;
                         }
 
-                    // This only works while txt still holds the bare category from the first
+                    // This only works while category still holds the bare category from the first
                     // switch, e.g. "C" for ids 3, 12 and 21. The second switch below overwrites
-                    // txt, so this check must stay between the two switches.
-                    if (!string.IsNullOrEmpty(bl) && bl.Contains(txt + ","))
+                    // category, so this check must stay between the two switches.
+                    if (!string.IsNullOrEmpty(certificateCategories) && certificateCategories.Contains(category + ","))
                     {
                         allow = false;
                         _dao.GetById(exam.Id).Allowed = false;
-                        _dao.GetById(exam.Id).AllowedNote = "Есть действующее удостоверение данной категории (" + txt + ")";
+                        _dao.GetById(exam.Id).AllowedNote = "Есть действующее удостоверение данной категории (" + category + ")";
                     }
 
                     // The same ids are mapped again to the labels shown to the user. The suffix
@@ -433,93 +433,93 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     switch (exam.TypeExam_Id)
                         {
                             case 1: //"AI":
-                                txt = "AI";
+                                category = "AI";
                                 break;
                             case 2: //"B":
-                                txt = "B(БЭ)";
+                                category = "B(БЭ)";
                                 break;
                             case 3: //"C":
-                                txt = "C(БЭ)";
+                                category = "C(БЭ)";
                                 break;
                             case 4: //"D":
-                                txt = "D(БЭ)";
+                                category = "D(БЭ)";
                                 break;
                             case 5: //"E":
-                                txt = "E(БЭ)";
+                                category = "E(БЭ)";
                                 break;
                             case 6: //"ПДД":
-                                txt = "ПДД";
+                                category = "ПДД";
                                 break;
                             case 7: //"AII":
-                                txt = "AII";
+                                category = "AII";
                                 break;
                             case 8: //"AIII":
-                                txt = "AIII";
+                                category = "AIII";
                                 break;
                             case 9: //"AIV":
-                                txt = "AIV";
+                                category = "AIV";
                                 break;
                             case 10: //"F":
-                                txt = "F(БЭ)";
+                                category = "F(БЭ)";
                                 break;
                             case 11: //"B":
-                                txt = "B(ЭМ)";
+                                category = "B(ЭМ)";
                                 break;
                             case 12: //"C":
-                                txt = "C(ЭМ)";
+                                category = "C(ЭМ)";
                                 break;
                             case 13: //"D":
-                                txt = "D(ЭМ)";
+                                category = "D(ЭМ)";
                                 break;
                             case 14: //"E":
-                                txt = "E(ЭМ)";
+                                category = "E(ЭМ)";
                                 break;
                             case 15: //"F":
-                                txt = "F(ЭМ)";
+                                category = "F(ЭМ)";
                                 break;
 
                             //Кандидат в инструкторы
                             case 16: //"AI":
-                                txt = "AI(Пр)";
+                                category = "AI(Пр)";
                                 break;
                             case 17: //"AII":
-                                txt = "AII(Пр)";
+                                category = "AII(Пр)";
                                 break;
                             case 18: //"AIII":
-                                txt = "AIII(Пр)";
+                                category = "AIII(Пр)";
                                 break;
                             case 19: //"AIV":
-                                txt = "AIV(Пр)";
+                                category = "AIV(Пр)";
                                 break;
                             case 20: //"B":
-                                txt = "B(Пр)";
+                                category = "B(Пр)";
                                 break;
                             case 21: //"C":
-                                txt = "C(Пр)";
+                                category = "C(Пр)";
                                 break;
                             case 22: //"D":
-                                txt = "D(Пр)";
+                                category = "D(Пр)";
                                 break;
                             case 23: //"E":
-                                txt = "E(Пр)";
+                                category = "E(Пр)";
                                 break;
                             case 24: //"F":
-                                txt = "F(Пр)";
+                                category = "F(Пр)";
                                 break;
                             case 25: //"Предрейсовый (Теоретический экзамен)":
-                                txt = "Эл.пр.";
+                                category = "Эл.пр.";
                                 break;
                             case 26:
-                                txt = "Эл.пр.(Пр)";
+                                category = "Эл.пр.(Пр)";
                                 break;
                             case 27:
-                                txt = "ТМ";
+                                category = "ТМ";
                                 break;
                             case 28:
-                                txt = "ТМ(Пр)";
+                                category = "ТМ(Пр)";
                                 break;
                             default:
-                                txt = "*";
+                                category = "*";
                                 break;
                         }
                     #endregion
@@ -527,15 +527,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // Saved per exam before moving on, so records already processed keep their
                     // result even if a later one fails.
                     _uow.SaveChanges();
-                    // txt now holds the display label, so the lists name the exam variant, not the
+                    // category now holds the display label, so the lists name the exam variant, not the
                     // bare letter.
                     if (allow)
                     {
-                        allowedItem = allowedItem + txt + ",";
+                        allowedItem = allowedItem + category + ",";
                     }
                     else
                     {
-                        notAllowedItem = notAllowedItem + txt + ",";
+                        notAllowedItem = notAllowedItem + category + ",";
                     }
                       }
 
