@@ -37,37 +37,37 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             if (SelectedItem != null)
             {
-                Microsoft.Office.Interop.Excel.Application _xlApp = null; //создаем временный Excel
-                Workbook pwb = null; //создаем временный Excel
-                Worksheet pws = null; //создаем временный лист Excel для печати
+                Microsoft.Office.Interop.Excel.Application excelApp = null; //создаем временный Excel
+                Workbook workbook = null; //создаем временный Excel
+                Worksheet worksheet = null; //создаем временный лист Excel для печати
                 string fileName = null;
                 string title = null;
 
-                _xlApp = ExcelHelper.OpenWorkbook();
-                if (_xlApp != null)
+                excelApp = ExcelHelper.OpenWorkbook();
+                if (excelApp != null)
                 {
                     
-                    XlReferenceStyle refStyle = _xlApp.ReferenceStyle;
+                    XlReferenceStyle refStyle = excelApp.ReferenceStyle;
                 }
-                pwb = ExcelHelper.GetXlc(PrintTypeConsts.PrintEmptyPracticeTemplate, ref _xlApp);
+                workbook = ExcelHelper.GetXlc(PrintTypeConsts.PrintEmptyPracticeTemplate, ref excelApp);
                 // A missing workbook stops printing only for the UFA template type.
                 if (ClientOptionManager.TemplatesType == Core.Data.Consts.TamplateType.TemplateType.UFA)
                 {
-                    if (pwb == null)
+                    if (workbook == null)
                     {                        
                         return;
                     }
                 }
-                pws = ExcelHelper.GetSheet(pwb, 1);
+                worksheet = ExcelHelper.GetSheet(workbook, 1);
                 // Empty name parts become empty strings, so missing parts leave extra spaces
                 // between the others.
-                string examinee = String.Format("{0} {1} {2}", !string.IsNullOrEmpty(SelectedItem.ExamineeFirstName) ? SelectedItem.ExamineeFirstName : "",
+                string examineeFullName = String.Format("{0} {1} {2}", !string.IsNullOrEmpty(SelectedItem.ExamineeFirstName) ? SelectedItem.ExamineeFirstName : "",
                         !string.IsNullOrEmpty(SelectedItem.ExamineeName) ? SelectedItem.ExamineeName : "",
                         !string.IsNullOrEmpty(SelectedItem.ExamineeLastName) ? SelectedItem.ExamineeLastName : "");
            
                 // Surname followed by initials, e.g. "Petrov", "Ivan", "Sergeevich" gives "Petrov
                 // I.S.".
-                string examineeInit = string.Format("{0}{1}{2}",
+                string examineeShortFio = string.Format("{0}{1}{2}",
                         !string.IsNullOrEmpty(SelectedItem.ExamineeFirstName) ? SelectedItem.ExamineeFirstName+" " : "",
                         !string.IsNullOrEmpty(SelectedItem.ExamineeName) ? SelectedItem.ExamineeName[0]+"." : "",
                         !string.IsNullOrEmpty(SelectedItem.ExamineeLastName) ? SelectedItem.ExamineeLastName[0] + "." : ""
@@ -96,11 +96,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 // These are fixed cell positions in the practice template. They must match the
                 // template layout.
-                ExcelHelper.SetCell(pws, 8, 8, examinee);
-                ExcelHelper.SetCell(pws, 10, 8, typeExam);
-                ExcelHelper.SetCell(pws, 8, 25, examineeInit);
-                ExcelHelper.SetCell(pws, 10, 25, inspector);
-                ExcelHelper.ReleaseExcel(_xlApp, pwb, fileName, title);
+                ExcelHelper.SetCell(worksheet, 8, 8, examineeFullName);
+                ExcelHelper.SetCell(worksheet, 10, 8, typeExam);
+                ExcelHelper.SetCell(worksheet, 8, 25, examineeShortFio);
+                ExcelHelper.SetCell(worksheet, 10, 25, inspector);
+                ExcelHelper.ReleaseExcel(excelApp, workbook, fileName, title);
             }
             else
             {
