@@ -80,15 +80,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             var smev = new DeprivationRequestClient(ClientOptionManager.OutputFolder);
             using (var unitOfWork = new UnitOfWork())
             {
-                var examinees = new ExamineeDAO(unitOfWork);
+                var examineeDao = new ExamineeDAO(unitOfWork);
                 foreach (var row in rows)
                 {
                     var examinee = row.Institution_Guid != null && row.InstitutionExaminee_Id != null
-                        ? examinees.GetByInstitutionId(row.InstitutionExaminee_Id.Value, row.Institution_Guid.Value)
+                        ? examineeDao.GetByInstitutionId(row.InstitutionExaminee_Id.Value, row.Institution_Guid.Value)
                         : null;
                     if (examinee == null && row.Examinee_Id != null)
                     {
-                        examinee = examinees.GetById(row.Examinee_Id.Value);
+                        examinee = examineeDao.GetById(row.Examinee_Id.Value);
                     }
                     if (examinee == null)
                     {
