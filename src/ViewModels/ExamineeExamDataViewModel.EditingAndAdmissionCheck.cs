@@ -215,7 +215,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 ProgressBarForm ExamProgress = new ProgressBarForm();
                 ExamProgress.Show();
                 ExamProgress.setFirstLabel("Запись " + cur.ToString() + " из " + examCount.ToString());
-                ExamProgress.setFirstProgressBar(Convert.ToInt32(50));
+                ExamProgress.setFirstProgressBar(50);
                 #endregion
                
                 foreach (ExamineeExam exam in examineeExams)

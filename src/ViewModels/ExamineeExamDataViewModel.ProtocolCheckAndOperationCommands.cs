@@ -46,7 +46,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
       {
         var examineeExams = examineeExamDao.GetByPassword(e.ExamineePassword, e.InstitutionExam_Id, e.Institution_Guid);
         form.setFirstLabel("Запись " + i.ToString() + " из " + list.Count.ToString());
-        form.setFirstProgressBar(Convert.ToInt32((i*100)/list.Count));
+        form.setFirstProgressBar((i*100)/list.Count);
         var allowed=true;
         foreach (var examineeExam in examineeExams)
         {
