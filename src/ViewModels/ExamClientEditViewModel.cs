@@ -27,37 +27,37 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                 if (Current.RegionCode == 71)
                 {
-                    var eclients = GetDAO<Exam_ExamClientDAO>().GetAll();
-                    var rand = 0;
-                    foreach (var ec in eclients)
+                    var examClients = GetDAO<Exam_ExamClientDAO>().GetAll();
+                    var maxLoginNumber = 0;
+                    foreach (var examClient in examClients)
                     {
                         var ending = "";
-                        var s = ec.Name;
-                        int id;
+                        var name = examClient.Name;
+                        int wholeNameNumber;
 
-                        if (!int.TryParse(s, out id))
+                        if (!int.TryParse(name, out wholeNameNumber))
                         {
                             int temp;
-                            while (s.Length > 0 && int.TryParse(s.Substring(s.Length - 1, 1), out temp))
+                            while (name.Length > 0 && int.TryParse(name.Substring(name.Length - 1, 1), out temp))
                             {
-                                ending = s.Substring(s.Length - 1, 1) + ending;
-                                s = s.Substring(0, s.Length - 1);
+                                ending = name.Substring(name.Length - 1, 1) + ending;
+                                name = name.Substring(0, name.Length - 1);
                             }
                         }
                         else
                         {
-                            ending = id.ToString();
+                            ending = wholeNameNumber.ToString();
                         }
 
                         int num;
-                        if (ending != "" && int.TryParse(ending, out num) && num > rand)
+                        if (ending != "" && int.TryParse(ending, out num) && num > maxLoginNumber)
                         {
-                            rand = num;
+                            maxLoginNumber = num;
                         }
                     }
 
-                    rand++;
-                    Model.Name = "Inspection" + rand.ToString();
+                    maxLoginNumber++;
+                    Model.Name = "Inspection" + maxLoginNumber.ToString();
                 }
             }
         }
