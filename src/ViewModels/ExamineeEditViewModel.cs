@@ -228,20 +228,20 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 using (var uow = new UnitOfWork(false))
                 {
                     var dao = new Exam_ExamClientDAO(uow);
-                    var region = dao.GetById(Model.ExamClient_Id.Value).Name;
+                    var examClientName = dao.GetById(Model.ExamClient_Id.Value).Name;
                     int n;
-                    if (region.Length == 0 || !int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                    if (examClientName.Length == 0 || !int.TryParse(examClientName.Substring(examClientName.Length - 1, 1), out n))
                     {
-                        Model.Login = Model.Number + "-" + region;
+                        Model.Login = Model.Number + "-" + examClientName;
                     } else
                     {
-                        string digit = "";
-                        while(region.Length > 0 && int.TryParse(region.Substring(region.Length - 1, 1), out n))
+                        string trailingDigits = "";
+                        while(examClientName.Length > 0 && int.TryParse(examClientName.Substring(examClientName.Length - 1, 1), out n))
                         {
-                            digit = region.Substring(region.Length - 1, 1) + digit;
-                            region = region.Substring(0, region.Length - 1);
+                            trailingDigits = examClientName.Substring(examClientName.Length - 1, 1) + trailingDigits;
+                            examClientName = examClientName.Substring(0, examClientName.Length - 1);
                         }
-                        Model.Login = Model.Number + "-" + digit;
+                        Model.Login = Model.Number + "-" + trailingDigits;
                     }
                 }
 
