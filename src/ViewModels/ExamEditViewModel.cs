@@ -66,11 +66,11 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     using (var unit = new DaldeNia.DAL.Common.UnitOfWork())
                     {
-                        var d = new DaldeNia.Platform.DAL.Common.InspectorDAO(unit);
-                        var insp = d.GetById(Model.Inspector_Id.Value);
+                        var inspectorDao = new DaldeNia.Platform.DAL.Common.InspectorDAO(unit);
+                        var inspector = inspectorDao.GetById(Model.Inspector_Id.Value);
                         _selectedInspectorate =
                         ((IEnumerable<Inspectorate>) InspectorateList.SourceCollection).OfType<Inspectorate>().Where(
-                            x => x.Id == insp.Inspectorate_Id).SingleOrDefault();
+                            x => x.Id == inspector.Inspectorate_Id).SingleOrDefault();
                     }
                 }
 
@@ -149,7 +149,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     List<Core.Data.ExamineeExam> examineeExamList = examineeExamDao.GetExamineeExamByExamId(examForDuplicate.Id);
 
                     Dictionary<long, string> passwordList = new Dictionary<long, string>();
-                    List<string> strList = this.GetDAO<ExamineeExamDAO>().GetAllActivePasswords();
+                    List<string> activePasswords = this.GetDAO<ExamineeExamDAO>().GetAllActivePasswords();
 
                     foreach (Core.Data.ExamineeExam examineeExam in examineeExamList)
                     {
@@ -173,17 +173,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             //Генерируем код до тех пор пока он не станет уникальным для всех студентов, заносимых в эту протокол
                             while (password.Length < 8)
                             {
-                                int n = rand.Next(48, 90);
-                                if ((n <= 57) || (n >= 65))
-                                    password += ((char)n).ToString();
+                                int charCode = rand.Next(48, 90);
+                                if ((charCode <= 57) || (charCode >= 65))
+                                    password += ((char)charCode).ToString();
                             }
                             bool isNotUniqueValue;
                             do
                             {
                                 isNotUniqueValue = false;
-                                foreach (string t in strList)
+                                foreach (string activePassword in activePasswords)
                                 {
-                                    if (t == password)
+                                    if (activePassword == password)
                                     {
                                         isNotUniqueValue = true;
                                         password = ExamineeEditViewModel.GeneratePassword(rand, false);
@@ -319,22 +319,22 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         if (Model.Id != 0)
                         {
-                            bool flag = true;
+                            bool canFinish = true;
                             var list = GetDAO<ExamineeExamDAO>().GetExamineeExamByExamIdOnlyTheory(Model.Id);
                             
-                            foreach (var today in list)
+                            foreach (var examineeExam in list)
                             {
-                                if (today.HandMadePassed == null &&
-                                    today.Passed == null &&
-                                    today.EndDate == null &&
-                                    (today.MarkedForSpending == true ||
-                                    today.HasStarted == true))
+                                if (examineeExam.HandMadePassed == null &&
+                                    examineeExam.Passed == null &&
+                                    examineeExam.EndDate == null &&
+                                    (examineeExam.MarkedForSpending == true ||
+                                    examineeExam.HasStarted == true))
                                 {
-                                    flag = flag && false;
+                                    canFinish = canFinish && false;
                                 }
                             }
 
-                            if(flag)
+                            if(canFinish)
                             {
                                 Model.ExamStarter_Id = null;
                                 Model.StartedByClient = false;
@@ -395,20 +395,20 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             get{ return _selectedInspectorate; }
             set
             {
-                var id1 = _selectedInspectorate == null ? (long?)null : _selectedInspectorate.Id;
-                var id2 = value == null ? (long?)null : value.Id;
-                if (id1 != id2)
+                var oldId = _selectedInspectorate == null ? (long?)null : _selectedInspectorate.Id;
+                var newId = value == null ? (long?)null : value.Id;
+                if (oldId != newId)
                 {
                     _selectedInspectorate = value;
 
                     if (value != null)
                     using (UnitOfWork unit = new UnitOfWork())
                     {
-                        var d = new DaldeNia.Platform.DAL.Common.InspectorateDAO(unit);
+                        var inspectorateDao = new DaldeNia.Platform.DAL.Common.InspectorateDAO(unit);
 
-                        var insp = d.GetInspectorInInspectorate(value.Id);
-                        if(insp != null)    
-                            Model.Inspector_Id = insp.Id;
+                        var inspector = inspectorateDao.GetInspectorInInspectorate(value.Id);
+                        if(inspector != null)    
+                            Model.Inspector_Id = inspector.Id;
 
                         Model.InspectorateName = value.LongPrintName;
                     }
@@ -563,8 +563,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         /// </summary>
         protected override void LoadData()
         {
-            var examineeList = this.GetDAO<Exam_ExamClientDAO>().GetForInspector(Current.Inspector_Id, Current.IsMain);
-            ExamClientCollection = new ListCollectionView(examineeList.OrderBy(x => x.FullName).ToList());
+            var examClients = this.GetDAO<Exam_ExamClientDAO>().GetForInspector(Current.Inspector_Id, Current.IsMain);
+            ExamClientCollection = new ListCollectionView(examClients.OrderBy(x => x.FullName).ToList());
         }
 
         /// <summary>
@@ -643,8 +643,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     SaveChanges();
                                     if (Current.RegionCode == 50 || Current.RegionCode == 71)
                                     {
-                                        long ingCreate = Model.Id;
-                                        Model.Inspection_Id = ingCreate;
+                                        Model.Inspection_Id = Model.Id;
                                         SaveChanges();
                                     }
                                     examineeExamDataViewModel.SetCurrentExam(Model);
@@ -656,8 +655,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     SaveChanges();
                                     if (Current.RegionCode == 50 || Current.RegionCode == 71)
                                     {
-                                        long ing = Model.Id;
-                                        Model.Inspection_Id = ing;
+                                        Model.Inspection_Id = Model.Id;
                                         SaveChanges();
                                     }
                                     break;
@@ -759,8 +757,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             if(_executeType == ExecuteType.Create)
                             {
-                                long ing = Model.Id;
-                                Model.Inspection_Id = ing;
+                                Model.Inspection_Id = Model.Id;
                                 SaveChanges();
                             }
                         }
