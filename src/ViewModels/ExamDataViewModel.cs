@@ -284,9 +284,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // Only the current item of the collection is sent, identified by its protocol number.
             if (DataCollection.CurrentItem != null)
             {
-                using (SyncMethods sm = new SyncMethods())
+                using (SyncMethods syncMethods = new SyncMethods())
                 {
-                    sm.UploadProtocol(((ExamView)DataCollection.CurrentItem).ProtocolNumber);
+                    syncMethods.UploadProtocol(((ExamView)DataCollection.CurrentItem).ProtocolNumber);
                 }
             }
             else
@@ -315,9 +315,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             if (DataCollection.CurrentItem != null)
             {
-                using (SyncMethods sm = new SyncMethods())
+                using (SyncMethods syncMethods = new SyncMethods())
                 {
-                    sm.DownloadProtocol(((ExamView)DataCollection.CurrentItem).ProtocolNumber);
+                    syncMethods.DownloadProtocol(((ExamView)DataCollection.CurrentItem).ProtocolNumber);
                     // Reloads the list so the downloaded protocol data shows up.
                     RefreshCollection();
                 }
@@ -353,9 +353,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // needs the "UP" right, while the other sync commands need "IN".
                 if (CheckCanEdit(DataCollection.CurrentItem as DomainObject))
                 {
-                    SynchronizationFileForm f = new SynchronizationFileForm(true,
+                    SynchronizationFileForm syncFileForm = new SynchronizationFileForm(true,
                                                                             ((ExamView)DataCollection.CurrentItem).Id);
-                    f.ShowDialog();
+                    syncFileForm.ShowDialog();
                 }
             }
             else
@@ -384,8 +384,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             // The import form needs no selected protocol. The list is reloaded after the dialog
             // closes, whatever its outcome.
-            SynchronizationFileForm f = new SynchronizationFileForm(false, null);
-            f.ShowDialog();
+            SynchronizationFileForm syncFileForm = new SynchronizationFileForm(false, null);
+            syncFileForm.ShowDialog();
             RefreshCollection();
         }
 
@@ -452,8 +452,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 using (var uow = new UnitOfWork(false))
                 {
                     // Objects not tied to an inspectorate are always editable.
-                    var dObj = operation as Platform.Core.Data.IInspectorateDomainObject;
-                    if (dObj != null)
+                    var inspectorateObject = operation as Platform.Core.Data.IInspectorateDomainObject;
+                    if (inspectorateObject != null)
                     {
                         #region для р50
                         // Region 50 blocks protocols in the "Формирование протокола" status that
@@ -487,7 +487,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         // Allowed when the record belongs to the user's inspectorate. It is also
                         // allowed when its inspector works in the same inspectorate as the current
                         // user. Each inspector lookup is a separate database read.
-                        if (dObj.Inspectorate_Id == Current.Inspectorate_Id
+                        if (inspectorateObject.Inspectorate_Id == Current.Inspectorate_Id
                             || (((Core.Data.ExamView)operation).Inspector_Id != null
                             && new Platform.DAL.Common.InspectorDAO(uow).GetById(((Core.Data.ExamView)operation).Inspector_Id.Value).Inspectorate_Id == new Platform.DAL.Common.InspectorDAO(uow).GetById(Current.Inspector_Id).Inspectorate_Id)
                             )
