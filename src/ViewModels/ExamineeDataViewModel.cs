@@ -208,15 +208,15 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         {
             if (SelectedItem == null)
                 return;
-            string str =
+            string historyText =
                 GetDAO<ExamineeViewDAO>().GetHistory(SelectedItem.Id);
             // A null result means the examinee is in no report. Any non-null text is shown as it
             // is, including an empty string.
-            if (str == null)
+            if (historyText == null)
                 _view.ShowMessage("Экзаменуемый отсутствует в протоколах",
                     MessageBoxButton.OK, MessageBoxImage.Warning);
             else
-            _view.ShowMessage(str, MessageBoxButton.OK, MessageBoxImage.Warning);
+            _view.ShowMessage(historyText, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
     }
 }
