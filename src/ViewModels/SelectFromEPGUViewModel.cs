@@ -53,9 +53,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // properties[2] an optional protocol client id; the casts throw if the caller passes
             // other types.
             long? StartExamClientId = (long?)properties[2];
-            var s = ((List<EPGUCertificateIssueStatementView>)properties[0]).OrderBy(x => x.StatementDate).ToList();
+            var sortedStatements = ((List<EPGUCertificateIssueStatementView>)properties[0]).OrderBy(x => x.StatementDate).ToList();
             EPGUListBox = new List<EPGUListBoxItem>();
-            foreach (var statement in s)
+            foreach (var statement in sortedStatements)
             {
                 // With a starting client the list stays empty here, because setting
                 // Exam_ExamClient below rebuilds it filtered to that institution.
@@ -145,9 +145,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             bool hasCategory = false;
                             if (epguStatement.EPGUEducationDocument != null && epguStatement.EPGUEducationDocument.Count > 0)
                             {
-                                foreach (var ed in epguStatement.EPGUEducationDocument)
+                                foreach (var educationDocument in epguStatement.EPGUEducationDocument)
                                 {
-                                    if (!string.IsNullOrEmpty(ed.Categories))
+                                    if (!string.IsNullOrEmpty(educationDocument.Categories))
                                     {
                                         hasCategory = true;
                                     }
@@ -211,7 +211,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                         //Получали учебное заведение
 
-                        ExamineeDAO exDAO = new ExamineeDAO(unitOfWork);
+                        ExamineeDAO examineeDAO = new ExamineeDAO(unitOfWork);
                         Core.Data.Exam exam = (new ExamDAO(unitOfWork)).GetById(_examId);
                         long? eduInstId;
                         // The application's institution comes first; the protocol's client is the
@@ -236,17 +236,17 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         long eduId = (long)eduInstId;
                         // The cast throws if the birth date is null. The existing examinee is
                         // looked up by name and birth date only within this institution.
-                        Examinee ex = exDAO.GetByFIOAndBDInExamClient(epguStatementView.PhysicalSurname, epguStatementView.PhysicalFirstname, epguStatementView.PhysicalMiddlename, (DateTime)epguStatementView.PhysicalBirthDate, eduId);
+                        Examinee existingExaminee = examineeDAO.GetByFIOAndBDInExamClient(epguStatementView.PhysicalSurname, epguStatementView.PhysicalFirstname, epguStatementView.PhysicalMiddlename, (DateTime)epguStatementView.PhysicalBirthDate, eduId);
                         EPGUCertificateIssueStatement epguStatement = (new EPGUCertificateIssueStatementDAO(unitOfWork)).GetById(epguStatementView.Id);
                         long? addingExamineeId = null;
 
 
 
-                        if (ex != null)
+                        if (existingExaminee != null)
                         {
                             //Обновили экзаменуемого
-                            addingExamineeId = ex.Id;
-                            Examinee updExaminee = exDAO.GetById((long)addingExamineeId);
+                            addingExamineeId = existingExaminee.Id;
+                            Examinee updExaminee = examineeDAO.GetById((long)addingExamineeId);
                             updExaminee = examineeExamBLL.UpdateExamineeByStatement(updExaminee, epguStatement);
                             // Old education documents are removed before the ones from the
                             // application are added, so documents never pile up on repeat imports.
@@ -259,7 +259,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         else
                         {
                             //Сохранили экзаменуемого
-                            Examinee newEx = exDAO.Create();
+                            Examinee newEx = examineeDAO.Create();
                             newEx = examineeExamBLL.GetExamineeByStatement(newEx, epguStatement, eduId, Current.Inspectorate_Id);
                             examineeExamBLL.AddEducationDocumentsToContext(newEx, epguStatement, unitOfWork);
                             unitOfWork.SaveChanges();
