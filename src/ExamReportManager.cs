@@ -30,18 +30,18 @@ namespace IS.DaldeNia.UI.Exam
                 throw new Exception("Не выбран период отчета");
             }
             List<ExamsReport1View> examsCollection = new ExamRegisterDAO(new UnitOfWork(false)).ExamsReport1(startDate.Value, endDate.Value);
-            object obj2 = null;
+            object excelApp = null;
             object book = null;
             object sheet = null;
-            object obj3 = null;
+            object savedReferenceStyle = null;
             // The application's ReferenceStyle is captured before the template is loaded and put
             // back before release, so the user's Excel setting survives the report. It is captured
             // only when OpenWorkbook returns an application.
-            if ((obj2 = ExcelHelper.OpenWorkbook()) != null)
+            if ((excelApp = ExcelHelper.OpenWorkbook()) != null)
             {
-                obj3 = ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle;
+                savedReferenceStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
             }
-            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport1, ref obj2, true);
+            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport1, ref excelApp, true);
             // With TemplatesType "2" and no workbook, the method returns before any cell is
             // written and before ReleaseExcel is called.
             if ((ClientOptionManager.TemplatesType == "2") && (book == null))
@@ -81,11 +81,11 @@ namespace IS.DaldeNia.UI.Exam
             ExcelHelper.SetCellValues(sheet, 7, 1, (examsCollection.Count + 7) - 1, 0x13, arr);
             // The table frame ends at row Count+7, one row past the last data row.
             ExcelHelper.MakeTableAtRange(sheet, 7, 1, examsCollection.Count + 7, 0x13, false, true);
-            if (obj3 != null)
+            if (savedReferenceStyle != null)
             {
-                ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle = (XlReferenceStyle)obj3;
+                ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
-            ExcelHelper.ReleaseExcel(obj2, book, null, null);
+            ExcelHelper.ReleaseExcel(excelApp, book, null, null);
         }
 
         /// <summary>
@@ -96,15 +96,15 @@ namespace IS.DaldeNia.UI.Exam
         public static void ExamsCarriedOutReport(DateTime startDate, DateTime endDate, List<ExamsReport4View> dataCollection)
         {
             int startRow = 7;
-            object obj2 = null;
+            object excelApp = null;
             object book = null;
             object sheet = null;
-            object obj3 = null;
-            if ((obj2 = ExcelHelper.OpenWorkbook()) != null)
+            object savedReferenceStyle = null;
+            if ((excelApp = ExcelHelper.OpenWorkbook()) != null)
             {
-                obj3 = ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle;
+                savedReferenceStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
             }
-            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReportCarriedOut, ref obj2, true);
+            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReportCarriedOut, ref excelApp, true);
             if ((ClientOptionManager.TemplatesType == "2") && (book == null))
             {
                 return;
@@ -114,13 +114,13 @@ namespace IS.DaldeNia.UI.Exam
             // Blocks follow the order in which each code first appears in dataCollection. An empty
             // list writes no blocks, so startRow stays at 7 and the table range becomes rows 7 to
             // 6.
-            foreach (int num2 in dataCollection.Select<ExamsReport4View, int>(x => x.InspectorateCode).Distinct<int>())
+            foreach (int code in dataCollection.Select<ExamsReport4View, int>(x => x.InspectorateCode).Distinct<int>())
             {
                 // The loop value is copied into a local so each Where lambda keeps this
                 // iteration's code. Under .NET Framework 4.0 compilers the foreach variable is
                 // shared across iterations.
-                int inspCode = num2;
-                List<ExamsReport4View> source = dataCollection.Where<ExamsReport4View>(x => x.InspectorateCode == inspCode).ToList<ExamsReport4View>();
+                int inspectorateCode = code;
+                List<ExamsReport4View> source = dataCollection.Where<ExamsReport4View>(x => x.InspectorateCode == inspectorateCode).ToList<ExamsReport4View>();
                 object[,] arr = new object[6, 14];
                 // The group is never empty, because the code came from the same list. So
                 // FirstOrDefault here always returns a row.
@@ -214,11 +214,11 @@ namespace IS.DaldeNia.UI.Exam
                 startRow += 6;
             }
             ExcelHelper.MakeTableAtRange(sheet, 7, 1, startRow - 1, 13, false, true);
-            if (obj3 != null)
+            if (savedReferenceStyle != null)
             {
-                ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle = (XlReferenceStyle)obj3;
+                ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
-            ExcelHelper.ReleaseExcel(obj2, book, null, null);
+            ExcelHelper.ReleaseExcel(excelApp, book, null, null);
         }
 
         public static void ExamsReport2(TypeExam typeExam, DateTime? startDate, DateTime? endDate)
@@ -236,15 +236,15 @@ namespace IS.DaldeNia.UI.Exam
             // The category is selected by its Name, not by Id, and the same Name goes into the
             // heading.
             List<ExamsReport2View> examsCollection = new ExamRegisterDAO(new UnitOfWork(false)).ExamsReport2ByCategoryName(typeExam.Name, startDate.Value, endDate.Value);
-            object obj2 = null;
+            object excelApp = null;
             object book = null;
             object sheet = null;
-            object obj3 = null;
-            if ((obj2 = ExcelHelper.OpenWorkbook()) != null)
+            object savedReferenceStyle = null;
+            if ((excelApp = ExcelHelper.OpenWorkbook()) != null)
             {
-                obj3 = ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle;
+                savedReferenceStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
             }
-            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport2, ref obj2, true);
+            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport2, ref excelApp, true);
             if ((ClientOptionManager.TemplatesType == "2") && (book == null))
             {
                 return;
@@ -267,11 +267,11 @@ namespace IS.DaldeNia.UI.Exam
             // frame takes one extra row.
             ExcelHelper.SetCellValues(sheet, 7, 1, (examsCollection.Count + 7) - 1, 6, arr);
             ExcelHelper.MakeTableAtRange(sheet, 7, 1, examsCollection.Count + 7, 6, false, true);
-            if (obj3 != null)
+            if (savedReferenceStyle != null)
             {
-                ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle = (XlReferenceStyle)obj3;
+                ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
-            ExcelHelper.ReleaseExcel(obj2, book, null, null);
+            ExcelHelper.ReleaseExcel(excelApp, book, null, null);
         }
 
         public static void ExamsReport3(EducationalInstitutionType edInstType, int? year)
@@ -290,15 +290,15 @@ namespace IS.DaldeNia.UI.Exam
                 throw new Exception("Год не может быть больше текущего и меньше 1900");
             }
             List<ExamsReport3View> examsCollection = new ExamRegisterDAO(new UnitOfWork(false)).ExamsReport3(edInstType.Id, year.Value);
-            object obj2 = null;
+            object excelApp = null;
             object book = null;
             object sheet = null;
-            object obj3 = null;
-            if ((obj2 = ExcelHelper.OpenWorkbook()) != null)
+            object savedReferenceStyle = null;
+            if ((excelApp = ExcelHelper.OpenWorkbook()) != null)
             {
-                obj3 = ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle;
+                savedReferenceStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
             }
-            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport3, ref obj2, true);
+            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport3, ref excelApp, true);
             if ((ClientOptionManager.TemplatesType == "2") && (book == null))
             {
                 return;
@@ -326,11 +326,11 @@ namespace IS.DaldeNia.UI.Exam
             // This report's data starts at row 6, not row 7. The frame again takes one extra row.
             ExcelHelper.SetCellValues(sheet, 6, 1, (examsCollection.Count + 6) - 1, 6, arr);
             ExcelHelper.MakeTableAtRange(sheet, 6, 1, examsCollection.Count + 6, 6, false, true);
-            if (obj3 != null)
+            if (savedReferenceStyle != null)
             {
-                ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle = (XlReferenceStyle)obj3;
+                ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
-            ExcelHelper.ReleaseExcel(obj2, book, null, null);
+            ExcelHelper.ReleaseExcel(excelApp, book, null, null);
         }
 
         public static void ExamsReport4(DateTime? startDate, DateTime? endDate)
@@ -339,15 +339,15 @@ namespace IS.DaldeNia.UI.Exam
             {
                 throw new Exception("Не выбран период отчета");
             }
-            object obj2 = null;
+            object excelApp = null;
             object book = null;
             object sheet = null;
-            object obj3 = null;
-            if ((obj2 = ExcelHelper.OpenWorkbook()) != null)
+            object savedReferenceStyle = null;
+            if ((excelApp = ExcelHelper.OpenWorkbook()) != null)
             {
-                obj3 = ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle;
+                savedReferenceStyle = ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle;
             }
-            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport4, ref obj2, true);
+            book = ExcelHelper.GetXlc(ReportTemplateConsts.ExamsReport4, ref excelApp, true);
             if ((ClientOptionManager.TemplatesType == "2") && (book == null))
             {
                 return;
@@ -360,38 +360,38 @@ namespace IS.DaldeNia.UI.Exam
             {
                 // This count leaves out operations with an EPGUStatement_Id. The count written to
                 // row 17 uses the same operation types without that filter.
-                int num = work.ExecuteQuery<int>("SELECT COUNT(*) FROM fnReportOperationGetOperationSub({0}, {1}, {2}, {3}) WHERE OperationType_Id IN (11, 13, 17, 19, 38) AND EPGUStatement_Id IS NULL", new object[] { null, startDate, DateHelper.EndOfDay(endDate), null }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 4, 2, num.ToString());
-                int num2 = work.ExecuteQuery<int>("Select COUNT(Id) From EPGUCertificateIssueStatementSet Where StatementDate>={0} AND StatementDate<{1}", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 7, 2, num2.ToString());
+                int operationsWithoutStatementCount = work.ExecuteQuery<int>("SELECT COUNT(*) FROM fnReportOperationGetOperationSub({0}, {1}, {2}, {3}) WHERE OperationType_Id IN (11, 13, 17, 19, 38) AND EPGUStatement_Id IS NULL", new object[] { null, startDate, DateHelper.EndOfDay(endDate), null }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 4, 2, operationsWithoutStatementCount.ToString());
+                int statementsCount = work.ExecuteQuery<int>("Select COUNT(Id) From EPGUCertificateIssueStatementSet Where StatementDate>={0} AND StatementDate<{1}", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 7, 2, statementsCount.ToString());
                 // A manual HandMadePassed value overrides Passed. An unfinished exam (IsNotEnded)
                 // counts only once a manual result is set. Groupp 3 is excluded here and counted
                 // separately below.
-                int num3 = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND (exex.IsNotEnded = 0 OR exex.HandMadePassed IS NOT NULL) AND ((exex.HandMadePassed = 1)OR(exex.HandMadePassed IS NULL AND exex.Passed = 1))\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp<>3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 12, 2, num3.ToString());
+                int theoryPassedCount = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND (exex.IsNotEnded = 0 OR exex.HandMadePassed IS NOT NULL) AND ((exex.HandMadePassed = 1)OR(exex.HandMadePassed IS NULL AND exex.Passed = 1))\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp<>3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 12, 2, theoryPassedCount.ToString());
                 // Same conditions as the passed count, with the outcome reversed. Together the two
                 // counts split every finished record outside Groupp 3.
-                int num4 = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND (exex.IsNotEnded = 0 OR exex.HandMadePassed IS NOT NULL) AND ((exex.HandMadePassed = 0)OR(exex.HandMadePassed IS NULL AND exex.Passed = 0))\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp<>3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 13, 2, num4.ToString());
+                int theoryFailedCount = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND (exex.IsNotEnded = 0 OR exex.HandMadePassed IS NOT NULL) AND ((exex.HandMadePassed = 0)OR(exex.HandMadePassed IS NULL AND exex.Passed = 0))\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp<>3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 13, 2, theoryFailedCount.ToString());
                 // Row 11 is computed in code as rows 12 + 13, so it always equals its parts. For
                 // example, 40 passed and 10 failed give 50.
-                ExcelHelper.SetCell(sheet, 11, 2, (num3 + num4).ToString());
+                ExcelHelper.SetCell(sheet, 11, 2, (theoryPassedCount + theoryFailedCount).ToString());
                 // For Groupp 3, only records with a manual HandMadePassed result are counted.
                 // Passed and IsNotEnded are not consulted.
-                int num5 = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND exex.HandMadePassed IS NOT NULL AND exex.HandMadePassed = 1\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp=3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 15, 2, num5.ToString());
-                int num6 = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND exex.HandMadePassed IS NOT NULL AND exex.HandMadePassed = 0\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp=3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 16, 2, num6.ToString());
+                int practicePassedCount = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND exex.HandMadePassed IS NOT NULL AND exex.HandMadePassed = 1\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp=3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 15, 2, practicePassedCount.ToString());
+                int practiceFailedCount = work.ExecuteQuery<int>("Select Count(exex.Id) FROM ExamineeExamSet exex\r\n                    JOIN ExamSet ex On ex.Id=exex.Exam_Id OR (ex.Institution_Guid = exex.Institution_Guid and exex.InstitutionExam_Id = ex.Institution_Id)\r\n                    JOIN TypeExamSet tex on tex.Id = exex.TypeExam_Id\r\n                    Where exex.IsActive=1 AND exex.HandMadePassed IS NOT NULL AND exex.HandMadePassed = 0\r\n                    AND ex.ProtocolDate>={0} AND ex.ProtocolDate<{1}\r\n                    AND tex.Groupp=3", new object[] { startDate, DateHelper.EndOfDay(endDate) }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 16, 2, practiceFailedCount.ToString());
                 // Row 14 is rows 15 + 16, computed the same way as row 11.
-                ExcelHelper.SetCell(sheet, 14, 2, (num5 + num6).ToString());
-                int num7 = work.ExecuteQuery<int>("SELECT COUNT(*) FROM fnReportOperationGetOperationSub({0}, {1}, {2}, {3}) WHERE OperationType_Id IN (11, 13, 17, 19, 38)", new object[] { null, startDate, DateHelper.EndOfDay(endDate), null }).FirstOrDefault<int>();
-                ExcelHelper.SetCell(sheet, 0x11, 2, num7.ToString());
+                ExcelHelper.SetCell(sheet, 14, 2, (practicePassedCount + practiceFailedCount).ToString());
+                int allOperationsCount = work.ExecuteQuery<int>("SELECT COUNT(*) FROM fnReportOperationGetOperationSub({0}, {1}, {2}, {3}) WHERE OperationType_Id IN (11, 13, 17, 19, 38)", new object[] { null, startDate, DateHelper.EndOfDay(endDate), null }).FirstOrDefault<int>();
+                ExcelHelper.SetCell(sheet, 0x11, 2, allOperationsCount.ToString());
             }
-            if (obj3 != null)
+            if (savedReferenceStyle != null)
             {
-                ((Microsoft.Office.Interop.Excel.Application)obj2).ReferenceStyle = (XlReferenceStyle)obj3;
+                ((Microsoft.Office.Interop.Excel.Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
-            ExcelHelper.ReleaseExcel(obj2, book, null, null);
+            ExcelHelper.ReleaseExcel(excelApp, book, null, null);
         }
     }
 }
