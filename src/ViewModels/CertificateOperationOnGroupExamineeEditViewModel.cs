@@ -832,7 +832,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // examinees are collected and shown together afterwards.
                             if (examinees[0].StatusCode != 4)
                             {
-                                bool flag = true;
+                                bool foundInCurrentInspectorate = true;
                                 Exam exam = null;
                                 Examinee examinee = null;
                                 if (examinees[0].Institution_Guid != null &&
@@ -872,23 +872,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             GetDAO<PersonViewDAO>()
                                                 .GetPersonByFIOAndBirthdateAllInspectorates(examinee.Name, examinee.FirstName,
                                                                     examinee.BirthDate, null);
-                                        // flag false marks a match found outside the current
+                                        // foundInCurrentInspectorate false marks a match found outside the current
                                         // inspectorate, which must be confirmed by the user before
                                         // linking.
-                                        flag = false;
+                                        foundInCurrentInspectorate = false;
                                     }
                                     // A single local match is linked without asking.
-                                    if (listPersonView.Count == 1 & flag)
+                                    if (listPersonView.Count == 1 & foundInCurrentInspectorate)
                                     {
                                         examinees[0].Person_Id =
                                             listPersonView.FirstOrDefault().Id;
                                     }
-                                    else if (listPersonView.Count == 1 && !flag)
+                                    else if (listPersonView.Count == 1 && !foundInCurrentInspectorate)
                                     {
-                                        string name1 = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
+                                        string foundPersonName = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
                                                        listPersonView[0].Middlename;
                                         if (MdiManager.ShowMessage(
-                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", name1, listPersonView[0].InspectorateCode),
+                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", foundPersonName, listPersonView[0].InspectorateCode),
                                             "Внимание!", MessageBoxButton.YesNo,
                                             MessageBoxImage.Question) == MessageBoxResult.Yes)
                                         {
@@ -900,10 +900,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             // The user declined the foreign match, so a new card
                                             // is created instead.
                                             listPersonView.RemoveAt(0);
-                                            long cerateId = CreatePerson(examinee, out message);
-                                            if (cerateId != 0)
+                                            long personId = CreatePerson(examinee, out message);
+                                            if (personId != 0)
                                             {
-                                                PersonView personView = GetDAO<PersonViewDAO>().GetById(cerateId);
+                                                PersonView personView = GetDAO<PersonViewDAO>().GetById(personId);
                                                 if (null != personView)
                                                 {
                                                     listPersonView.Add(personView);
@@ -927,12 +927,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         // On several matches the user picks one in the dialog.
                                         // createdId stays 0 if the dialog is closed without a
                                         // choice.
-                                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
-                                        f.GetPersonViewMethod = () =>
+                                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
+                                        foundPersonForm.GetPersonViewMethod = () =>
                                             {
-                                                createdId = f.PersonView.Id;
+                                                createdId = foundPersonForm.PersonView.Id;
                                             };
-                                        f.ShowDialog();
+                                        foundPersonForm.ShowDialog();
 
                                         // If the dialog was closed without a choice, Person_Id
                                         // becomes 0 rather than null, so the issue step below
@@ -941,10 +941,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else
                                     {
-                                        long cerateId = CreatePerson(examinee, out message);
-                                        if (cerateId != 0)
+                                        long personId = CreatePerson(examinee, out message);
+                                        if (personId != 0)
                                         {
-                                            PersonView personView = GetDAO<PersonViewDAO>().GetById(cerateId);
+                                            PersonView personView = GetDAO<PersonViewDAO>().GetById(personId);
                                             if (null != personView)
                                             {
                                                 listPersonView.Add(personView);
@@ -962,13 +962,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     success = true;
 
-                                    string pguId = null;
+                                    string issueReason = null;
                                     // The issue reason is taken from the portal statement only
                                     // when the region code is 50 and the examinee has a statement
                                     // id.
                                     if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinees[0].PguId))
                                     {
-                                        pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[0].PguId).IssueReason;
+                                        issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[0].PguId).IssueReason;
                                     }
 
                                     // The default is issue type 19. If the person already holds an
@@ -999,9 +999,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                                     if (operationTypeId == 19)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            Model.ReasonIssued = pguId;
+                                            Model.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1012,9 +1012,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else if (operationTypeId == 17)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            Model.ReasonIssued = pguId;
+                                            Model.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1033,7 +1033,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // A reason text containing "национального" marks the
                                     // certificate as national. The comparison is lower-cased, so
                                     // the check is case-insensitive.
-                                    if (!string.IsNullOrEmpty(pguId) && pguId.ToLower().Contains("национального"))
+                                    if (!string.IsNullOrEmpty(issueReason) && issueReason.ToLower().Contains("национального"))
                                     {
                                         operation.IsNational = true;
                                     }
@@ -1213,7 +1213,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // success is reset for each examinee, so the outer catch can tell
                                 // a failure while creating a card from a failure while issuing.
                                 success = false;
-                                bool flag = true;
+                                bool foundInCurrentInspectorate = true;
                                 Examinee examinee = null;
                                 Exam exam = null;
                                 if (examinees[i].Institution_Guid != null &&
@@ -1239,18 +1239,18 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         listPersonView = GetDAO<PersonViewDAO>()
                                                 .GetPersonByFIOAndBirthdateAllInspectorates(examinee.Name, examinee.FirstName,
                                                                     examinee.BirthDate, null);
-                                        flag = false;
+                                        foundInCurrentInspectorate = false;
                                     }
-                                    if (listPersonView.Count == 1 & flag)
+                                    if (listPersonView.Count == 1 & foundInCurrentInspectorate)
                                     {
                                         examinees[i].Person_Id = listPersonView.FirstOrDefault().Id;
                                     }
-                                    else if (listPersonView.Count == 1 && !flag)
+                                    else if (listPersonView.Count == 1 && !foundInCurrentInspectorate)
                                     {
-                                        string name1 = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
+                                        string foundPersonName = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
                                                         listPersonView[0].Middlename;
                                         if (MdiManager.ShowMessage(
-                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", name1, listPersonView[0].InspectorateCode),
+                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", foundPersonName, listPersonView[0].InspectorateCode),
                                             "Внимание!", MessageBoxButton.YesNo,
                                             MessageBoxImage.Question) == MessageBoxResult.Yes)
                                         {
@@ -1283,12 +1283,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             MessageBoxButton.OK,
                                             MessageBoxImage.Warning);
                                         long createdId = 0;
-                                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
-                                        f.GetPersonViewMethod = () =>
+                                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
+                                        foundPersonForm.GetPersonViewMethod = () =>
                                         {
-                                            createdId = f.PersonView.Id;
+                                            createdId = foundPersonForm.PersonView.Id;
                                         };
-                                        f.ShowDialog();
+                                        foundPersonForm.ShowDialog();
 
                                         examinees[i].Person_Id = createdId;
                                     }
@@ -1314,10 +1314,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     success = true;
 
-                                    string pguId = null;
+                                    string issueReason = null;
                                     if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinees[i].PguId))
                                     {
-                                        pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[i].PguId).IssueReason;
+                                        issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[i].PguId).IssueReason;
                                     }
 
                                     long operationTypeId = 19;
@@ -1338,9 +1338,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                                     if (operationTypeId == 19)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            operation.ReasonIssued = pguId;
+                                            operation.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1351,9 +1351,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else if (operationTypeId == 17)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            operation.ReasonIssued = pguId;
+                                            operation.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1367,7 +1367,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     operation.OperationDate = DateTime.Now;
                                     operation.EndDate = operation.OperationDate.Value.AddYears(10);
 
-                                    if (!string.IsNullOrEmpty(pguId) && pguId.ToLower().Contains("национального"))
+                                    if (!string.IsNullOrEmpty(issueReason) && issueReason.ToLower().Contains("национального"))
                                     {
                                         operation.IsNational = true;
                                     }
@@ -1617,21 +1617,21 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         string notPassed = examinee.NotPassed != null ? examinee.NotPassed.Replace(" (Безопасная эксплуатация)", "(БЭ)").Replace(" (Эксплуатация машин)", "(ЭМ)") : "";
                         string typeExamNamesString = examinee.TypeExamNamesString;
 
-                        string pguId = null;
+                        string issueReason = null;
                         if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinee.PguId))
                         {
-                            pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinee.PguId).IssueReason;
+                            issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinee.PguId).IssueReason;
                         }
 
                         Exam exam = null;
-                        Examinee e = null;
+                        Examinee examineeRecord = null;
                         if (examinee.Institution_Guid != null &&
                             examinee.InstitutionExam_Id != null)
                         {
                             exam = GetDAO<ExamDAO>().GetByInstitutionId(
                                 examinee.InstitutionExam_Id.Value,
                                 examinee.Institution_Guid.Value);
-                            e =
+                            examineeRecord =
                                 GetDAO<ExamineeDAO>().GetByInstitutionId(
                                     examinee.InstitutionExaminee_Id.Value,
                                     examinee.Institution_Guid.Value);
@@ -1640,30 +1640,30 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             exam =
                                 GetDAO<ExamDAO>().GetById(examinee.Exam_Id.Value);
-                            e =
+                            examineeRecord =
                                 GetDAO<ExamineeDAO>().GetById(examinee.Examinee_Id.Value);
                         }
 
                         long operationType = 19;
                         var createData = new object[] { };
-                        long createdId2 = 0;
+                        long chosenPersonId = 0;
 
-                        // e is dereferenced without a null check, so the examinee must exist under
+                        // examineeRecord is dereferenced without a null check, so the examinee must exist under
                         // one of the two lookups.
-                        var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(e.Name, e.FirstName,
-                                                                    e.BirthDate, null, Current.Inspectorate_Id);
+                        var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null, Current.Inspectorate_Id);
 
                         if (listPersonView.Count == 0)
                         {
                             listPersonView = GetDAO<PersonViewDAO>()
-                                                .GetPersonByFIOAndBirthdateAllInspectorates(e.Name, e.FirstName,
-                                                                    e.BirthDate, null);
+                                                .GetPersonByFIOAndBirthdateAllInspectorates(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null);
                         }
 
                         //Выбор и создание лица
                         string pguStatementId =
-                                    GetDAO<ExamineeExamDAO>().GetPguId(e.Id, e.Institution_Id,
-                                                                e.Institution_Guid);
+                                    GetDAO<ExamineeExamDAO>().GetPguId(examineeRecord.Id, examineeRecord.Institution_Id,
+                                                                examineeRecord.Institution_Guid);
 
                         EPGUCertificateIssueStatement epguStatement = null;
                         if (!string.IsNullOrEmpty(pguStatementId))
@@ -1672,21 +1672,21 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(pguStatementId);
                         }
 
-                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, e, epguStatement, true);
-                        f.GetPersonViewMethod = () =>
+                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examineeRecord, epguStatement, true);
+                        foundPersonForm.GetPersonViewMethod = () =>
                         {
-                            createdId2 = f.PersonView.Id;
+                            chosenPersonId = foundPersonForm.PersonView.Id;
                         };
-                        f.ShowDialog();
+                        foundPersonForm.ShowDialog();
 
                         // operationType is always 19 at this point. It switches to 17 when the
                         // chosen person already holds an active certificate.
-                        if(operationType==19 && f.PersonView!=null)
+                        if(operationType==19 && foundPersonForm.PersonView!=null)
                         {
-                            var uncertificateData = GetDAO<CommonCertificateOperationDAO>().GetActiveCertificateBeforeView(
-                                                                                                                            f.PersonView.Number.Value,
+                            var activeCertificate = GetDAO<CommonCertificateOperationDAO>().GetActiveCertificateBeforeView(
+                                                                                                                            foundPersonForm.PersonView.Number.Value,
                                                                                                                             true, true, null);
-                            if(uncertificateData != null)
+                            if(activeCertificate != null)
                             {
                                 operationType = 17;
                             }
@@ -1698,16 +1698,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             createData = new object[]
                                 {
-                                    createdId2, TypeCertificate.CommonCertificate, operationType,
-                                    false, new object[] {typeExamNamesString, exam, e, pguId, notPassed}, true, false, pguStatementId
+                                    chosenPersonId, TypeCertificate.CommonCertificate, operationType,
+                                    false, new object[] {typeExamNamesString, exam, examineeRecord, issueReason, notPassed}, true, false, pguStatementId
                                 };
                         }
                         else
                         {
                             createData = new object[]
                                 {
-                                    createdId2, TypeCertificate.CommonCertificate, operationType,
-                                    false, new object[] {typeExamNamesString, exam, e, pguId, notPassed}, true, false
+                                    chosenPersonId, TypeCertificate.CommonCertificate, operationType,
+                                    false, new object[] {typeExamNamesString, exam, examineeRecord, issueReason, notPassed}, true, false
                                 };
                         }
 
@@ -1715,7 +1715,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                         // The issue form opens only if a person was chosen in the dialog.
                         // Otherwise GetCreatedId stays 0 and the cancel prompt follows.
-                        if (createdId2 != 0)
+                        if (chosenPersonId != 0)
                         {
                             formCreate.Execute(ExecuteType.CreateCopy, null, null, createData);
                         }
@@ -1807,12 +1807,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
 
             OperationDAO operationDao = GetDAO<OperationDAO>();
-            bool vibor = false;
+            bool cancelRemaining = false;
 
             string message = string.Empty;
             foreach (ExamineeExamView examinee in examinees)
             {
-                if (vibor)
+                if (cancelRemaining)
                 {
                     break;
                 }
@@ -1826,30 +1826,30 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 PersonView personView = null;
                 if (examinee.Person_Id == null)
                 {
-                    Examinee e = null;
+                    Examinee examineeRecord = null;
                     if (examinee.Institution_Guid != null &&
                         examinee.InstitutionExam_Id != null)
                     {
-                        e =
+                        examineeRecord =
                             GetDAO<ExamineeDAO>().GetByInstitutionId(
                                 examinee.InstitutionExaminee_Id.Value,
                                 examinee.Institution_Guid.Value);
                     }
                     else
                     {
-                        e =
+                        examineeRecord =
                             GetDAO<ExamineeDAO>().GetById(examinee.Examinee_Id.Value);
                     }
 
-                    long createdId2 = 0;
+                    long chosenPersonId = 0;
 
-                    var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(e.Name, e.FirstName,
-                                                                e.BirthDate, null, Current.Inspectorate_Id);
+                    var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(examineeRecord.Name, examineeRecord.FirstName,
+                                                                examineeRecord.BirthDate, null, Current.Inspectorate_Id);
                     if (listPersonView.Count == 0)
                     {
                         listPersonView = GetDAO<PersonViewDAO>()
-                                                .GetPersonByFIOAndBirthdateAllInspectorates(e.Name, e.FirstName,
-                                                                    e.BirthDate, null);
+                                                .GetPersonByFIOAndBirthdateAllInspectorates(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null);
                     }
                     EPGUCertificateIssueStatement epguStatement = null;
                     if (!string.IsNullOrEmpty(pguStatementId))
@@ -1858,16 +1858,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(pguStatementId);
                     }
 
-                    var f = new FoundPersonByExamineeExamWinForm(listPersonView, e, epguStatement, true);
-                    f.GetPersonViewMethod = () =>
+                    var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examineeRecord, epguStatement, true);
+                    foundPersonForm.GetPersonViewMethod = () =>
                     {
-                        createdId2 = f.PersonView.Id;
+                        chosenPersonId = foundPersonForm.PersonView.Id;
                     };
-                    f.ShowDialog();
+                    foundPersonForm.ShowDialog();
 
-                    // If the dialog was closed without a choice, createdId2 is 0 and GetById finds
+                    // If the dialog was closed without a choice, chosenPersonId is 0 and GetById finds
                     // nothing: the examinee is named in the warning at the end.
-                    personView = GetDAO<PersonViewDAO>().GetById(createdId2);
+                    personView = GetDAO<PersonViewDAO>().GetById(chosenPersonId);
                     if (personView == null)
                     {
                         message += string.Format("{0} {1} {2}{3}", examinee.ExamineeFirstName, examinee.ExamineeName, examinee.ExamineeLastName, Environment.NewLine);
@@ -1881,7 +1881,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
 
                 bool operationTypeExistCheck = false;
-                bool operationExist = false;
+                bool isTheory = false;
                 bool isPDD = false;
                 bool isCDO = false;
 
@@ -1898,7 +1898,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     if (charge.SrvCode == ServiceCodeTheory)
                     {
-                        operationExist = true;
+                        isTheory = true;
                     }
                     if (charge.SrvCode == ServiceCodePDD)
                     {
@@ -1931,7 +1931,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 var formCreate = new OperationEditWinForm();
                 // The form reads its create data by position: operation type, theory flag,
                 // road-rules flag, practice flag, person.
-                formCreate.Execute(ExecuteType.Create, null, null, new object[] { PlatformOperationTypeConsts.ExamComplex, operationExist, isPDD, isCDO, personView });
+                formCreate.Execute(ExecuteType.Create, null, null, new object[] { PlatformOperationTypeConsts.ExamComplex, isTheory, isPDD, isCDO, personView });
                 if (formCreate.GetCreatedId() != 0)
                 {
                     using (UnitOfWork uof = new UnitOfWork())
@@ -1953,7 +1953,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     if (_view.ShowMessage("Отменить операцию Приём экзамена для оставшихся экзаменуемых?", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                     {
-                        vibor = true;
+                        cancelRemaining = true;
                     }
                 }
             }
