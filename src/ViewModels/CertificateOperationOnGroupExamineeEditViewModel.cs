@@ -1974,29 +1974,29 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         }
         public void Print()
         {
-            string message2 = string.Empty;
-            string id = string.Empty;
+            string namesWithoutCertificate = string.Empty;
+            string operationIds = string.Empty;
             foreach (ExamineeListBoxItem examinee in ExamineeListBox.Where(x => x.IsSelected))
             {
                 if (examinee.Examinee.Operation_Id.HasValue)
                 {
-                    id = id + examinee.Examinee.Operation_Id + ",";
+                    operationIds = operationIds + examinee.Examinee.Operation_Id + ",";
                 }
                 else
                 {
-                    message2 += string.Format("{0} {1} {2}", examinee.Examinee.ExamineeFirstName,
+                    namesWithoutCertificate += string.Format("{0} {1} {2}", examinee.Examinee.ExamineeFirstName,
                                               examinee.Examinee.ExamineeName, examinee.Examinee.ExamineeLastName);
                 }
             }
             // Printing runs only if every selected examinee has an issue operation. Otherwise the
             // names are listed and nothing prints.
-            if (string.IsNullOrEmpty(message2))
+            if (string.IsNullOrEmpty(namesWithoutCertificate))
             {
-                if (!string.IsNullOrEmpty(id))
+                if (!string.IsNullOrEmpty(operationIds))
                 {
                     // The ids are joined with a trailing comma, which is cut off before the query.
                     // For example, "15,16," becomes "15,16".
-                    listOnPrint = new CommonCertificateOperationDAO(new UnitOfWork()).GetForExamineeExam(id.Substring(0, id.LastIndexOf(",")));
+                    listOnPrint = new CommonCertificateOperationDAO(new UnitOfWork()).GetForExamineeExam(operationIds.Substring(0, operationIds.LastIndexOf(",")));
                 }
                 else
                 {
@@ -2011,7 +2011,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             else
             {
-                _view.ShowMessage(string.Format("У экзаменуемого(ых) отсутствует удостоверение: {0}", message2),
+                _view.ShowMessage(string.Format("У экзаменуемого(ых) отсутствует удостоверение: {0}", namesWithoutCertificate),
                                          MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
@@ -2021,195 +2021,195 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // * k + 1. CountRowRemoveMoving shifts the stride: with the default 0, k is 73, and
             // the second certificate starts at row 74. A value of 2 gives k = 71.
             int k = 73 + CountRowRemoveMoving * (-1);
-            object missing = null;
-            object ws = null;
-            object objSheets = null;
-            object ReferenceStyle = null;
+            object excelApp = null;
+            object workbook = null;
+            object sheet = null;
+            object savedReferenceStyle = null;
             //Открываем приложение Excel
-            missing = ExcelHelper.OpenWorkbook();
-            if (missing != null)
+            excelApp = ExcelHelper.OpenWorkbook();
+            if (excelApp != null)
             {
                 // The user's reference style is saved before the template is loaded and restored
                 // at the end, so the Excel session is left as it was found.
-                ReferenceStyle = ((Application)missing).ReferenceStyle;
+                savedReferenceStyle = ((Application)excelApp).ReferenceStyle;
             }
             //Загружаем файл   
-            ws = ExcelHelper.GetXlc(PrintTypeConsts.PrintCertificateOnGroupNew, ref missing, true);
+            workbook = ExcelHelper.GetXlc(PrintTypeConsts.PrintCertificateOnGroupNew, ref excelApp, true);
 
             //Получаем лист
-            objSheets = ExcelHelper.GetSheet(ws, (int)1);
+            sheet = ExcelHelper.GetSheet(workbook, 1);
             // The second sheet is fetched, but only the first sheet is filled.
-            ExcelHelper.GetSheet(ws, (int)2);
+            ExcelHelper.GetSheet(workbook, 2);
             int i = 0;
 
             foreach (CertificateForPrintView item in list)
             {
                 //Объединяем ячейки
-                ExcelHelper.MergeCells(objSheets, 1, i * k + 2, 1, i * k + 29);
-                ExcelHelper.MergeCells(objSheets, 19, i * k + 2, 19, i * k + 29);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 1, 1, 17.25);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 2, 17, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 2, 3, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 4, i * k + 2, 5, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 6, i * k + 2, 11, i * k + 2);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 2, 1, 25.50);
+                ExcelHelper.MergeCells(sheet, 1, i * k + 2, 1, i * k + 29);
+                ExcelHelper.MergeCells(sheet, 19, i * k + 2, 19, i * k + 29);
+                ExcelHelper.SetCellHeight(sheet, i * k + 1, 1, 17.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 2, 17, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 2, 3, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 4, i * k + 2, 5, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 6, i * k + 2, 11, i * k + 2);
+                ExcelHelper.SetCellHeight(sheet, i * k + 2, 1, 25.50);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 3, 16, i * k + 3);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 3, 4, i * k + 3);
-                ExcelHelper.MergeCells(objSheets, 5, i * k + 3, 11, i * k + 3);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 3, 1, 20.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 3, 16, i * k + 3);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 3, 4, i * k + 3);
+                ExcelHelper.MergeCells(sheet, 5, i * k + 3, 11, i * k + 3);
+                ExcelHelper.SetCellHeight(sheet, i * k + 3, 1, 20.25);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 4, 16, i * k + 4);
-                ExcelHelper.MergeCells(objSheets, 3, i * k + 4, 11, i * k + 4);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 4, 1, 17.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 4, 16, i * k + 4);
+                ExcelHelper.MergeCells(sheet, 3, i * k + 4, 11, i * k + 4);
+                ExcelHelper.SetCellHeight(sheet, i * k + 4, 1, 17.25);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 5, 16, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 5, 4, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 5, i * k + 5, 11, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 4, 14, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 4, 17, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 4, 18, i * k + 5);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 5, 1, 16.50);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 5, 16, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 5, 4, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 5, i * k + 5, 11, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 4, 14, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 4, 17, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 4, 18, i * k + 5);
+                ExcelHelper.SetCellHeight(sheet, i * k + 5, 1, 16.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 6, 9, i * k + 6);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 6, 11, i * k + 6);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 6, 16, i * k + 6);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 6, 1, 7.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 6, 9, i * k + 6);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 6, 11, i * k + 6);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 6, 16, i * k + 6);
+                ExcelHelper.SetCellHeight(sheet, i * k + 6, 1, 7.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 7, 9, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 7, 11, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 7, 16, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 6, 2, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 6, 10, i * k + 7);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 7, 1, 9);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 7, 9, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 7, 11, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 7, 16, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 6, 2, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 6, 10, i * k + 7);
+                ExcelHelper.SetCellHeight(sheet, i * k + 7, 1, 9);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 8, 11, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 8, 16, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 6, 14, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 6, 17, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 6, 18, i * k + 8);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 8, 1, 19.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 8, 11, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 8, 16, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 6, 14, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 6, 17, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 6, 18, i * k + 8);
+                ExcelHelper.SetCellHeight(sheet, i * k + 8, 1, 19.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 9, 8, i * k + 9);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 9, 16, i * k + 9);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 9, 1, 7.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 9, 8, i * k + 9);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 9, 16, i * k + 9);
+                ExcelHelper.SetCellHeight(sheet, i * k + 9, 1, 7.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 10, 8, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 9, i * k + 10, 11, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 10, 16, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 9, 2, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 9, i * k + 9, 9, i * k + 10);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 10, 1, 8.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 10, 8, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 9, i * k + 10, 11, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 10, 16, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 9, 2, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 9, i * k + 9, 9, i * k + 10);
+                ExcelHelper.SetCellHeight(sheet, i * k + 10, 1, 8.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 11, 10, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 11, 16, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 10, 14, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 10, 17, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 10, 18, i * k + 11);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 11, 1, 21);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 11, 10, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 11, 16, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 10, 14, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 10, 17, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 10, 18, i * k + 11);
+                ExcelHelper.SetCellHeight(sheet, i * k + 11, 1, 21);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 12, 10, i * k + 12);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 12, 16, i * k + 12);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 12, 1, 12.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 12, 10, i * k + 12);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 12, 16, i * k + 12);
+                ExcelHelper.SetCellHeight(sheet, i * k + 12, 1, 12.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 13, 10, i * k + 13);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 13, 16, i * k + 13);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 12, 2, i * k + 13);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 13, 1, 6);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 13, 10, i * k + 13);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 13, 16, i * k + 13);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 12, 2, i * k + 13);
+                ExcelHelper.SetCellHeight(sheet, i * k + 13, 1, 6);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 14, 10, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 14, 16, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 12, 14, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 12, 17, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 12, 18, i * k + 14);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 14, 1, 6);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 14, 10, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 14, 16, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 12, 14, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 12, 17, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 12, 18, i * k + 14);
+                ExcelHelper.SetCellHeight(sheet, i * k + 14, 1, 6);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 15, 10, i * k + 15);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 14, 2, i * k + 15);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 15, 16, i * k + 15);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 15, 1, 8.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 15, 10, i * k + 15);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 14, 2, i * k + 15);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 15, 16, i * k + 15);
+                ExcelHelper.SetCellHeight(sheet, i * k + 15, 1, 8.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 16, 10, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 16, 16, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 15, 14, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 15, 17, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 15, 18, i * k + 16);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 16, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 16, 10, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 16, 16, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 15, 14, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 15, 17, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 15, 18, i * k + 16);
+                ExcelHelper.SetCellHeight(sheet, i * k + 16, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 17, 10, i * k + 17);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 17, 16, i * k + 17);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 17, 1, 16.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 17, 10, i * k + 17);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 17, 16, i * k + 17);
+                ExcelHelper.SetCellHeight(sheet, i * k + 17, 1, 16.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 18, 10, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 17, 2, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 18, 16, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 17, 14, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 17, 17, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 17, 18, i * k + 18);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 18, 1, 2.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 18, 10, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 17, 2, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 18, 16, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 17, 14, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 17, 17, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 17, 18, i * k + 18);
+                ExcelHelper.SetCellHeight(sheet, i * k + 18, 1, 2.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 19, 10, i * k + 19);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 19, 16, i * k + 19);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 18, 2, i * k + 19);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 19, 1, 24.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 19, 10, i * k + 19);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 19, 16, i * k + 19);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 18, 2, i * k + 19);
+                ExcelHelper.SetCellHeight(sheet, i * k + 19, 1, 24.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 20, 10, i * k + 20);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 20, 16, i * k + 20);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 20, 1, 4.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 20, 10, i * k + 20);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 20, 16, i * k + 20);
+                ExcelHelper.SetCellHeight(sheet, i * k + 20, 1, 4.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 21, 10, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 21, 16, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 20, 14, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 20, 17, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 20, 18, i * k + 21);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 21, 1, 15);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 21, 10, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 21, 16, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 20, 14, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 20, 17, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 20, 18, i * k + 21);
+                ExcelHelper.SetCellHeight(sheet, i * k + 21, 1, 15);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 22, 10, i * k + 22);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 22, 18, i * k + 22);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 20, 2, i * k + 22);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 22, 1, 30);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 23, 6, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 7, i * k + 23, 10, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 23, 18, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 1, i * k + 11, 1, i * k + 23);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 23, 1, 18.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 22, 10, i * k + 22);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 22, 18, i * k + 22);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 20, 2, i * k + 22);
+                ExcelHelper.SetCellHeight(sheet, i * k + 22, 1, 30);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 23, 6, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 7, i * k + 23, 10, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 23, 18, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 1, i * k + 11, 1, i * k + 23);
+                ExcelHelper.SetCellHeight(sheet, i * k + 23, 1, 18.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 24, 7, i * k + 24);
-                ExcelHelper.MergeCells(objSheets, 8, i * k + 24, 10, i * k + 24);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 24, 18, i * k + 24);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 24, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 24, 7, i * k + 24);
+                ExcelHelper.MergeCells(sheet, 8, i * k + 24, 10, i * k + 24);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 24, 18, i * k + 24);
+                ExcelHelper.SetCellHeight(sheet, i * k + 24, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 25, 18, i * k + 25);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 25, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 25, 18, i * k + 25);
+                ExcelHelper.SetCellHeight(sheet, i * k + 25, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 26, 10, i * k + 26);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 26, 18, i * k + 26);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 26, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 26, 10, i * k + 26);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 26, 18, i * k + 26);
+                ExcelHelper.SetCellHeight(sheet, i * k + 26, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 27, 18, i * k + 27);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 22, 14, i * k + 27);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 27, 1, 9.75);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 27, 18, i * k + 27);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 22, 14, i * k + 27);
+                ExcelHelper.SetCellHeight(sheet, i * k + 27, 1, 9.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 28, 11, i * k + 28);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 28, 1, 25.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 28, 11, i * k + 28);
+                ExcelHelper.SetCellHeight(sheet, i * k + 28, 1, 25.5);
 
 
-                ExcelHelper.SetCellsAlignmentCenter(objSheets, i * k + 1, 1, i * k + 28, 18);
+                ExcelHelper.SetCellsAlignmentCenter(sheet, i * k + 1, 1, i * k + 28, 18);
                 //Заполняем ячейки
-                ExcelHelper.SetCell(objSheets, i * k + 2, 4, Current.RegionCode.ToString().PadLeft(2, '0'));
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 2, 4, 14);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 2, 4);
-                ExcelHelper.SetCell(objSheets, i * k + 3, 5, item.Surname);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 3, 5);
-                ExcelHelper.SetCell(objSheets, i * k + 4, 3, item.Name);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 4, 3);
-                ExcelHelper.SetCell(objSheets, i * k + 5, 5, item.MiddleName);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 5, 5);
-                ExcelHelper.SetCell(objSheets, i * k + 6, 10, String.Format("{0:dd.MM.yyyy}", item.BirthDate));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 6, 10);
+                ExcelHelper.SetCell(sheet, i * k + 2, 4, Current.RegionCode.ToString().PadLeft(2, '0'));
+                ExcelHelper.SetCellFontSize(sheet, i * k + 2, 4, 14);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 2, 4);
+                ExcelHelper.SetCell(sheet, i * k + 3, 5, item.Surname);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 3, 5);
+                ExcelHelper.SetCell(sheet, i * k + 4, 3, item.Name);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 4, 3);
+                ExcelHelper.SetCell(sheet, i * k + 5, 5, item.MiddleName);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 5, 5);
+                ExcelHelper.SetCell(sheet, i * k + 6, 10, String.Format("{0:dd.MM.yyyy}", item.BirthDate));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 6, 10);
 
-                ExcelHelper.SetCell(objSheets, i * k + 8, 2, ReportHelper.RemoveCommas(item.BirthPlace, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 8, 2);
+                ExcelHelper.SetCell(sheet, i * k + 8, 2, ReportHelper.RemoveCommas(item.BirthPlace, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 8, 2);
                 // AdressLive1 is indexed without a length check, so an empty first address line
                 // throws here. Lines 2 and 3 are guarded.
                 if (item.AdressLive1[0] == ',') item.AdressLive1 = item.AdressLive1.Remove(0, 1);
@@ -2223,67 +2223,67 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     item.AdressLive3 = item.AdressLive3.Remove(0, 1);
                 if (item.AdressLive3.Length > 0 && item.AdressLive3[item.AdressLive3.Length - 1] == ',')
                     item.AdressLive3 = item.AdressLive3.Remove(item.AdressLive3.Length - 1, 1);
-                ExcelHelper.SetCell(objSheets, i * k + 9, 9, ReportHelper.RemoveCommas(item.AdressLive1, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 9, 9);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 9, 9, 10);
-                ExcelHelper.SetCell(objSheets, i * k + 11, 2, ReportHelper.RemoveCommas(item.AdressLive2, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 11, 2);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 11, 2, 10);
-                ExcelHelper.SetCell(objSheets, i * k + 12, 2, ReportHelper.RemoveCommas(item.AdressLive3, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 12, 2);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 12, 2, 10);
+                ExcelHelper.SetCell(sheet, i * k + 9, 9, ReportHelper.RemoveCommas(item.AdressLive1, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 9, 9);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 9, 9, 10);
+                ExcelHelper.SetCell(sheet, i * k + 11, 2, ReportHelper.RemoveCommas(item.AdressLive2, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 11, 2);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 11, 2, 10);
+                ExcelHelper.SetCell(sheet, i * k + 12, 2, ReportHelper.RemoveCommas(item.AdressLive3, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 12, 2);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 12, 2, 10);
 
-                ExcelHelper.SetCell(objSheets, i * k + 20, 2, item.Inspectorate);
-                ExcelHelper.WrapText(objSheets, i * k + 20, 2, i * k + 22, 2);
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 20, 2);
-                ExcelHelper.SetCell(objSheets, i * k + 23, 7, String.Format("{0:dd.MM.yyyy}", item.IssueDate));
-                ExcelHelper.SetCell(objSheets, i * k + 24, 8, String.Format("{0:dd.MM.yyyy}", item.BeforeDate));
-                ExcelHelper.SetCellAlignmentRight(objSheets, i * k + 24, 8);
-                ExcelHelper.SetCell(objSheets, i * k + 26, 2, item.Inspector);
+                ExcelHelper.SetCell(sheet, i * k + 20, 2, item.Inspectorate);
+                ExcelHelper.WrapText(sheet, i * k + 20, 2, i * k + 22, 2);
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 20, 2);
+                ExcelHelper.SetCell(sheet, i * k + 23, 7, String.Format("{0:dd.MM.yyyy}", item.IssueDate));
+                ExcelHelper.SetCell(sheet, i * k + 24, 8, String.Format("{0:dd.MM.yyyy}", item.BeforeDate));
+                ExcelHelper.SetCellAlignmentRight(sheet, i * k + 24, 8);
+                ExcelHelper.SetCell(sheet, i * k + 26, 2, item.Inspector);
 
-                ExcelHelper.SetCell(objSheets, i * k + 3, 18, item.AI);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 3, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 4, 18, item.AII);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 4, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 6, 18, item.AIII);
+                ExcelHelper.SetCell(sheet, i * k + 3, 18, item.AI);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 3, 18);
+                ExcelHelper.SetCell(sheet, i * k + 4, 18, item.AII);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 4, 18);
+                ExcelHelper.SetCell(sheet, i * k + 6, 18, item.AIII);
                 // The alignment goes to the row below the AIII value, which is the lower half of
                 // the merged cell.
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 7, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 10, 18, item.AIV);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 10, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 12, 18, item.B);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 12, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 15, 18, item.C);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 15, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 17, 18, item.D);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 17, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 19, 18, item.E);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 19, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 20, 18, item.F);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 20, 18);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 7, 18);
+                ExcelHelper.SetCell(sheet, i * k + 10, 18, item.AIV);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 10, 18);
+                ExcelHelper.SetCell(sheet, i * k + 12, 18, item.B);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 12, 18);
+                ExcelHelper.SetCell(sheet, i * k + 15, 18, item.C);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 15, 18);
+                ExcelHelper.SetCell(sheet, i * k + 17, 18, item.D);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 17, 18);
+                ExcelHelper.SetCell(sheet, i * k + 19, 18, item.E);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 19, 18);
+                ExcelHelper.SetCell(sheet, i * k + 20, 18, item.F);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 20, 18);
 
                 // The leading spaces push the note text right within the merged cell. This keeps
                 // clear of the printed label at the start of the block.
-                ExcelHelper.SetCell(objSheets, i * k + 22, 14, string.Format("                              {0}", item.SpecialNote));
-                ExcelHelper.WrapText(objSheets, i * k + 22, 14, i * k + 27, 14);
-                ExcelHelper.SetCellAlignmentLeft(objSheets, i * k + 22, 14);
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 22, 14);
+                ExcelHelper.SetCell(sheet, i * k + 22, 14, string.Format("                              {0}", item.SpecialNote));
+                ExcelHelper.WrapText(sheet, i * k + 22, 14, i * k + 27, 14);
+                ExcelHelper.SetCellAlignmentLeft(sheet, i * k + 22, 14);
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 22, 14);
 
-                ExcelHelper.SetCell(objSheets, i * k + 28, 15, Current.RegionCode.ToString().PadLeft(2, '0'));
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 28, 15);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 28, 15, 14);
+                ExcelHelper.SetCell(sheet, i * k + 28, 15, Current.RegionCode.ToString().PadLeft(2, '0'));
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 28, 15);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 28, 15, 14);
 
                 i++;
             }
 
             // Restoring needs the Excel application object. When OpenWorkbook returned null, there
             // was nothing to save or restore.
-            if (ReferenceStyle != null)
+            if (savedReferenceStyle != null)
             {
-                ((Application)missing).ReferenceStyle = (XlReferenceStyle)ReferenceStyle;
+                ((Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
 
-            ExcelHelper.ReleaseExcel(missing, ws);
+            ExcelHelper.ReleaseExcel(excelApp, workbook);
         }
 
         /// <summary>
@@ -2310,20 +2310,20 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // holds the last one.
                 Model = certificateOperation;
                 PhysicalPerson person = GetDAO<PhysicalPersonDAO>().GetById(Model.Person_Id.Value);
-                string ss;
+                string address;
                 if (!ClientOptionManager.FullAddressInCertificate)
                 {
                     // When the option is off, only region, district and city are printed. With the
                     // full-address option, all nine parts are joined with commas, and empty parts
                     // leave consecutive commas.
-                    ss = string.Format("{0},{1},{2}", person.Region == null
+                    address = string.Format("{0},{1},{2}", person.Region == null
                                                                                ? string.Empty
                                                                                : person.Region.Name,
                                      person.RegionDistrict, person.City);
                 }
                 else
                 {
-                    ss = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", person.Region == null
+                    address = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", person.Region == null
                                                                                ? string.Empty
                                                                                : person.Region.Name,
                                      person.RegionDistrict, person.City, person.CityDistrict,
@@ -2341,14 +2341,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                    MiddleName = person.Middlename,
                                    BirthDate = person.BirthDate,
                                    BirthPlace = person.Birthplace,
-                                   AdressLive1 = ReportHelper.GetFirstTillWhitespace(ss, 27),
+                                   AdressLive1 = ReportHelper.GetFirstTillWhitespace(address, 27),
 
                                    AdressLive2 =
                                        ReportHelper.GetFirstTillWhitespace(
-                                           ReportHelper.GetRestFromWhitespace(ss, 27)
+                                           ReportHelper.GetRestFromWhitespace(address, 27)
                                          , 19),
                                    AdressLive3 =
-                                       ReportHelper.GetRestFromWhitespace(ReportHelper.GetRestFromWhitespace(ss, 27),
+                                       ReportHelper.GetRestFromWhitespace(ReportHelper.GetRestFromWhitespace(address, 27),
                                                                           19),
                                    Inspectorate = Current.Inspectorate.ShortPrintName,
                                    IssueDate = Model.OperationDate,
