@@ -149,7 +149,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
         private void SetPaidAction()
         {
-            var _listGostaxPaidAction = new List<PaidAction>();
+            var gostaxPaidActions = new List<PaidAction>();
             List<PaidActionType> listPaidActionForTypeModeTypeAndSubjectQualification =
                 new List<PaidActionType>();
             listPaidActionForTypeModeTypeAndSubjectQualification.AddRange(listPaidActionForCertificate);
@@ -159,12 +159,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // code.
                 if (paidActionType.PaymentGroup_Id == 3)
                 {
-                    _listGostaxPaidAction.Add(new PaidAction(paidActionType.Price.Value, paidActionType.Id,
+                    gostaxPaidActions.Add(new PaidAction(paidActionType.Price.Value, paidActionType.Id,
                                                              paidActionType.KBK, 0, null, null));
                 }
             }
 
-            ListGostaxPaidAction = _listGostaxPaidAction;
+            ListGostaxPaidAction = gostaxPaidActions;
         }
 
         #endregion
@@ -522,14 +522,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // other actions keep their catalogue price.
                 if (paidActionType.PaymentGroup != null && paidActionType.PaymentGroup.Id == 3 && personHasNoGostax)
                 {
-                    CommonCertificateOperation item = operation;
-                    var item1 = new PaidAction
+                    var zeroPricePaidAction = new PaidAction
                         {
                             Price = (decimal) 0,
                             PaidActionType_Id = paidActionType.Id,
                             KBK = paidActionType.KBK
                         };
-                    base.AddPaidAction(item, item1, false);
+                    base.AddPaidAction(operation, zeroPricePaidAction, false);
                 }
                 else
                 {
