@@ -386,12 +386,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // The candidate is taken from the first loaded record. All records of one entry
                 // are expected to belong to the same candidate.
                 var examineeIds = examineeExams.Select(x => x.Examinee_Id).ToList();
-                var InstitutionexamineeIds = examineeExams.Select(x => x.InstitutionExaminee_Id).ToList();
+                var institutionExamineeIds = examineeExams.Select(x => x.InstitutionExaminee_Id).ToList();
 
                 if (examineeIds.Count > 0)
                     _examineeId = examineeIds.First();
-                if (InstitutionexamineeIds.Count > 0)
-                    _institutionexamineeId = InstitutionexamineeIds.First();
+                if (institutionExamineeIds.Count > 0)
+                    _institutionexamineeId = institutionExamineeIds.First();
 
 
                 // The candidate view is looked up by the local examinee id first. The
@@ -434,157 +434,157 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // record is loaded, the later one in examineeExams overwrites the earlier. Load
                 // order is the ExamineeExamIds records first, then the InstitutionExamineeExamIds
                 // records.
-                foreach (var examinee in examineeExams)
+                foreach (var examineeExam in examineeExams)
                 {
-                    if (examinee.TypeExam_Id == 1)
+                    if (examineeExam.TypeExam_Id == 1)
                     {
-                        AllowedAI = examinee.Allowed;
-                        AllowedNoteAI = examinee.AllowedNote;
+                        AllowedAI = examineeExam.Allowed;
+                        AllowedNoteAI = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 101)
+                    if (examineeExam.TypeExam_Id == 101)
                     {
-                        AllowedAI = examinee.Allowed;
-                        AllowedNoteAI = examinee.AllowedNote;
+                        AllowedAI = examineeExam.Allowed;
+                        AllowedNoteAI = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 7)
+                    if (examineeExam.TypeExam_Id == 7)
                     {
-                        AllowedAII = examinee.Allowed;
-                        AllowedNoteAII = examinee.AllowedNote;
+                        AllowedAII = examineeExam.Allowed;
+                        AllowedNoteAII = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 8)
+                    if (examineeExam.TypeExam_Id == 8)
                     {
-                        AllowedAIII = examinee.Allowed;
-                        AllowedNoteAIII = examinee.AllowedNote;
+                        AllowedAIII = examineeExam.Allowed;
+                        AllowedNoteAIII = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 108)
+                    if (examineeExam.TypeExam_Id == 108)
                     {
-                        AllowedAIII = examinee.Allowed;
-                        AllowedNoteAIII = examinee.AllowedNote;
+                        AllowedAIII = examineeExam.Allowed;
+                        AllowedNoteAIII = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 9)
+                    if (examineeExam.TypeExam_Id == 9)
                     {
-                        AllowedAIV = examinee.Allowed;
-                        AllowedNoteAIV = examinee.AllowedNote;
+                        AllowedAIV = examineeExam.Allowed;
+                        AllowedNoteAIV = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 2)
+                    if (examineeExam.TypeExam_Id == 2)
                     {
-                        AllowedB = examinee.Allowed;
-                        AllowedNoteB = examinee.AllowedNote;
+                        AllowedB = examineeExam.Allowed;
+                        AllowedNoteB = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 3)
+                    if (examineeExam.TypeExam_Id == 3)
                     {
-                        AllowedC = examinee.Allowed;
-                        AllowedNoteC = examinee.AllowedNote;
+                        AllowedC = examineeExam.Allowed;
+                        AllowedNoteC = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 4)
+                    if (examineeExam.TypeExam_Id == 4)
                     {
-                        AllowedD = examinee.Allowed;
-                        AllowedNoteD = examinee.AllowedNote;
+                        AllowedD = examineeExam.Allowed;
+                        AllowedNoteD = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 5)
+                    if (examineeExam.TypeExam_Id == 5)
                     {
-                        AllowedE = examinee.Allowed;
-                        AllowedNoteE = examinee.AllowedNote;
+                        AllowedE = examineeExam.Allowed;
+                        AllowedNoteE = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 6)
+                    if (examineeExam.TypeExam_Id == 6)
                     {
-                        AllowedPDD = examinee.Allowed;
-                        AllowedNotePDD = examinee.AllowedNote;
+                        AllowedPDD = examineeExam.Allowed;
+                        AllowedNotePDD = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 10)
+                    if (examineeExam.TypeExam_Id == 10)
                     {
-                        AllowedF = examinee.Allowed;
-                        AllowedNoteF = examinee.AllowedNote;
+                        AllowedF = examineeExam.Allowed;
+                        AllowedNoteF = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 11)
+                    if (examineeExam.TypeExam_Id == 11)
                     {
-                        AllowedB = examinee.Allowed;
-                        AllowedNoteB = examinee.AllowedNote;
+                        AllowedB = examineeExam.Allowed;
+                        AllowedNoteB = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 12)
+                    if (examineeExam.TypeExam_Id == 12)
                     {
-                        AllowedC = examinee.Allowed;
-                        AllowedNoteC = examinee.AllowedNote;
+                        AllowedC = examineeExam.Allowed;
+                        AllowedNoteC = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 13)
+                    if (examineeExam.TypeExam_Id == 13)
                     {
-                        AllowedD = examinee.Allowed;
-                        AllowedNoteD = examinee.AllowedNote;
+                        AllowedD = examineeExam.Allowed;
+                        AllowedNoteD = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 14)
+                    if (examineeExam.TypeExam_Id == 14)
                     {
-                        AllowedE = examinee.Allowed;
-                        AllowedNoteE = examinee.AllowedNote;
+                        AllowedE = examineeExam.Allowed;
+                        AllowedNoteE = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 15)
+                    if (examineeExam.TypeExam_Id == 15)
                     {
-                        AllowedF = examinee.Allowed;
-                        AllowedNoteF = examinee.AllowedNote;
+                        AllowedF = examineeExam.Allowed;
+                        AllowedNoteF = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 16)
+                    if (examineeExam.TypeExam_Id == 16)
                     {
-                        AllowedAI = examinee.Allowed;
-                        AllowedNoteAI = examinee.AllowedNote;
+                        AllowedAI = examineeExam.Allowed;
+                        AllowedNoteAI = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 17)
+                    if (examineeExam.TypeExam_Id == 17)
                     {
-                        AllowedAII = examinee.Allowed;
-                        AllowedNoteAII = examinee.AllowedNote;
+                        AllowedAII = examineeExam.Allowed;
+                        AllowedNoteAII = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 18)
+                    if (examineeExam.TypeExam_Id == 18)
                     {
-                        AllowedAIII = examinee.Allowed;
-                        AllowedNoteAIII = examinee.AllowedNote;
+                        AllowedAIII = examineeExam.Allowed;
+                        AllowedNoteAIII = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 19)
+                    if (examineeExam.TypeExam_Id == 19)
                     {
-                        AllowedAIV = examinee.Allowed;
-                        AllowedNoteAIV = examinee.AllowedNote;
+                        AllowedAIV = examineeExam.Allowed;
+                        AllowedNoteAIV = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 20)
+                    if (examineeExam.TypeExam_Id == 20)
                     {
-                        AllowedB = examinee.Allowed;
-                        AllowedNoteB = examinee.AllowedNote;
+                        AllowedB = examineeExam.Allowed;
+                        AllowedNoteB = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 21)
+                    if (examineeExam.TypeExam_Id == 21)
                     {
-                        AllowedC = examinee.Allowed;
-                        AllowedNoteC = examinee.AllowedNote;
+                        AllowedC = examineeExam.Allowed;
+                        AllowedNoteC = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 22)
+                    if (examineeExam.TypeExam_Id == 22)
                     {
-                        AllowedD = examinee.Allowed;
-                        AllowedNoteD = examinee.AllowedNote;
+                        AllowedD = examineeExam.Allowed;
+                        AllowedNoteD = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 23)
+                    if (examineeExam.TypeExam_Id == 23)
                     {
-                        AllowedE = examinee.Allowed;
-                        AllowedNoteE = examinee.AllowedNote;
+                        AllowedE = examineeExam.Allowed;
+                        AllowedNoteE = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 24)
+                    if (examineeExam.TypeExam_Id == 24)
                     {
-                        AllowedF = examinee.Allowed;
-                        AllowedNoteF = examinee.AllowedNote;
+                        AllowedF = examineeExam.Allowed;
+                        AllowedNoteF = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 25)
+                    if (examineeExam.TypeExam_Id == 25)
                     {
-                        AllowedEP = examinee.Allowed;
-                        AllowedNoteEP = examinee.AllowedNote;
+                        AllowedEP = examineeExam.Allowed;
+                        AllowedNoteEP = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 26)
+                    if (examineeExam.TypeExam_Id == 26)
                     {
-                        AllowedEP = examinee.Allowed;
-                        AllowedNoteEP = examinee.AllowedNote;
+                        AllowedEP = examineeExam.Allowed;
+                        AllowedNoteEP = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 27)
+                    if (examineeExam.TypeExam_Id == 27)
                     {
-                        AllowedTM = examinee.Allowed;
-                        AllowedNoteTM = examinee.AllowedNote;
+                        AllowedTM = examineeExam.Allowed;
+                        AllowedNoteTM = examineeExam.AllowedNote;
                     }
-                    if (examinee.TypeExam_Id == 28)
+                    if (examineeExam.TypeExam_Id == 28)
                     {
-                        AllowedTM = examinee.Allowed;
-                        AllowedNoteTM = examinee.AllowedNote;
+                        AllowedTM = examineeExam.Allowed;
+                        AllowedNoteTM = examineeExam.AllowedNote;
                     }
                 }
 
