@@ -83,14 +83,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     // The earlier protocol date plus 7 days is cut to midnight, and so is the
                     // current protocol date, so only calendar days count. If the earlier exam was
                     // on day 1, a current protocol on day 8 still warns and day 9 does not.
-                    DateTime adddate = new DateTime(examineeExam.Exam.ProtocolDate.Value.AddDays(7).Year, examineeExam.Exam.ProtocolDate.Value.AddDays(7).Month, examineeExam.Exam.ProtocolDate.Value.AddDays(7).Day);
+                    DateTime repeatWindowEnd = new DateTime(examineeExam.Exam.ProtocolDate.Value.AddDays(7).Year, examineeExam.Exam.ProtocolDate.Value.AddDays(7).Month, examineeExam.Exam.ProtocolDate.Value.AddDays(7).Day);
                     // This reads the current exam's protocol date through Value, so the current
                     // exam must have a protocol date before this method runs.
-                    DateTime protocoldate = new DateTime(_currentExam.ProtocolDate.Value.Year, _currentExam.ProtocolDate.Value.Month, _currentExam.ProtocolDate.Value.Day);
+                    DateTime currentProtocolDate = new DateTime(_currentExam.ProtocolDate.Value.Year, _currentExam.ProtocolDate.Value.Month, _currentExam.ProtocolDate.Value.Day);
                     if (examineeExam.Exam.ProtocolDate!=null)
                         if (examineeExam.TypeExam.Name == category && 
                             examineeExam.Exam.ProtocolDate.Value < _currentExam.ProtocolDate &&
-                            adddate >= protocoldate)
+                            repeatWindowEnd >= currentProtocolDate)
                         {
                             // Each warning after the first is separated by a blank line.
                             if (!String.IsNullOrEmpty(WarningMessage))
@@ -106,7 +106,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // Если формируем практику
                 if (category.IndexOf("(Пр)") != -1)
                 {
-                    int p = 0;
+                    int failedPracticeCount = 0;
                     // The newest exams come first. On the same date, Groupp is compared as a
                     // string in descending order, so a group "3" exam is looked at before a group
                     // "1" exam.
@@ -135,13 +135,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 }
                                 else
                                 {
-                                    p++;
+                                    failedPracticeCount++;
                                 }
                             }
                             // This is checked after each record, so the loop stops the moment the
                             // third straight failure is found. Older history is not read, and the
                             // message is added only once.
-                            if (p == 3)
+                            if (failedPracticeCount == 3)
                             {
                                 if (!String.IsNullOrEmpty(WarningMessage))
                                     WarningMessage += "\n\n";
