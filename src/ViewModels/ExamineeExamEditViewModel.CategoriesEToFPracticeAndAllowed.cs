@@ -162,10 +162,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             set
             {
-                // The local is named categoryF but holds the previous _categoryF2 value.
-                bool categoryF = this._categoryF2;
+                // The local holds the previous _categoryF2 value.
+                bool categoryF2 = this._categoryF2;
                 this._categoryF2 = value;
-                if (this._initialized && (categoryF != value))
+                if (this._initialized && (categoryF2 != value))
                 {
                     this._view.SetCategoryTable(this.CategoryAI, this.CategoryAII, this.CategoryAIII, this.CategoryAIV, this.CategoryEP, this.CategoryB, this.CategoryB2, this.CategoryC, this.CategoryC2, this.CategoryD, this.CategoryD2, this.CategoryE, this.CategoryE2, this.CategoryF, this.CategoryF2, this.CategoryTM, this.CategoryPDD, this.CategoryPracticeAI, this.CategoryPracticeAII, this.CategoryPracticeAIII, this.CategoryPracticeAIV, this.CategoryPracticeEP, this.CategoryPracticeB, this.CategoryPracticeC, this.CategoryPracticeD, this.CategoryPracticeE, this.CategoryPracticeF, this.CategoryPracticeTM);
                     // Paired with ResaleEMF and the "F(ЭМ)" marker.
