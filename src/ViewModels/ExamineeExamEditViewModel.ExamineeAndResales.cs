@@ -81,20 +81,20 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 							_examineeIdForInsert = value.Id;
 							// When LastExamSostString is null it is treated as an empty summary,
 							// so every Resale value becomes "Первично" for this examinee.
-							string examinee = value.LastExamSostString ?? string.Empty;
-							if (examinee != null)
+							string lastExamSost = value.LastExamSostString ?? string.Empty;
+							if (lastExamSost != null)
 							{
 								// Each category is "Повторно" when its exact "<code> - не сдан"
 								// fragment occurs anywhere in the summary, otherwise "Первично".
 								// The match is ordinal and case-sensitive, so spacing in the
 								// summary must match exactly.
-								ExamineeLastExamSostString = examinee;
+								ExamineeLastExamSostString = lastExamSost;
 
 								// "AI - не сдан" is a substring of "AII - не сдан" and "AIII - не
 								// сдан" (the end of "AII" is "AI"), so a failed AII or AIII alone
 								// also marks AI as a repeat. The same holds for AII inside AIII.
 								// "AI(Пр)" does not collide because the parenthesis follows "AI".
-								if (examinee.IndexOf("AI - не сдан") != -1)
+								if (lastExamSost.IndexOf("AI - не сдан") != -1)
 								{
 									ResaleBEAI = "Повторно";
 								}
@@ -102,7 +102,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEAI = "Первично";
 								}
-								if (examinee.IndexOf("AII - не сдан") != -1)
+								if (lastExamSost.IndexOf("AII - не сдан") != -1)
 								{
 									ResaleBEAII = "Повторно";
 								}
@@ -110,7 +110,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEAII = "Первично";
 								}
-								if (examinee.IndexOf("AIII - не сдан") != -1)
+								if (lastExamSost.IndexOf("AIII - не сдан") != -1)
 								{
 									ResaleBEAIII = "Повторно";
 								}
@@ -120,7 +120,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								}
 								// "AIV - не сдан" does not contain "AI - не сдан" because "V" sits
 								// between "AI" and the space, so AIV stays independent of AI.
-								if (examinee.IndexOf("AIV - не сдан") != -1)
+								if (lastExamSost.IndexOf("AIV - не сдан") != -1)
 								{
 									ResaleBEAIV = "Повторно";
 								}
@@ -128,7 +128,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEAIV = "Первично";
 								}
-								if (examinee.IndexOf("Эл.пр. - не сдан") != -1)
+								if (lastExamSost.IndexOf("Эл.пр. - не сдан") != -1)
 								{
 									ResaleBEEP = "Повторно";
 								}
@@ -136,7 +136,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEEP = "Первично";
 								}
-								if (examinee.IndexOf("B(БЭ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("B(БЭ) - не сдан") != -1)
 								{
 									ResaleBEB = "Повторно";
 								}
@@ -144,7 +144,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEB = "Первично";
 								}
-								if (examinee.IndexOf("B(ЭМ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("B(ЭМ) - не сдан") != -1)
 								{
 									ResaleEMB = "Повторно";
 								}
@@ -152,7 +152,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleEMB = "Первично";
 								}
-								if (examinee.IndexOf("C(БЭ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("C(БЭ) - не сдан") != -1)
 								{
 									ResaleBEC = "Повторно";
 								}
@@ -160,7 +160,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEC = "Первично";
 								}
-								if (examinee.IndexOf("C(ЭМ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("C(ЭМ) - не сдан") != -1)
 								{
 									ResaleEMC = "Повторно";
 								}
@@ -168,7 +168,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleEMC = "Первично";
 								}
-								if (examinee.IndexOf("D(БЭ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("D(БЭ) - не сдан") != -1)
 								{
 									ResaleBED = "Повторно";
 								}
@@ -176,7 +176,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBED = "Первично";
 								}
-								if (examinee.IndexOf("D(ЭМ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("D(ЭМ) - не сдан") != -1)
 								{
 									ResaleEMD = "Повторно";
 								}
@@ -184,7 +184,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleEMD = "Первично";
 								}
-								if (examinee.IndexOf("E(БЭ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("E(БЭ) - не сдан") != -1)
 								{
 									ResaleBEE = "Повторно";
 								}
@@ -192,7 +192,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBEE = "Первично";
 								}
-								if (examinee.IndexOf("E(ЭМ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("E(ЭМ) - не сдан") != -1)
 								{
 									ResaleEME = "Повторно";
 								}
@@ -200,7 +200,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleEME = "Первично";
 								}
-								if (examinee.IndexOf("F(БЭ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("F(БЭ) - не сдан") != -1)
 								{
 									ResaleBEF = "Повторно";
 								}
@@ -211,7 +211,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								// "ТМ - не сдан" is distinct from "ТМ(Пр) - не сдан" because the
 								// space must directly follow "ТМ"; the same holds for "Эл.пр."
 								// against "Эл.пр.(Пр)".
-								if (examinee.IndexOf("ТМ - не сдан") != -1)
+								if (lastExamSost.IndexOf("ТМ - не сдан") != -1)
 								{
 									ResaleBETM = "Повторно";
 								}
@@ -219,7 +219,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResaleBETM = "Первично";
 								}
-								if (examinee.IndexOf("ПДД - не сдан") != -1)
+								if (lastExamSost.IndexOf("ПДД - не сдан") != -1)
 								{
 									ResalePDD = "Повторно";
 								}
@@ -227,7 +227,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePDD = "Первично";
 								}
-								if (examinee.IndexOf("F(ЭМ) - не сдан") != -1)
+								if (lastExamSost.IndexOf("F(ЭМ) - не сдан") != -1)
 								{
 									ResaleEMF = "Повторно";
 								}
@@ -238,7 +238,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								// Practical categories are matched through the "(Пр)" suffix;
 								// "B(Пр)" differs from "B(БЭ)" and "B(ЭМ)", so theory and practice
 								// failures are tracked separately.
-								if (examinee.IndexOf("AI(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("AI(Пр) - не сдан") != -1)
 								{
 									ResalePractAI = "Повторно";
 								}
@@ -246,7 +246,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractAI = "Первично";
 								}
-								if (examinee.IndexOf("AII(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("AII(Пр) - не сдан") != -1)
 								{
 									ResalePractAII = "Повторно";
 								}
@@ -254,7 +254,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractAII = "Первично";
 								}
-								if (examinee.IndexOf("AIII(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("AIII(Пр) - не сдан") != -1)
 								{
 									ResalePractAIII = "Повторно";
 								}
@@ -262,7 +262,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractAIII = "Первично";
 								}
-								if (examinee.IndexOf("AIV(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("AIV(Пр) - не сдан") != -1)
 								{
 									ResalePractAIV = "Повторно";
 								}
@@ -270,7 +270,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractAIV = "Первично";
 								}
-								if (examinee.IndexOf("Эл.пр.(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("Эл.пр.(Пр) - не сдан") != -1)
 								{
 									ResalePractEP = "Повторно";
 								}
@@ -278,7 +278,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractEP = "Первично";
 								}
-								if (examinee.IndexOf("B(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("B(Пр) - не сдан") != -1)
 								{
 									ResalePractB = "Повторно";
 								}
@@ -286,7 +286,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractB = "Первично";
 								}
-								if (examinee.IndexOf("C(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("C(Пр) - не сдан") != -1)
 								{
 									ResalePractC = "Повторно";
 								}
@@ -294,7 +294,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractC = "Первично";
 								}
-								if (examinee.IndexOf("D(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("D(Пр) - не сдан") != -1)
 								{
 									ResalePractD = "Повторно";
 								}
@@ -302,7 +302,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractD = "Первично";
 								}
-								if (examinee.IndexOf("E(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("E(Пр) - не сдан") != -1)
 								{
 									ResalePractE = "Повторно";
 								}
@@ -310,7 +310,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractE = "Первично";
 								}
-								if (examinee.IndexOf("F(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("F(Пр) - не сдан") != -1)
 								{
 									ResalePractF = "Повторно";
 								}
@@ -318,7 +318,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								{
 									ResalePractF = "Первично";
 								}
-								if (examinee.IndexOf("ТМ(Пр) - не сдан") != -1)
+								if (lastExamSost.IndexOf("ТМ(Пр) - не сдан") != -1)
 								{
 									ResalePractTM = "Повторно";
 								}
@@ -338,25 +338,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 								// separator added here, in the fixed order of the checks below, so
 								// each call supplies its own line breaks. An empty result
 								// contributes nothing.
-								string allCategorys = "";
+								string warningMessages = "";
 								if (CategoryAI)
 								{
-									allCategorys += GetWarningMessage("AI");
+									warningMessages += GetWarningMessage("AI");
 								}
 
 								if (CategoryAII)
 								{
-									allCategorys += GetWarningMessage("AII");
+									warningMessages += GetWarningMessage("AII");
 								}
 
 								if (CategoryAIII)
 								{
-									allCategorys += GetWarningMessage("AIII");
+									warningMessages += GetWarningMessage("AIII");
 								}
 
 								if (CategoryAIV)
 								{
-									allCategorys += GetWarningMessage("AIV");
+									warningMessages += GetWarningMessage("AIV");
 								}
 
 								if (CategoryB)
@@ -365,129 +365,129 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 									// "Безопасная эксплуатация" or "Эксплуатация машин", while the
 									// practical ones use the short "(Пр)" codes; these labels
 									// differ from the codes searched in LastExamSostString.
-									allCategorys += GetWarningMessage("B (Безопасная эксплуатация)");
+									warningMessages += GetWarningMessage("B (Безопасная эксплуатация)");
 								}
 
 								if (CategoryB2)
 								{
-									allCategorys += GetWarningMessage("B (Эксплуатация машин)");
+									warningMessages += GetWarningMessage("B (Эксплуатация машин)");
 								}
 
 								if (CategoryC)
 								{
-									allCategorys += GetWarningMessage("C (Безопасная эксплуатация)");
+									warningMessages += GetWarningMessage("C (Безопасная эксплуатация)");
 								}
 
 								if (CategoryC2)
 								{
-									allCategorys += GetWarningMessage("C (Эксплуатация машин)");
+									warningMessages += GetWarningMessage("C (Эксплуатация машин)");
 								}
 
 								if (CategoryD)
 								{
-									allCategorys += GetWarningMessage("D (Безопасная эксплуатация)");
+									warningMessages += GetWarningMessage("D (Безопасная эксплуатация)");
 								}
 
 								if (CategoryD2)
 								{
-									allCategorys += GetWarningMessage("D (Эксплуатация машин)");
+									warningMessages += GetWarningMessage("D (Эксплуатация машин)");
 								}
 
 								if (CategoryE)
 								{
-									allCategorys += GetWarningMessage("E (Безопасная эксплуатация)");
+									warningMessages += GetWarningMessage("E (Безопасная эксплуатация)");
 								}
 
 								if (CategoryE2)
 								{
-									allCategorys += GetWarningMessage("E (Эксплуатация машин)");
+									warningMessages += GetWarningMessage("E (Эксплуатация машин)");
 								}
 
 								if (CategoryF)
 								{
-									allCategorys += GetWarningMessage("F (Безопасная эксплуатация)");
+									warningMessages += GetWarningMessage("F (Безопасная эксплуатация)");
 								}
 
 								if (CategoryF2)
 								{
-									allCategorys += GetWarningMessage("F (Эксплуатация машин)");
+									warningMessages += GetWarningMessage("F (Эксплуатация машин)");
 								}
 
 								if (CategoryEP)
 								{
-									allCategorys += GetWarningMessage("Эл.пр.");
+									warningMessages += GetWarningMessage("Эл.пр.");
 								}
 
 								if (CategoryTM)
 								{
-									allCategorys += GetWarningMessage("ТМ");
+									warningMessages += GetWarningMessage("ТМ");
 								}
 
 								if (CategoryPDD)
 								{
-									allCategorys += GetWarningMessage("ПДД");
+									warningMessages += GetWarningMessage("ПДД");
 								}
 
 								if (CategoryPracticeAI)
 								{
-									allCategorys += GetWarningMessage("AI(Пр)");
+									warningMessages += GetWarningMessage("AI(Пр)");
 								}
 								
 								if (CategoryPracticeAII)
 								{
-									allCategorys += GetWarningMessage("AII(Пр)");
+									warningMessages += GetWarningMessage("AII(Пр)");
 								}
 
 								if (CategoryPracticeAIII)
 								{
-									allCategorys += GetWarningMessage("AIII(Пр)");
+									warningMessages += GetWarningMessage("AIII(Пр)");
 								}
 
 								if (CategoryPracticeAIV)
 								{
-									allCategorys += GetWarningMessage("AIV(Пр)");
+									warningMessages += GetWarningMessage("AIV(Пр)");
 								}
 
 								if (CategoryPracticeB)
 								{
-									allCategorys += GetWarningMessage("B(Пр)");
+									warningMessages += GetWarningMessage("B(Пр)");
 								}
 
 								if (CategoryPracticeC)
 								{
-									allCategorys += GetWarningMessage("C(Пр)");
+									warningMessages += GetWarningMessage("C(Пр)");
 								}
 
 								if (CategoryPracticeD)
 								{
-									allCategorys += GetWarningMessage("D(Пр)");
+									warningMessages += GetWarningMessage("D(Пр)");
 								}
 
 								if (CategoryPracticeE)
 								{
-									allCategorys += GetWarningMessage("E(Пр)");
+									warningMessages += GetWarningMessage("E(Пр)");
 								}
 
 								if (CategoryPracticeF)
 								{
-									allCategorys += GetWarningMessage("F(Пр)");
+									warningMessages += GetWarningMessage("F(Пр)");
 								}
 
 								if (CategoryPracticeEP)
 								{
-									allCategorys += GetWarningMessage("Эл.пр.(Пр)");
+									warningMessages += GetWarningMessage("Эл.пр.(Пр)");
 								}
 
 								if (CategoryPracticeTM)
 								{
-									allCategorys += GetWarningMessage("ТМ(Пр)");
+									warningMessages += GetWarningMessage("ТМ(Пр)");
 								}
 
 								// A single combined box is shown instead of one per category; if
 								// every call returned an empty or null string nothing is shown.
-								if (!string.IsNullOrEmpty(allCategorys))
+								if (!string.IsNullOrEmpty(warningMessages))
 								{
-									_view.ShowMessage(allCategorys, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+									_view.ShowMessage(warningMessages, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 								}
 							}
 						}
