@@ -38,7 +38,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     error += "Не выбран экзаменуемый" + Environment.NewLine;
                 }
                 // Saving is blocked when no checkbox at all is ticked. This check, together with
-                // the candidate check, guarantees that categoryList below is non-empty.
+                // the candidate check, guarantees that typeExamIds below is non-empty.
                 if (CategoryAI.Equals(false) && CategoryAII.Equals(false) && CategoryAIII.Equals(false) && CategoryAIV.Equals(false) && CategoryEP.Equals(false) 
                     && CategoryB.Equals(false) && CategoryC.Equals(false) && CategoryD.Equals(false) && CategoryE.Equals(false) 
                     && CategoryF.Equals(false) && CategoryPDD.Equals(false) && CategoryB2.Equals(false) && CategoryC2.Equals(false) 
@@ -60,63 +60,63 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // in the practical-type list at the EndDate step must stay in step with this
                 // mapping. For example, practice AI is 16 and practice TM is 28. Theory and
                 // practice of one category are separate types with separate rows.
-                List<long> categoryList = new List<long>();
+                List<long> typeExamIds = new List<long>();
                 if (CategoryAI.Equals(true))
-                    categoryList.Add(1);
+                    typeExamIds.Add(1);
                 if (CategoryAII.Equals(true))
-                    categoryList.Add(7);
+                    typeExamIds.Add(7);
                 if (CategoryAIII.Equals(true))
-                    categoryList.Add(8);
+                    typeExamIds.Add(8);
                 if (CategoryAIV.Equals(true))
-                    categoryList.Add(9);
+                    typeExamIds.Add(9);
                 if (CategoryEP.Equals(true))
-                    categoryList.Add(25);
+                    typeExamIds.Add(25);
                 if (CategoryB.Equals(true))
-                    categoryList.Add(2);
+                    typeExamIds.Add(2);
                 if (CategoryC.Equals(true))
-                    categoryList.Add(3);
+                    typeExamIds.Add(3);
                 if (CategoryD.Equals(true))
-                    categoryList.Add(4);
+                    typeExamIds.Add(4);
                 if (CategoryE.Equals(true))
-                    categoryList.Add(5);
+                    typeExamIds.Add(5);
                 if (CategoryF.Equals(true))
-                    categoryList.Add(10);
+                    typeExamIds.Add(10);
                 if (CategoryB2.Equals(true))
-                    categoryList.Add(11);
+                    typeExamIds.Add(11);
                 if (CategoryC2.Equals(true))
-                    categoryList.Add(12);
+                    typeExamIds.Add(12);
                 if (CategoryD2.Equals(true))
-                    categoryList.Add(13);
+                    typeExamIds.Add(13);
                 if (CategoryE2.Equals(true))
-                    categoryList.Add(14);
+                    typeExamIds.Add(14);
                 if (CategoryF2.Equals(true))
-                    categoryList.Add(15);
+                    typeExamIds.Add(15);
                 if (CategoryTM.Equals(true))
-                    categoryList.Add(27);
+                    typeExamIds.Add(27);
                 if (CategoryPDD.Equals(true))
-                    categoryList.Add(6);
+                    typeExamIds.Add(6);
                 if (CategoryPracticeAI.Equals(true))
-                    categoryList.Add(16);
+                    typeExamIds.Add(16);
                 if (CategoryPracticeAII.Equals(true))
-                    categoryList.Add(17);
+                    typeExamIds.Add(17);
                 if (CategoryPracticeAIII.Equals(true))
-                    categoryList.Add(18);
+                    typeExamIds.Add(18);
                 if (CategoryPracticeAIV.Equals(true))
-                    categoryList.Add(19);
+                    typeExamIds.Add(19);
                 if (CategoryPracticeEP.Equals(true))
-                    categoryList.Add(26);
+                    typeExamIds.Add(26);
                 if (CategoryPracticeB.Equals(true))
-                    categoryList.Add(20);
+                    typeExamIds.Add(20);
                 if (CategoryPracticeC.Equals(true))
-                    categoryList.Add(21);
+                    typeExamIds.Add(21);
                 if (CategoryPracticeD.Equals(true))
-                    categoryList.Add(22);
+                    typeExamIds.Add(22);
                 if (CategoryPracticeE.Equals(true))
-                    categoryList.Add(23);
+                    typeExamIds.Add(23);
                 if (CategoryPracticeF.Equals(true))
-                    categoryList.Add(24);
+                    typeExamIds.Add(24);
                 if (CategoryPracticeTM.Equals(true))
-                    categoryList.Add(28);
+                    typeExamIds.Add(28);
                 //Проверка на разность паролей
                 string password = _examineePassword;
                 // A fresh unique password is looked for only when creating. On edit, the candidate
@@ -136,9 +136,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     do
                     {
                         bool samePassword = false;
-                        foreach (string exist in passwords)
+                        foreach (string activePassword in passwords)
                         {
-                            if (exist.Equals(password))
+                            if (activePassword.Equals(password))
                             {
                                 samePassword = true;
                                 password = ExamineeEditViewModel.GeneratePassword(rnd, false);
@@ -161,8 +161,8 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 //istruction:сначала варианты будут создаваться по шаблону(создаем варианты когда их нет в бд,иначе выбираем из бд), потом используем 
                 //созданные варианты для редактирования
-                List<ExamineeExam> newList=new List<ExamineeExam>();//список существующих вариантов в бд
-                List<ExamineeExam> temp = new List<ExamineeExam>();//временный список существующих вариантов в бд
+                List<ExamineeExam> reusedExamineeExams=new List<ExamineeExam>();//список существующих вариантов в бд
+                List<ExamineeExam> examineeExamTemplates = new List<ExamineeExam>();//временный список существующих вариантов в бд
                 List<ExamineeExam> listForEdit=new List<ExamineeExam>();//список вариантов на редактирование
                 List<ExamineeExam> listForMarkNotActive=new List<ExamineeExam>();//список вариантов на пометки не активных
                 // ExamineeExamIds is a comma-separated list of the candidate's existing row ids,
@@ -184,25 +184,25 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         listForEdit.Add(uow.DbSet<ExamineeExam>().Where(x => x.Id == longID && x.IsActive == true).Single());
                     }
                     //проходим по всем выбранным экзаменам: если шаблон создан ранее,то его берем из бд,иначе-создаем с нуля
-                    foreach (var typeExamId in categoryList)
+                    foreach (var typeExamId in typeExamIds)
                     {
 
                         // For each selected type, an existing active row of that type is reused.
-                        // Only types with no such row get a template in temp, and that template is
+                        // Only types with no such row get a template in examineeExamTemplates, and that template is
                         // turned into a real row further down. Reusing the rows keeps their ids,
                         // Passed values and links intact.
                         if (listForEdit.FirstOrDefault(x => x.TypeExam_Id == typeExamId && x.IsActive == true) != null)
                         {
-                            newList.Add(listForEdit.First(x => x.TypeExam_Id == typeExamId && x.IsActive == true));
+                            reusedExamineeExams.Add(listForEdit.First(x => x.TypeExam_Id == typeExamId && x.IsActive == true));
 
                         }
                         else
                         {
                             // The template carries only the type id and its loaded TypeExam.
-                            // Single throws if the TypeExam row for a type id in categoryList is
+                            // Single throws if the TypeExam row for a type id in typeExamIds is
                             // missing. The real entity is created later through
                             // ExamineeExamDAO.Create.
-                            temp.Add(new ExamineeExam
+                            examineeExamTemplates.Add(new ExamineeExam
                             {
                                 TypeExam_Id = typeExamId,
                                 TypeExam = uow.DbSet<TypeExam>().Where(x => x.Id == typeExamId).Single()
@@ -216,7 +216,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         long longID = Convert.ToInt64(id);
                         //можно дальше использовать варинат в которой были отмечены категории
                         //иначе помечаем вариант как неактивный
-                        if (newList.FirstOrDefault(x => x.Id == Convert.ToInt64(id)) != null)
+                        if (reusedExamineeExams.FirstOrDefault(x => x.Id == Convert.ToInt64(id)) != null)
                         {
                             continue;
                         }
@@ -232,9 +232,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
                 else//если создаем
                 {
-                    foreach (var typeExamId in categoryList)
+                    foreach (var typeExamId in typeExamIds)
                     {
-                        temp.Add(new ExamineeExam
+                        examineeExamTemplates.Add(new ExamineeExam
                         {
                             TypeExam_Id = typeExamId,
                             TypeExam = uow.DbSet<TypeExam>().Where(x => x.Id == typeExamId).Single()
@@ -245,7 +245,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 //edit
                 /*istruction:сначала присваиваем данные типа Allowed и прочих, затем назначаем оценку, далее-сохраняем, сохранять надо в конце,т.к.
                 создаются новые объекты. Затем удаляем те объекты, которые помечены на неактивность*/
-                foreach (ExamineeExam examineeExam in newList)
+                foreach (ExamineeExam examineeExam in reusedExamineeExams)
                 {
                     // Category is a summary of every ticked checkbox, not just of this row's type.
                     // Theory, ESPO and practice variants collapse into one letter. For example,
@@ -303,7 +303,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                     // The type-id test makes sure that only the row for this exam type receives
                     // this category's fields. Every ticked category has its own branch, so each
-                    // row of newList matches exactly one branch.
+                    // row of reusedExamineeExams matches exactly one branch.
                     if (CategoryAI == true && examineeExam.TypeExam_Id == 1)
                     {
                         uow.DbSet<ExamineeExam>().Where(x => x.Id == examineeExam.Id).First().Allowed = AllowedAI;
@@ -547,7 +547,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // createdList keeps the new entities so that their database ids can be read back
                 // after the first save.
                 List<ExamineeExam> createdList = new List<ExamineeExam>();//список созданных вариантов
-                foreach (ExamineeExam examineeExam in temp)
+                foreach (ExamineeExam examineeExam in examineeExamTemplates)
                 {
                     // Each new row comes from a DAO bound to this unit of work. That way, the
                     // insert is part of the same SaveChanges as the edits and the deactivations.
