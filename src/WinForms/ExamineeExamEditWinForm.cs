@@ -439,8 +439,8 @@ namespace IS.DaldeNia.UI.Exam.WinForms
         /// </summary>
         public void ShowResaleToolTip(string text, long typeExamId)
         {
-            // Remains null only on the default branch, which returns before c is used.
-            Control c = null;
+            // Remains null only on the default branch, which returns before hintTarget is used.
+            Control hintTarget = null;
 
             switch (typeExamId)
             {
@@ -449,121 +449,121 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                 // Check the layout item that holds each combo box before changing a case. Adding
                 // an exam type means adding a case here, or its hint is silently skipped.
                 case 1:
-                    c = comboBoxEdit2;
+                    hintTarget = comboBoxEdit2;
                     break;
 
                 case 2:
-                    c = ddlResaleBEB2;
+                    hintTarget = ddlResaleBEB2;
                     break;
 
                 case 3:
-                    c = ddlResaleBEC2;
+                    hintTarget = ddlResaleBEC2;
                     break;
 
                 case 4:
-                    c = ddlResaleBED2;
+                    hintTarget = ddlResaleBED2;
                     break;
 
                 case 5:
-                    c = ddlResaleBEE2;
+                    hintTarget = ddlResaleBEE2;
                     break;
 
                 case 6:
-                    c = comboBoxEdit1;
+                    hintTarget = comboBoxEdit1;
                     break;
 
                 case 7:
-                    c = comboBoxEdit3;
+                    hintTarget = comboBoxEdit3;
                     break;
 
                 case 8:
-                    c = comboBoxEdit4;
+                    hintTarget = comboBoxEdit4;
                     break;
 
                 case 9:
-                    c = comboBoxEdit5;
+                    hintTarget = comboBoxEdit5;
                     break;
                 
                 case 10:
-                    c = ddlResaleBEF2;
+                    hintTarget = ddlResaleBEF2;
                     break;
 
                 case 11:
-                    c = ddlResaleEMB2;
+                    hintTarget = ddlResaleEMB2;
                     break;
 
                 case 12:
-                    c = ddlResaleEMC2;
+                    hintTarget = ddlResaleEMC2;
                     break;
               
                 case 13:
-                    c = ddlResaleEMD2;
+                    hintTarget = ddlResaleEMD2;
                     break;
 
                 case 14:
-                    c = ddlResaleEME2;
+                    hintTarget = ddlResaleEME2;
                     break;
                 
                 case 15:
-                    c = ddlResaleEMF2;
+                    hintTarget = ddlResaleEMF2;
                     break;
                 
                 case 16:
-                    c = comboBoxEdit12;
+                    hintTarget = comboBoxEdit12;
                     break;
 
                 case 17:
-                    c = comboBoxEdit13;
+                    hintTarget = comboBoxEdit13;
                     break;
 
                 case 18:
-                    c = comboBoxEdit14;
+                    hintTarget = comboBoxEdit14;
                     break;
 
 
                 case 19:
-                    c = comboBoxEdit15;
+                    hintTarget = comboBoxEdit15;
                     break;
 
                 case 20:
-                    c = comboBoxEdit17;
+                    hintTarget = comboBoxEdit17;
                     break;
 
                 case 21:
-                    c = comboBoxEdit19;
+                    hintTarget = comboBoxEdit19;
                     break;
 
 
                 case 22:
-                    c = comboBoxEdit21;
+                    hintTarget = comboBoxEdit21;
                     break;
 
                 case 23:
-                    c = comboBoxEdit23;
+                    hintTarget = comboBoxEdit23;
                     break;
 
                 case 24:
-                    c = comboBoxEdit24;
+                    hintTarget = comboBoxEdit24;
                     break;
 
                 case 25:
-                    c = comboBoxEdit11;
+                    hintTarget = comboBoxEdit11;
                     break;
 
 
                 case 26:
-                    c = comboBoxEdit41;
+                    hintTarget = comboBoxEdit41;
                     break;
 
                 case 27:
-                    c = comboBoxEdit43;
+                    hintTarget = comboBoxEdit43;
                     break;
 
                 case 28:
-                    c = comboBoxEdit45;
+                    hintTarget = comboBoxEdit45;
                     break;
 
-                // Leaving here keeps c from reaching SetToolTip or ShowHint while still null.
+                // Leaving here keeps hintTarget from reaching SetToolTip or ShowHint while still null.
                 default:
                     return;
             }
@@ -572,10 +572,10 @@ namespace IS.DaldeNia.UI.Exam.WinForms
             ToolTipsDisable();
             // Attaching the text to the control makes the same hint appear again on later hover.
             // Each call replaces the earlier text for that control.
-            toolTip.SetToolTip(c, text);
+            toolTip.SetToolTip(hintTarget, text);
             // Shows the hint right away instead of waiting for the mouse. The location is passed
             // explicitly; it matches the controller's default set in the constructor.
-            toolTip.ShowHint(text, c, ToolTipLocation.TopCenter);
+            toolTip.ShowHint(text, hintTarget, ToolTipLocation.TopCenter);
         }
 	}
 }
