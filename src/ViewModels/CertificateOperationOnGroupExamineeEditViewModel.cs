@@ -149,7 +149,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
         private void SetPaidAction()
         {
-            var _listGostaxPaidAction = new List<PaidAction>();
+            var gostaxPaidActions = new List<PaidAction>();
             List<PaidActionType> listPaidActionForTypeModeTypeAndSubjectQualification =
                 new List<PaidActionType>();
             listPaidActionForTypeModeTypeAndSubjectQualification.AddRange(listPaidActionForCertificate);
@@ -159,12 +159,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // code.
                 if (paidActionType.PaymentGroup_Id == 3)
                 {
-                    _listGostaxPaidAction.Add(new PaidAction(paidActionType.Price.Value, paidActionType.Id,
+                    gostaxPaidActions.Add(new PaidAction(paidActionType.Price.Value, paidActionType.Id,
                                                              paidActionType.KBK, 0, null, null));
                 }
             }
 
-            ListGostaxPaidAction = _listGostaxPaidAction;
+            ListGostaxPaidAction = gostaxPaidActions;
         }
 
         #endregion
@@ -522,14 +522,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // other actions keep their catalogue price.
                 if (paidActionType.PaymentGroup != null && paidActionType.PaymentGroup.Id == 3 && personHasNoGostax)
                 {
-                    CommonCertificateOperation item = operation;
-                    var item1 = new PaidAction
+                    var zeroPricePaidAction = new PaidAction
                         {
                             Price = (decimal) 0,
                             PaidActionType_Id = paidActionType.Id,
                             KBK = paidActionType.KBK
                         };
-                    base.AddPaidAction(item, item1, false);
+                    base.AddPaidAction(operation, zeroPricePaidAction, false);
                 }
                 else
                 {
@@ -832,7 +831,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             // examinees are collected and shown together afterwards.
                             if (examinees[0].StatusCode != 4)
                             {
-                                bool flag = true;
+                                bool foundInCurrentInspectorate = true;
                                 Exam exam = null;
                                 Examinee examinee = null;
                                 if (examinees[0].Institution_Guid != null &&
@@ -872,23 +871,23 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             GetDAO<PersonViewDAO>()
                                                 .GetPersonByFIOAndBirthdateAllInspectorates(examinee.Name, examinee.FirstName,
                                                                     examinee.BirthDate, null);
-                                        // flag false marks a match found outside the current
+                                        // foundInCurrentInspectorate false marks a match found outside the current
                                         // inspectorate, which must be confirmed by the user before
                                         // linking.
-                                        flag = false;
+                                        foundInCurrentInspectorate = false;
                                     }
                                     // A single local match is linked without asking.
-                                    if (listPersonView.Count == 1 & flag)
+                                    if (listPersonView.Count == 1 & foundInCurrentInspectorate)
                                     {
                                         examinees[0].Person_Id =
                                             listPersonView.FirstOrDefault().Id;
                                     }
-                                    else if (listPersonView.Count == 1 && !flag)
+                                    else if (listPersonView.Count == 1 && !foundInCurrentInspectorate)
                                     {
-                                        string name1 = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
+                                        string foundPersonName = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
                                                        listPersonView[0].Middlename;
                                         if (MdiManager.ShowMessage(
-                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", name1, listPersonView[0].InspectorateCode),
+                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", foundPersonName, listPersonView[0].InspectorateCode),
                                             "Внимание!", MessageBoxButton.YesNo,
                                             MessageBoxImage.Question) == MessageBoxResult.Yes)
                                         {
@@ -900,10 +899,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             // The user declined the foreign match, so a new card
                                             // is created instead.
                                             listPersonView.RemoveAt(0);
-                                            long cerateId = CreatePerson(examinee, out message);
-                                            if (cerateId != 0)
+                                            long personId = CreatePerson(examinee, out message);
+                                            if (personId != 0)
                                             {
-                                                PersonView personView = GetDAO<PersonViewDAO>().GetById(cerateId);
+                                                PersonView personView = GetDAO<PersonViewDAO>().GetById(personId);
                                                 if (null != personView)
                                                 {
                                                     listPersonView.Add(personView);
@@ -927,12 +926,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         // On several matches the user picks one in the dialog.
                                         // createdId stays 0 if the dialog is closed without a
                                         // choice.
-                                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
-                                        f.GetPersonViewMethod = () =>
+                                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
+                                        foundPersonForm.GetPersonViewMethod = () =>
                                             {
-                                                createdId = f.PersonView.Id;
+                                                createdId = foundPersonForm.PersonView.Id;
                                             };
-                                        f.ShowDialog();
+                                        foundPersonForm.ShowDialog();
 
                                         // If the dialog was closed without a choice, Person_Id
                                         // becomes 0 rather than null, so the issue step below
@@ -941,10 +940,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else
                                     {
-                                        long cerateId = CreatePerson(examinee, out message);
-                                        if (cerateId != 0)
+                                        long personId = CreatePerson(examinee, out message);
+                                        if (personId != 0)
                                         {
-                                            PersonView personView = GetDAO<PersonViewDAO>().GetById(cerateId);
+                                            PersonView personView = GetDAO<PersonViewDAO>().GetById(personId);
                                             if (null != personView)
                                             {
                                                 listPersonView.Add(personView);
@@ -962,13 +961,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     success = true;
 
-                                    string pguId = null;
+                                    string issueReason = null;
                                     // The issue reason is taken from the portal statement only
                                     // when the region code is 50 and the examinee has a statement
                                     // id.
                                     if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinees[0].PguId))
                                     {
-                                        pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[0].PguId).IssueReason;
+                                        issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[0].PguId).IssueReason;
                                     }
 
                                     // The default is issue type 19. If the person already holds an
@@ -999,9 +998,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                                     if (operationTypeId == 19)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            Model.ReasonIssued = pguId;
+                                            Model.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1012,9 +1011,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else if (operationTypeId == 17)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            Model.ReasonIssued = pguId;
+                                            Model.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1033,7 +1032,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     // A reason text containing "национального" marks the
                                     // certificate as national. The comparison is lower-cased, so
                                     // the check is case-insensitive.
-                                    if (!string.IsNullOrEmpty(pguId) && pguId.ToLower().Contains("национального"))
+                                    if (!string.IsNullOrEmpty(issueReason) && issueReason.ToLower().Contains("национального"))
                                     {
                                         operation.IsNational = true;
                                     }
@@ -1213,7 +1212,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 // success is reset for each examinee, so the outer catch can tell
                                 // a failure while creating a card from a failure while issuing.
                                 success = false;
-                                bool flag = true;
+                                bool foundInCurrentInspectorate = true;
                                 Examinee examinee = null;
                                 Exam exam = null;
                                 if (examinees[i].Institution_Guid != null &&
@@ -1239,18 +1238,18 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         listPersonView = GetDAO<PersonViewDAO>()
                                                 .GetPersonByFIOAndBirthdateAllInspectorates(examinee.Name, examinee.FirstName,
                                                                     examinee.BirthDate, null);
-                                        flag = false;
+                                        foundInCurrentInspectorate = false;
                                     }
-                                    if (listPersonView.Count == 1 & flag)
+                                    if (listPersonView.Count == 1 & foundInCurrentInspectorate)
                                     {
                                         examinees[i].Person_Id = listPersonView.FirstOrDefault().Id;
                                     }
-                                    else if (listPersonView.Count == 1 && !flag)
+                                    else if (listPersonView.Count == 1 && !foundInCurrentInspectorate)
                                     {
-                                        string name1 = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
+                                        string foundPersonName = listPersonView[0].Surname + " " + listPersonView[0].Name + " " +
                                                         listPersonView[0].Middlename;
                                         if (MdiManager.ShowMessage(
-                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", name1, listPersonView[0].InspectorateCode),
+                                            string.Format("Лицо{0} найдено в инспекции {1}. Привязать?", foundPersonName, listPersonView[0].InspectorateCode),
                                             "Внимание!", MessageBoxButton.YesNo,
                                             MessageBoxImage.Question) == MessageBoxResult.Yes)
                                         {
@@ -1283,12 +1282,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             MessageBoxButton.OK,
                                             MessageBoxImage.Warning);
                                         long createdId = 0;
-                                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
-                                        f.GetPersonViewMethod = () =>
+                                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
+                                        foundPersonForm.GetPersonViewMethod = () =>
                                         {
-                                            createdId = f.PersonView.Id;
+                                            createdId = foundPersonForm.PersonView.Id;
                                         };
-                                        f.ShowDialog();
+                                        foundPersonForm.ShowDialog();
 
                                         examinees[i].Person_Id = createdId;
                                     }
@@ -1314,10 +1313,10 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 {
                                     success = true;
 
-                                    string pguId = null;
+                                    string issueReason = null;
                                     if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinees[i].PguId))
                                     {
-                                        pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[i].PguId).IssueReason;
+                                        issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinees[i].PguId).IssueReason;
                                     }
 
                                     long operationTypeId = 19;
@@ -1338,9 +1337,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                                     if (operationTypeId == 19)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            operation.ReasonIssued = pguId;
+                                            operation.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1351,9 +1350,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     }
                                     else if (operationTypeId == 17)
                                     {
-                                        if (!string.IsNullOrEmpty(pguId))
+                                        if (!string.IsNullOrEmpty(issueReason))
                                         {
-                                            operation.ReasonIssued = pguId;
+                                            operation.ReasonIssued = issueReason;
                                         }
                                         else
                                         {
@@ -1367,7 +1366,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     operation.OperationDate = DateTime.Now;
                                     operation.EndDate = operation.OperationDate.Value.AddYears(10);
 
-                                    if (!string.IsNullOrEmpty(pguId) && pguId.ToLower().Contains("национального"))
+                                    if (!string.IsNullOrEmpty(issueReason) && issueReason.ToLower().Contains("национального"))
                                     {
                                         operation.IsNational = true;
                                     }
@@ -1617,21 +1616,21 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         string notPassed = examinee.NotPassed != null ? examinee.NotPassed.Replace(" (Безопасная эксплуатация)", "(БЭ)").Replace(" (Эксплуатация машин)", "(ЭМ)") : "";
                         string typeExamNamesString = examinee.TypeExamNamesString;
 
-                        string pguId = null;
+                        string issueReason = null;
                         if (Current.RegionCode == 50 && !string.IsNullOrEmpty(examinee.PguId))
                         {
-                            pguId = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinee.PguId).IssueReason;
+                            issueReason = GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(examinee.PguId).IssueReason;
                         }
 
                         Exam exam = null;
-                        Examinee e = null;
+                        Examinee examineeRecord = null;
                         if (examinee.Institution_Guid != null &&
                             examinee.InstitutionExam_Id != null)
                         {
                             exam = GetDAO<ExamDAO>().GetByInstitutionId(
                                 examinee.InstitutionExam_Id.Value,
                                 examinee.Institution_Guid.Value);
-                            e =
+                            examineeRecord =
                                 GetDAO<ExamineeDAO>().GetByInstitutionId(
                                     examinee.InstitutionExaminee_Id.Value,
                                     examinee.Institution_Guid.Value);
@@ -1640,30 +1639,30 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             exam =
                                 GetDAO<ExamDAO>().GetById(examinee.Exam_Id.Value);
-                            e =
+                            examineeRecord =
                                 GetDAO<ExamineeDAO>().GetById(examinee.Examinee_Id.Value);
                         }
 
                         long operationType = 19;
                         var createData = new object[] { };
-                        long createdId2 = 0;
+                        long chosenPersonId = 0;
 
-                        // e is dereferenced without a null check, so the examinee must exist under
+                        // examineeRecord is dereferenced without a null check, so the examinee must exist under
                         // one of the two lookups.
-                        var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(e.Name, e.FirstName,
-                                                                    e.BirthDate, null, Current.Inspectorate_Id);
+                        var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null, Current.Inspectorate_Id);
 
                         if (listPersonView.Count == 0)
                         {
                             listPersonView = GetDAO<PersonViewDAO>()
-                                                .GetPersonByFIOAndBirthdateAllInspectorates(e.Name, e.FirstName,
-                                                                    e.BirthDate, null);
+                                                .GetPersonByFIOAndBirthdateAllInspectorates(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null);
                         }
 
                         //Выбор и создание лица
                         string pguStatementId =
-                                    GetDAO<ExamineeExamDAO>().GetPguId(e.Id, e.Institution_Id,
-                                                                e.Institution_Guid);
+                                    GetDAO<ExamineeExamDAO>().GetPguId(examineeRecord.Id, examineeRecord.Institution_Id,
+                                                                examineeRecord.Institution_Guid);
 
                         EPGUCertificateIssueStatement epguStatement = null;
                         if (!string.IsNullOrEmpty(pguStatementId))
@@ -1672,21 +1671,21 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(pguStatementId);
                         }
 
-                        var f = new FoundPersonByExamineeExamWinForm(listPersonView, e, epguStatement, true);
-                        f.GetPersonViewMethod = () =>
+                        var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examineeRecord, epguStatement, true);
+                        foundPersonForm.GetPersonViewMethod = () =>
                         {
-                            createdId2 = f.PersonView.Id;
+                            chosenPersonId = foundPersonForm.PersonView.Id;
                         };
-                        f.ShowDialog();
+                        foundPersonForm.ShowDialog();
 
                         // operationType is always 19 at this point. It switches to 17 when the
                         // chosen person already holds an active certificate.
-                        if(operationType==19 && f.PersonView!=null)
+                        if(operationType==19 && foundPersonForm.PersonView!=null)
                         {
-                            var uncertificateData = GetDAO<CommonCertificateOperationDAO>().GetActiveCertificateBeforeView(
-                                                                                                                            f.PersonView.Number.Value,
+                            var activeCertificate = GetDAO<CommonCertificateOperationDAO>().GetActiveCertificateBeforeView(
+                                                                                                                            foundPersonForm.PersonView.Number.Value,
                                                                                                                             true, true, null);
-                            if(uncertificateData != null)
+                            if(activeCertificate != null)
                             {
                                 operationType = 17;
                             }
@@ -1698,16 +1697,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                         {
                             createData = new object[]
                                 {
-                                    createdId2, TypeCertificate.CommonCertificate, operationType,
-                                    false, new object[] {typeExamNamesString, exam, e, pguId, notPassed}, true, false, pguStatementId
+                                    chosenPersonId, TypeCertificate.CommonCertificate, operationType,
+                                    false, new object[] {typeExamNamesString, exam, examineeRecord, issueReason, notPassed}, true, false, pguStatementId
                                 };
                         }
                         else
                         {
                             createData = new object[]
                                 {
-                                    createdId2, TypeCertificate.CommonCertificate, operationType,
-                                    false, new object[] {typeExamNamesString, exam, e, pguId, notPassed}, true, false
+                                    chosenPersonId, TypeCertificate.CommonCertificate, operationType,
+                                    false, new object[] {typeExamNamesString, exam, examineeRecord, issueReason, notPassed}, true, false
                                 };
                         }
 
@@ -1715,7 +1714,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
 
                         // The issue form opens only if a person was chosen in the dialog.
                         // Otherwise GetCreatedId stays 0 and the cancel prompt follows.
-                        if (createdId2 != 0)
+                        if (chosenPersonId != 0)
                         {
                             formCreate.Execute(ExecuteType.CreateCopy, null, null, createData);
                         }
@@ -1807,12 +1806,12 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
 
             OperationDAO operationDao = GetDAO<OperationDAO>();
-            bool vibor = false;
+            bool cancelRemaining = false;
 
             string message = string.Empty;
             foreach (ExamineeExamView examinee in examinees)
             {
-                if (vibor)
+                if (cancelRemaining)
                 {
                     break;
                 }
@@ -1826,30 +1825,30 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 PersonView personView = null;
                 if (examinee.Person_Id == null)
                 {
-                    Examinee e = null;
+                    Examinee examineeRecord = null;
                     if (examinee.Institution_Guid != null &&
                         examinee.InstitutionExam_Id != null)
                     {
-                        e =
+                        examineeRecord =
                             GetDAO<ExamineeDAO>().GetByInstitutionId(
                                 examinee.InstitutionExaminee_Id.Value,
                                 examinee.Institution_Guid.Value);
                     }
                     else
                     {
-                        e =
+                        examineeRecord =
                             GetDAO<ExamineeDAO>().GetById(examinee.Examinee_Id.Value);
                     }
 
-                    long createdId2 = 0;
+                    long chosenPersonId = 0;
 
-                    var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(e.Name, e.FirstName,
-                                                                e.BirthDate, null, Current.Inspectorate_Id);
+                    var listPersonView = GetDAO<PersonViewDAO>().GetPersonByFIOAndBirthdate(examineeRecord.Name, examineeRecord.FirstName,
+                                                                examineeRecord.BirthDate, null, Current.Inspectorate_Id);
                     if (listPersonView.Count == 0)
                     {
                         listPersonView = GetDAO<PersonViewDAO>()
-                                                .GetPersonByFIOAndBirthdateAllInspectorates(e.Name, e.FirstName,
-                                                                    e.BirthDate, null);
+                                                .GetPersonByFIOAndBirthdateAllInspectorates(examineeRecord.Name, examineeRecord.FirstName,
+                                                                    examineeRecord.BirthDate, null);
                     }
                     EPGUCertificateIssueStatement epguStatement = null;
                     if (!string.IsNullOrEmpty(pguStatementId))
@@ -1858,16 +1857,16 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                 GetDAO<EPGUCertificateIssueStatementDAO>().GetByPguId(pguStatementId);
                     }
 
-                    var f = new FoundPersonByExamineeExamWinForm(listPersonView, e, epguStatement, true);
-                    f.GetPersonViewMethod = () =>
+                    var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examineeRecord, epguStatement, true);
+                    foundPersonForm.GetPersonViewMethod = () =>
                     {
-                        createdId2 = f.PersonView.Id;
+                        chosenPersonId = foundPersonForm.PersonView.Id;
                     };
-                    f.ShowDialog();
+                    foundPersonForm.ShowDialog();
 
-                    // If the dialog was closed without a choice, createdId2 is 0 and GetById finds
+                    // If the dialog was closed without a choice, chosenPersonId is 0 and GetById finds
                     // nothing: the examinee is named in the warning at the end.
-                    personView = GetDAO<PersonViewDAO>().GetById(createdId2);
+                    personView = GetDAO<PersonViewDAO>().GetById(chosenPersonId);
                     if (personView == null)
                     {
                         message += string.Format("{0} {1} {2}{3}", examinee.ExamineeFirstName, examinee.ExamineeName, examinee.ExamineeLastName, Environment.NewLine);
@@ -1881,7 +1880,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 }
 
                 bool operationTypeExistCheck = false;
-                bool operationExist = false;
+                bool isTheory = false;
                 bool isPDD = false;
                 bool isCDO = false;
 
@@ -1898,7 +1897,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     if (charge.SrvCode == ServiceCodeTheory)
                     {
-                        operationExist = true;
+                        isTheory = true;
                     }
                     if (charge.SrvCode == ServiceCodePDD)
                     {
@@ -1931,7 +1930,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 var formCreate = new OperationEditWinForm();
                 // The form reads its create data by position: operation type, theory flag,
                 // road-rules flag, practice flag, person.
-                formCreate.Execute(ExecuteType.Create, null, null, new object[] { PlatformOperationTypeConsts.ExamComplex, operationExist, isPDD, isCDO, personView });
+                formCreate.Execute(ExecuteType.Create, null, null, new object[] { PlatformOperationTypeConsts.ExamComplex, isTheory, isPDD, isCDO, personView });
                 if (formCreate.GetCreatedId() != 0)
                 {
                     using (UnitOfWork uof = new UnitOfWork())
@@ -1953,7 +1952,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 {
                     if (_view.ShowMessage("Отменить операцию Приём экзамена для оставшихся экзаменуемых?", MessageBoxButton.YesNo, MessageBoxImage.Warning) == MessageBoxResult.Yes)
                     {
-                        vibor = true;
+                        cancelRemaining = true;
                     }
                 }
             }
@@ -1974,29 +1973,29 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
         }
         public void Print()
         {
-            string message2 = string.Empty;
-            string id = string.Empty;
+            string namesWithoutCertificate = string.Empty;
+            string operationIds = string.Empty;
             foreach (ExamineeListBoxItem examinee in ExamineeListBox.Where(x => x.IsSelected))
             {
                 if (examinee.Examinee.Operation_Id.HasValue)
                 {
-                    id = id + examinee.Examinee.Operation_Id + ",";
+                    operationIds = operationIds + examinee.Examinee.Operation_Id + ",";
                 }
                 else
                 {
-                    message2 += string.Format("{0} {1} {2}", examinee.Examinee.ExamineeFirstName,
+                    namesWithoutCertificate += string.Format("{0} {1} {2}", examinee.Examinee.ExamineeFirstName,
                                               examinee.Examinee.ExamineeName, examinee.Examinee.ExamineeLastName);
                 }
             }
             // Printing runs only if every selected examinee has an issue operation. Otherwise the
             // names are listed and nothing prints.
-            if (string.IsNullOrEmpty(message2))
+            if (string.IsNullOrEmpty(namesWithoutCertificate))
             {
-                if (!string.IsNullOrEmpty(id))
+                if (!string.IsNullOrEmpty(operationIds))
                 {
                     // The ids are joined with a trailing comma, which is cut off before the query.
                     // For example, "15,16," becomes "15,16".
-                    listOnPrint = new CommonCertificateOperationDAO(new UnitOfWork()).GetForExamineeExam(id.Substring(0, id.LastIndexOf(",")));
+                    listOnPrint = new CommonCertificateOperationDAO(new UnitOfWork()).GetForExamineeExam(operationIds.Substring(0, operationIds.LastIndexOf(",")));
                 }
                 else
                 {
@@ -2011,7 +2010,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             }
             else
             {
-                _view.ShowMessage(string.Format("У экзаменуемого(ых) отсутствует удостоверение: {0}", message2),
+                _view.ShowMessage(string.Format("У экзаменуемого(ых) отсутствует удостоверение: {0}", namesWithoutCertificate),
                                          MessageBoxButton.OK, MessageBoxImage.Hand);
             }
         }
@@ -2021,195 +2020,195 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             // * k + 1. CountRowRemoveMoving shifts the stride: with the default 0, k is 73, and
             // the second certificate starts at row 74. A value of 2 gives k = 71.
             int k = 73 + CountRowRemoveMoving * (-1);
-            object missing = null;
-            object ws = null;
-            object objSheets = null;
-            object ReferenceStyle = null;
+            object excelApp = null;
+            object workbook = null;
+            object sheet = null;
+            object savedReferenceStyle = null;
             //Открываем приложение Excel
-            missing = ExcelHelper.OpenWorkbook();
-            if (missing != null)
+            excelApp = ExcelHelper.OpenWorkbook();
+            if (excelApp != null)
             {
                 // The user's reference style is saved before the template is loaded and restored
                 // at the end, so the Excel session is left as it was found.
-                ReferenceStyle = ((Application)missing).ReferenceStyle;
+                savedReferenceStyle = ((Application)excelApp).ReferenceStyle;
             }
             //Загружаем файл   
-            ws = ExcelHelper.GetXlc(PrintTypeConsts.PrintCertificateOnGroupNew, ref missing, true);
+            workbook = ExcelHelper.GetXlc(PrintTypeConsts.PrintCertificateOnGroupNew, ref excelApp, true);
 
             //Получаем лист
-            objSheets = ExcelHelper.GetSheet(ws, (int)1);
+            sheet = ExcelHelper.GetSheet(workbook, 1);
             // The second sheet is fetched, but only the first sheet is filled.
-            ExcelHelper.GetSheet(ws, (int)2);
+            ExcelHelper.GetSheet(workbook, 2);
             int i = 0;
 
             foreach (CertificateForPrintView item in list)
             {
                 //Объединяем ячейки
-                ExcelHelper.MergeCells(objSheets, 1, i * k + 2, 1, i * k + 29);
-                ExcelHelper.MergeCells(objSheets, 19, i * k + 2, 19, i * k + 29);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 1, 1, 17.25);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 2, 17, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 2, 3, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 4, i * k + 2, 5, i * k + 2);
-                ExcelHelper.MergeCells(objSheets, 6, i * k + 2, 11, i * k + 2);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 2, 1, 25.50);
+                ExcelHelper.MergeCells(sheet, 1, i * k + 2, 1, i * k + 29);
+                ExcelHelper.MergeCells(sheet, 19, i * k + 2, 19, i * k + 29);
+                ExcelHelper.SetCellHeight(sheet, i * k + 1, 1, 17.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 2, 17, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 2, 3, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 4, i * k + 2, 5, i * k + 2);
+                ExcelHelper.MergeCells(sheet, 6, i * k + 2, 11, i * k + 2);
+                ExcelHelper.SetCellHeight(sheet, i * k + 2, 1, 25.50);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 3, 16, i * k + 3);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 3, 4, i * k + 3);
-                ExcelHelper.MergeCells(objSheets, 5, i * k + 3, 11, i * k + 3);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 3, 1, 20.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 3, 16, i * k + 3);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 3, 4, i * k + 3);
+                ExcelHelper.MergeCells(sheet, 5, i * k + 3, 11, i * k + 3);
+                ExcelHelper.SetCellHeight(sheet, i * k + 3, 1, 20.25);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 4, 16, i * k + 4);
-                ExcelHelper.MergeCells(objSheets, 3, i * k + 4, 11, i * k + 4);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 4, 1, 17.25);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 4, 16, i * k + 4);
+                ExcelHelper.MergeCells(sheet, 3, i * k + 4, 11, i * k + 4);
+                ExcelHelper.SetCellHeight(sheet, i * k + 4, 1, 17.25);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 5, 16, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 5, 4, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 5, i * k + 5, 11, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 4, 14, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 4, 17, i * k + 5);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 4, 18, i * k + 5);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 5, 1, 16.50);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 5, 16, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 5, 4, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 5, i * k + 5, 11, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 4, 14, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 4, 17, i * k + 5);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 4, 18, i * k + 5);
+                ExcelHelper.SetCellHeight(sheet, i * k + 5, 1, 16.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 6, 9, i * k + 6);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 6, 11, i * k + 6);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 6, 16, i * k + 6);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 6, 1, 7.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 6, 9, i * k + 6);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 6, 11, i * k + 6);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 6, 16, i * k + 6);
+                ExcelHelper.SetCellHeight(sheet, i * k + 6, 1, 7.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 7, 9, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 7, 11, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 7, 16, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 6, 2, i * k + 7);
-                ExcelHelper.MergeCells(objSheets, 10, i * k + 6, 10, i * k + 7);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 7, 1, 9);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 7, 9, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 7, 11, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 7, 16, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 6, 2, i * k + 7);
+                ExcelHelper.MergeCells(sheet, 10, i * k + 6, 10, i * k + 7);
+                ExcelHelper.SetCellHeight(sheet, i * k + 7, 1, 9);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 8, 11, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 8, 16, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 6, 14, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 6, 17, i * k + 8);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 6, 18, i * k + 8);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 8, 1, 19.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 8, 11, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 8, 16, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 6, 14, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 6, 17, i * k + 8);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 6, 18, i * k + 8);
+                ExcelHelper.SetCellHeight(sheet, i * k + 8, 1, 19.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 9, 8, i * k + 9);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 9, 16, i * k + 9);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 9, 1, 7.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 9, 8, i * k + 9);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 9, 16, i * k + 9);
+                ExcelHelper.SetCellHeight(sheet, i * k + 9, 1, 7.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 10, 8, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 9, i * k + 10, 11, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 10, 16, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 9, 2, i * k + 10);
-                ExcelHelper.MergeCells(objSheets, 9, i * k + 9, 9, i * k + 10);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 10, 1, 8.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 10, 8, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 9, i * k + 10, 11, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 10, 16, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 9, 2, i * k + 10);
+                ExcelHelper.MergeCells(sheet, 9, i * k + 9, 9, i * k + 10);
+                ExcelHelper.SetCellHeight(sheet, i * k + 10, 1, 8.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 11, 10, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 11, 16, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 10, 14, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 10, 17, i * k + 11);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 10, 18, i * k + 11);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 11, 1, 21);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 11, 10, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 11, 16, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 10, 14, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 10, 17, i * k + 11);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 10, 18, i * k + 11);
+                ExcelHelper.SetCellHeight(sheet, i * k + 11, 1, 21);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 12, 10, i * k + 12);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 12, 16, i * k + 12);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 12, 1, 12.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 12, 10, i * k + 12);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 12, 16, i * k + 12);
+                ExcelHelper.SetCellHeight(sheet, i * k + 12, 1, 12.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 13, 10, i * k + 13);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 13, 16, i * k + 13);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 12, 2, i * k + 13);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 13, 1, 6);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 13, 10, i * k + 13);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 13, 16, i * k + 13);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 12, 2, i * k + 13);
+                ExcelHelper.SetCellHeight(sheet, i * k + 13, 1, 6);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 14, 10, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 14, 16, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 12, 14, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 12, 17, i * k + 14);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 12, 18, i * k + 14);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 14, 1, 6);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 14, 10, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 14, 16, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 12, 14, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 12, 17, i * k + 14);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 12, 18, i * k + 14);
+                ExcelHelper.SetCellHeight(sheet, i * k + 14, 1, 6);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 15, 10, i * k + 15);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 14, 2, i * k + 15);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 15, 16, i * k + 15);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 15, 1, 8.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 15, 10, i * k + 15);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 14, 2, i * k + 15);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 15, 16, i * k + 15);
+                ExcelHelper.SetCellHeight(sheet, i * k + 15, 1, 8.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 16, 10, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 16, 16, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 15, 14, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 15, 17, i * k + 16);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 15, 18, i * k + 16);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 16, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 16, 10, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 16, 16, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 15, 14, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 15, 17, i * k + 16);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 15, 18, i * k + 16);
+                ExcelHelper.SetCellHeight(sheet, i * k + 16, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 17, 10, i * k + 17);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 17, 16, i * k + 17);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 17, 1, 16.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 17, 10, i * k + 17);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 17, 16, i * k + 17);
+                ExcelHelper.SetCellHeight(sheet, i * k + 17, 1, 16.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 18, 10, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 17, 2, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 18, 16, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 17, 14, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 17, 17, i * k + 18);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 17, 18, i * k + 18);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 18, 1, 2.25);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 18, 10, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 17, 2, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 18, 16, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 17, 14, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 17, 17, i * k + 18);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 17, 18, i * k + 18);
+                ExcelHelper.SetCellHeight(sheet, i * k + 18, 1, 2.25);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 19, 10, i * k + 19);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 19, 16, i * k + 19);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 18, 2, i * k + 19);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 19, 1, 24.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 19, 10, i * k + 19);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 19, 16, i * k + 19);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 18, 2, i * k + 19);
+                ExcelHelper.SetCellHeight(sheet, i * k + 19, 1, 24.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 20, 10, i * k + 20);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 20, 16, i * k + 20);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 20, 1, 4.50);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 20, 10, i * k + 20);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 20, 16, i * k + 20);
+                ExcelHelper.SetCellHeight(sheet, i * k + 20, 1, 4.50);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 21, 10, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 21, 16, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 20, 14, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 17, i * k + 20, 17, i * k + 21);
-                ExcelHelper.MergeCells(objSheets, 18, i * k + 20, 18, i * k + 21);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 21, 1, 15);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 21, 10, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 21, 16, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 20, 14, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 17, i * k + 20, 17, i * k + 21);
+                ExcelHelper.MergeCells(sheet, 18, i * k + 20, 18, i * k + 21);
+                ExcelHelper.SetCellHeight(sheet, i * k + 21, 1, 15);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 22, 10, i * k + 22);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 22, 18, i * k + 22);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 20, 2, i * k + 22);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 22, 1, 30);
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 23, 6, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 7, i * k + 23, 10, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 23, 18, i * k + 23);
-                ExcelHelper.MergeCells(objSheets, 1, i * k + 11, 1, i * k + 23);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 23, 1, 18.75);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 22, 10, i * k + 22);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 22, 18, i * k + 22);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 20, 2, i * k + 22);
+                ExcelHelper.SetCellHeight(sheet, i * k + 22, 1, 30);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 23, 6, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 7, i * k + 23, 10, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 23, 18, i * k + 23);
+                ExcelHelper.MergeCells(sheet, 1, i * k + 11, 1, i * k + 23);
+                ExcelHelper.SetCellHeight(sheet, i * k + 23, 1, 18.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 24, 7, i * k + 24);
-                ExcelHelper.MergeCells(objSheets, 8, i * k + 24, 10, i * k + 24);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 24, 18, i * k + 24);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 24, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 24, 7, i * k + 24);
+                ExcelHelper.MergeCells(sheet, 8, i * k + 24, 10, i * k + 24);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 24, 18, i * k + 24);
+                ExcelHelper.SetCellHeight(sheet, i * k + 24, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 25, 18, i * k + 25);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 25, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 25, 18, i * k + 25);
+                ExcelHelper.SetCellHeight(sheet, i * k + 25, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 26, 10, i * k + 26);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 26, 18, i * k + 26);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 26, 1, 16.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 26, 10, i * k + 26);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 26, 18, i * k + 26);
+                ExcelHelper.SetCellHeight(sheet, i * k + 26, 1, 16.5);
 
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 27, 18, i * k + 27);
-                ExcelHelper.MergeCells(objSheets, 14, i * k + 22, 14, i * k + 27);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 27, 1, 9.75);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 27, 18, i * k + 27);
+                ExcelHelper.MergeCells(sheet, 14, i * k + 22, 14, i * k + 27);
+                ExcelHelper.SetCellHeight(sheet, i * k + 27, 1, 9.75);
 
-                ExcelHelper.MergeCells(objSheets, 2, i * k + 28, 11, i * k + 28);
-                ExcelHelper.SetCellHeight(objSheets, i * k + 28, 1, 25.5);
+                ExcelHelper.MergeCells(sheet, 2, i * k + 28, 11, i * k + 28);
+                ExcelHelper.SetCellHeight(sheet, i * k + 28, 1, 25.5);
 
 
-                ExcelHelper.SetCellsAlignmentCenter(objSheets, i * k + 1, 1, i * k + 28, 18);
+                ExcelHelper.SetCellsAlignmentCenter(sheet, i * k + 1, 1, i * k + 28, 18);
                 //Заполняем ячейки
-                ExcelHelper.SetCell(objSheets, i * k + 2, 4, Current.RegionCode.ToString().PadLeft(2, '0'));
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 2, 4, 14);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 2, 4);
-                ExcelHelper.SetCell(objSheets, i * k + 3, 5, item.Surname);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 3, 5);
-                ExcelHelper.SetCell(objSheets, i * k + 4, 3, item.Name);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 4, 3);
-                ExcelHelper.SetCell(objSheets, i * k + 5, 5, item.MiddleName);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 5, 5);
-                ExcelHelper.SetCell(objSheets, i * k + 6, 10, String.Format("{0:dd.MM.yyyy}", item.BirthDate));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 6, 10);
+                ExcelHelper.SetCell(sheet, i * k + 2, 4, Current.RegionCode.ToString().PadLeft(2, '0'));
+                ExcelHelper.SetCellFontSize(sheet, i * k + 2, 4, 14);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 2, 4);
+                ExcelHelper.SetCell(sheet, i * k + 3, 5, item.Surname);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 3, 5);
+                ExcelHelper.SetCell(sheet, i * k + 4, 3, item.Name);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 4, 3);
+                ExcelHelper.SetCell(sheet, i * k + 5, 5, item.MiddleName);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 5, 5);
+                ExcelHelper.SetCell(sheet, i * k + 6, 10, String.Format("{0:dd.MM.yyyy}", item.BirthDate));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 6, 10);
 
-                ExcelHelper.SetCell(objSheets, i * k + 8, 2, ReportHelper.RemoveCommas(item.BirthPlace, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 8, 2);
+                ExcelHelper.SetCell(sheet, i * k + 8, 2, ReportHelper.RemoveCommas(item.BirthPlace, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 8, 2);
                 // AdressLive1 is indexed without a length check, so an empty first address line
                 // throws here. Lines 2 and 3 are guarded.
                 if (item.AdressLive1[0] == ',') item.AdressLive1 = item.AdressLive1.Remove(0, 1);
@@ -2223,67 +2222,67 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     item.AdressLive3 = item.AdressLive3.Remove(0, 1);
                 if (item.AdressLive3.Length > 0 && item.AdressLive3[item.AdressLive3.Length - 1] == ',')
                     item.AdressLive3 = item.AdressLive3.Remove(item.AdressLive3.Length - 1, 1);
-                ExcelHelper.SetCell(objSheets, i * k + 9, 9, ReportHelper.RemoveCommas(item.AdressLive1, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 9, 9);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 9, 9, 10);
-                ExcelHelper.SetCell(objSheets, i * k + 11, 2, ReportHelper.RemoveCommas(item.AdressLive2, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 11, 2);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 11, 2, 10);
-                ExcelHelper.SetCell(objSheets, i * k + 12, 2, ReportHelper.RemoveCommas(item.AdressLive3, ClientOptionManager.RemoveCommas));
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 12, 2);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 12, 2, 10);
+                ExcelHelper.SetCell(sheet, i * k + 9, 9, ReportHelper.RemoveCommas(item.AdressLive1, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 9, 9);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 9, 9, 10);
+                ExcelHelper.SetCell(sheet, i * k + 11, 2, ReportHelper.RemoveCommas(item.AdressLive2, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 11, 2);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 11, 2, 10);
+                ExcelHelper.SetCell(sheet, i * k + 12, 2, ReportHelper.RemoveCommas(item.AdressLive3, ClientOptionManager.RemoveCommas));
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 12, 2);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 12, 2, 10);
 
-                ExcelHelper.SetCell(objSheets, i * k + 20, 2, item.Inspectorate);
-                ExcelHelper.WrapText(objSheets, i * k + 20, 2, i * k + 22, 2);
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 20, 2);
-                ExcelHelper.SetCell(objSheets, i * k + 23, 7, String.Format("{0:dd.MM.yyyy}", item.IssueDate));
-                ExcelHelper.SetCell(objSheets, i * k + 24, 8, String.Format("{0:dd.MM.yyyy}", item.BeforeDate));
-                ExcelHelper.SetCellAlignmentRight(objSheets, i * k + 24, 8);
-                ExcelHelper.SetCell(objSheets, i * k + 26, 2, item.Inspector);
+                ExcelHelper.SetCell(sheet, i * k + 20, 2, item.Inspectorate);
+                ExcelHelper.WrapText(sheet, i * k + 20, 2, i * k + 22, 2);
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 20, 2);
+                ExcelHelper.SetCell(sheet, i * k + 23, 7, String.Format("{0:dd.MM.yyyy}", item.IssueDate));
+                ExcelHelper.SetCell(sheet, i * k + 24, 8, String.Format("{0:dd.MM.yyyy}", item.BeforeDate));
+                ExcelHelper.SetCellAlignmentRight(sheet, i * k + 24, 8);
+                ExcelHelper.SetCell(sheet, i * k + 26, 2, item.Inspector);
 
-                ExcelHelper.SetCell(objSheets, i * k + 3, 18, item.AI);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 3, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 4, 18, item.AII);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 4, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 6, 18, item.AIII);
+                ExcelHelper.SetCell(sheet, i * k + 3, 18, item.AI);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 3, 18);
+                ExcelHelper.SetCell(sheet, i * k + 4, 18, item.AII);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 4, 18);
+                ExcelHelper.SetCell(sheet, i * k + 6, 18, item.AIII);
                 // The alignment goes to the row below the AIII value, which is the lower half of
                 // the merged cell.
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 7, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 10, 18, item.AIV);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 10, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 12, 18, item.B);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 12, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 15, 18, item.C);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 15, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 17, 18, item.D);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 17, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 19, 18, item.E);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 19, 18);
-                ExcelHelper.SetCell(objSheets, i * k + 20, 18, item.F);
-                ExcelHelper.SetCellAlignmentBottom(objSheets, i * k + 20, 18);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 7, 18);
+                ExcelHelper.SetCell(sheet, i * k + 10, 18, item.AIV);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 10, 18);
+                ExcelHelper.SetCell(sheet, i * k + 12, 18, item.B);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 12, 18);
+                ExcelHelper.SetCell(sheet, i * k + 15, 18, item.C);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 15, 18);
+                ExcelHelper.SetCell(sheet, i * k + 17, 18, item.D);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 17, 18);
+                ExcelHelper.SetCell(sheet, i * k + 19, 18, item.E);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 19, 18);
+                ExcelHelper.SetCell(sheet, i * k + 20, 18, item.F);
+                ExcelHelper.SetCellAlignmentBottom(sheet, i * k + 20, 18);
 
                 // The leading spaces push the note text right within the merged cell. This keeps
                 // clear of the printed label at the start of the block.
-                ExcelHelper.SetCell(objSheets, i * k + 22, 14, string.Format("                              {0}", item.SpecialNote));
-                ExcelHelper.WrapText(objSheets, i * k + 22, 14, i * k + 27, 14);
-                ExcelHelper.SetCellAlignmentLeft(objSheets, i * k + 22, 14);
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 22, 14);
+                ExcelHelper.SetCell(sheet, i * k + 22, 14, string.Format("                              {0}", item.SpecialNote));
+                ExcelHelper.WrapText(sheet, i * k + 22, 14, i * k + 27, 14);
+                ExcelHelper.SetCellAlignmentLeft(sheet, i * k + 22, 14);
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 22, 14);
 
-                ExcelHelper.SetCell(objSheets, i * k + 28, 15, Current.RegionCode.ToString().PadLeft(2, '0'));
-                ExcelHelper.SetCellAlignmentTop(objSheets, i * k + 28, 15);
-                ExcelHelper.SetCellFontSize(objSheets, i * k + 28, 15, 14);
+                ExcelHelper.SetCell(sheet, i * k + 28, 15, Current.RegionCode.ToString().PadLeft(2, '0'));
+                ExcelHelper.SetCellAlignmentTop(sheet, i * k + 28, 15);
+                ExcelHelper.SetCellFontSize(sheet, i * k + 28, 15, 14);
 
                 i++;
             }
 
             // Restoring needs the Excel application object. When OpenWorkbook returned null, there
             // was nothing to save or restore.
-            if (ReferenceStyle != null)
+            if (savedReferenceStyle != null)
             {
-                ((Application)missing).ReferenceStyle = (XlReferenceStyle)ReferenceStyle;
+                ((Application)excelApp).ReferenceStyle = (XlReferenceStyle)savedReferenceStyle;
             }
 
-            ExcelHelper.ReleaseExcel(missing, ws);
+            ExcelHelper.ReleaseExcel(excelApp, workbook);
         }
 
         /// <summary>
@@ -2310,20 +2309,20 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 // holds the last one.
                 Model = certificateOperation;
                 PhysicalPerson person = GetDAO<PhysicalPersonDAO>().GetById(Model.Person_Id.Value);
-                string ss;
+                string address;
                 if (!ClientOptionManager.FullAddressInCertificate)
                 {
                     // When the option is off, only region, district and city are printed. With the
                     // full-address option, all nine parts are joined with commas, and empty parts
                     // leave consecutive commas.
-                    ss = string.Format("{0},{1},{2}", person.Region == null
+                    address = string.Format("{0},{1},{2}", person.Region == null
                                                                                ? string.Empty
                                                                                : person.Region.Name,
                                      person.RegionDistrict, person.City);
                 }
                 else
                 {
-                    ss = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", person.Region == null
+                    address = string.Format("{0},{1},{2},{3},{4},{5},{6},{7},{8}", person.Region == null
                                                                                ? string.Empty
                                                                                : person.Region.Name,
                                      person.RegionDistrict, person.City, person.CityDistrict,
@@ -2341,14 +2340,14 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                    MiddleName = person.Middlename,
                                    BirthDate = person.BirthDate,
                                    BirthPlace = person.Birthplace,
-                                   AdressLive1 = ReportHelper.GetFirstTillWhitespace(ss, 27),
+                                   AdressLive1 = ReportHelper.GetFirstTillWhitespace(address, 27),
 
                                    AdressLive2 =
                                        ReportHelper.GetFirstTillWhitespace(
-                                           ReportHelper.GetRestFromWhitespace(ss, 27)
+                                           ReportHelper.GetRestFromWhitespace(address, 27)
                                          , 19),
                                    AdressLive3 =
-                                       ReportHelper.GetRestFromWhitespace(ReportHelper.GetRestFromWhitespace(ss, 27),
+                                       ReportHelper.GetRestFromWhitespace(ReportHelper.GetRestFromWhitespace(address, 27),
                                                                           19),
                                    Inspectorate = Current.Inspectorate.ShortPrintName,
                                    IssueDate = Model.OperationDate,
