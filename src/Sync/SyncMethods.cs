@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.IO;
 using System.Data;
+using System.Configuration;
 using IS.DaldeNia.Stubs.SqlServer;
 using System.Xml;
 using System.Data.ProviderBase;
@@ -44,8 +45,8 @@ namespace IS.DaldeNia.UI.Exam.Sync
 
                 System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
 
-                _client.ClientCredentials.UserName.UserName = "Inspector";
-                _client.ClientCredentials.UserName.Password = "<password>";
+                _client.ClientCredentials.UserName.UserName = ConfigurationManager.AppSettings["SyncServiceUserName"];
+                _client.ClientCredentials.UserName.Password = ConfigurationManager.AppSettings["SyncServicePassword"];
                 _client.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
             }
             catch (Exception error)
@@ -74,8 +75,8 @@ namespace IS.DaldeNia.UI.Exam.Sync
                     // there are no SSL policy errors.
                     System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
 
-                    _client.ClientCredentials.UserName.UserName = "Inspector";
-                    _client.ClientCredentials.UserName.Password = "<password>";
+                    _client.ClientCredentials.UserName.UserName = ConfigurationManager.AppSettings["SyncServiceUserName"];
+                    _client.ClientCredentials.UserName.Password = ConfigurationManager.AppSettings["SyncServicePassword"];
                     _client.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
 
                     _client.Endpoint.Binding.SendTimeout = TimeSpan.FromMinutes(3);
@@ -122,8 +123,8 @@ namespace IS.DaldeNia.UI.Exam.Sync
 
                     System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == System.Net.Security.SslPolicyErrors.None;
 
-                    _client.ClientCredentials.UserName.UserName = "Inspector";
-                    _client.ClientCredentials.UserName.Password = "<password>";
+                    _client.ClientCredentials.UserName.UserName = ConfigurationManager.AppSettings["SyncServiceUserName"];
+                    _client.ClientCredentials.UserName.Password = ConfigurationManager.AppSettings["SyncServicePassword"];
                     _client.ClientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.ChainTrust;
 
                     _client.Endpoint.Binding.SendTimeout = TimeSpan.FromMinutes(3);
