@@ -200,12 +200,13 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
             get { return _isIssueLamBag; }
             set
             {
-                // CountLamBag is set to the pouch count on opening and after each refresh, and is lowered by each
-                // selection. It does not fall below zero through SelectExaminee, so the warning
-                // branch runs only for negative values.
-                if (CountLamBag >= 0)
+                // Turning issuing on needs a pouch for each examinee selected so far, also for those
+                // selected while it was off; the pouches left are counted again from the store.
+                int selectedCount = ExamineeListBox.Count(x => x.IsSelected);
+                if (!value || selectedCount <= _countOnStoreLamBag)
                 {
                     _isIssueLamBag = value;
+                    CountLamBag = _countOnStoreLamBag - (value ? selectedCount : 0);
                 }
                 else
                 {
@@ -213,7 +214,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                     {
                         _view.ShowMessage(string.Format(
                             "Недостаточном ламинационных пакетов!Необходимо {0} пакета(ов),в наличии {1} пакета(ов)!",
-                            ExamineeListBox.Where(x => x.IsSelected).Count(), _countOnStoreLamBag),
+                            selectedCount, _countOnStoreLamBag),
                                           MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                 }
@@ -922,9 +923,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             " лиц. Выберите нужное лицо или создайте новое.", "Внимание!",
                                             MessageBoxButton.OK,
                                             MessageBoxImage.Warning);
-                                        long createdId = 0;
+                                        long? createdId = null;
                                         // On several matches the user picks one in the dialog.
-                                        // createdId stays 0 if the dialog is closed without a
+                                        // createdId stays null if the dialog is closed without a
                                         // choice.
                                         var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
                                         foundPersonForm.GetPersonViewMethod = () =>
@@ -934,8 +935,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                         foundPersonForm.ShowDialog();
 
                                         // If the dialog was closed without a choice, Person_Id
-                                        // becomes 0 rather than null, so the issue step below
-                                        // still runs with id 0.
+                                        // stays null and the issue step below is skipped.
                                         examinees[0].Person_Id = createdId;
                                     }
                                     else
@@ -1281,7 +1281,7 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                             " лиц. Выберите нужное лицо или создайте новое.", "Внимание!",
                                             MessageBoxButton.OK,
                                             MessageBoxImage.Warning);
-                                        long createdId = 0;
+                                        long? createdId = null;
                                         var foundPersonForm = new FoundPersonByExamineeExamWinForm(listPersonView, examinee);
                                         foundPersonForm.GetPersonViewMethod = () =>
                                         {

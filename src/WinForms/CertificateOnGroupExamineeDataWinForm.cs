@@ -87,6 +87,11 @@ namespace IS.DaldeNia.UI.Exam.WinForms
                 // The view model does not tell the bindings: the blank "по" and the bag count are read again.
                 lastSpecialDocumentLabel.DataBindings[0].ReadValue();
                 countLamBagLabel.DataBindings[0].ReadValue();
+                if (args.PropertyName == "IsIssueLamBag")
+                {
+                    // A refused tick is taken back once its binding has written it.
+                    BeginInvoke((Action)(() => issueLamBagCheckEdit.DataBindings[0].ReadValue()));
+                }
             };
             viewModelBindingSource.DataSource = _viewModel;
             subtypeComboBoxEdit.DataSource = _viewModel.SubtypeCollection;

@@ -1,9 +1,13 @@
+using System;
 using System.Linq;
+using System.Windows.Forms;
 using IS.DaldeNia.Core.Data;
 using IS.DaldeNia.DAL.Common;
 using IS.DaldeNia.Platform.Core.Data.Enum;
+using IS.DaldeNia.UI.Common;
 using IS.DaldeNia.UI.Exam.ViewModels;
 using IS.DaldeNia.UI.Exam.Views;
+using IS.DaldeNia.UI.Exam.WinForms;
 using Xunit;
 
 namespace IS.DaldeNia.UI.Exam.Tests
@@ -81,6 +85,15 @@ namespace IS.DaldeNia.UI.Exam.Tests
             viewModel.CheckAll = false;
             Assert.Equal("", viewModel.LastSpecialDocument);
             Assert.Equal(3, viewModel.CountLamBag);
+
+            // a tick taken while bags are off needs a bag when they are turned on: with none on hand, that is refused
+            Database.Execute("update SpecialDocumentBlockSet set Inspectorate_Id = 1 where Id = 2");
+            viewModel = Open();
+            viewModel.IsIssueLamBag = false;
+            viewModel.CheckAll = true;
+            viewModel.IsIssueLamBag = true;
+            Assert.False(viewModel.IsIssueLamBag);
+            Assert.Contains("Необходимо 1 пакета(ов),в наличии 0", View.Messages.Last());
         }
     }
 
@@ -137,6 +150,41 @@ namespace IS.DaldeNia.UI.Exam.Tests
             // Васильева already has her certificate: nothing is issued, and no success is reported
             Issue(viewModel, 0);
             Assert.Equal(new[] { "Удостоверения выданы.", "Удостоверения выданы." }, View.Messages);
+        }
+    }
+
+    public class GroupIssueWithoutAChosenPersonTests : GroupIssueTestBase
+    {
+        public GroupIssueWithoutAChosenPersonTests(TestDatabase database) : base(database)
+        {
+        }
+
+        [Fact]
+        public void TwoPersonsFoundAndNoneChosenIssuesNothing()
+        {
+            // a second person card of Васильева Ольга, 02.09.2001; the user closes the choice of the two
+            Database.Execute("insert into PhysicalPersonSet (Id, Surname, Firstname, Middlename, BirthDate, Number, Version, IsActive, Inspectorate_Id)"
+                + " values (3, 'Васильева', 'Ольга', 'Петровна', '2001-09-02', 5000103, 1, true, 2)");
+            MdiManager.View = View;
+            EventHandler close = null;
+            close = (sender, args) =>
+            {
+                var dialog = Application.OpenForms.OfType<FoundPersonByExamineeExamWinForm>().FirstOrDefault(f => f.Visible);
+                if (dialog != null)
+                {
+                    Application.Idle -= close;
+                    dialog.DialogResult = DialogResult.Cancel;
+                }
+            };
+            Application.Idle += close;
+            var viewModel = Open();
+            string error;
+            viewModel.ExamineeListBox[0].IsSelected = viewModel.SelectExaminee(true, viewModel.ExamineeListBox[0].Examinee, out error);
+            viewModel.CreatePersonAndCertificate1();
+
+            // nothing is tried for a person 0: no error and no success is said
+            Assert.StartsWith("Найдено 2 лиц.", View.Messages.Single());
+            Assert.Equal(new[] { "0" }, Rows("select count(*) || '' from OperationSet where Id > 1"));
         }
     }
 
