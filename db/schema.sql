@@ -335,11 +335,12 @@ create table ExamineeExamSet (
 create or replace function fnTypeExamShortName(name text) returns text
     language sql immutable as $$select replace(replace(name, ' (Безопасная эксплуатация)', '(БЭ)'), ' (Эксплуатация машин)', '(ЭМ)')$$;
 
--- Passed as the code reads it: the hand-made result when there is one, else the automatic one.
+-- Passed as the code reads it: the hand-made result when there is one, else the automatic one. The last
+-- exam's results follow its protocol date and ", ": the retake hints show the part before the first ", ".
 create view vwExamineeView as
 select e.Id, e.FirstName, e.Name, e.LastName, e.BirthDate, e.Number,
        c.FullName as ExamClientName, i.Name as InspectorateName,
-       (select string_agg(fnTypeExamShortName(t.Name) || ' - ' || case coalesce(ee.HandMadePassed, ee.Passed) when true then 'сдан' when false then 'не сдан' else 'не завершен' end,
+       (select coalesce(to_char(last.ProtocolDate, 'DD.MM.YYYY'), '') || ', ' || string_agg(fnTypeExamShortName(t.Name) || ' - ' || case coalesce(ee.HandMadePassed, ee.Passed) when true then 'сдан' when false then 'не сдан' else 'не завершен' end,
                           ', ' order by t.Id)
         from ExamineeExamSet ee join TypeExamSet t on t.Id = ee.TypeExam_Id
         where ee.Examinee_Id = e.Id and ee.IsActive and ee.Exam_Id = last.Exam_Id) as LastExamSostString,
@@ -348,7 +349,7 @@ from ExamineeSet e
 left join Exam_ExamClientSet c on c.Id = e.ExamClient_Id
 left join InspectorateSet i on i.Id = e.Inspectorate_Id
 left join lateral (
-    select ee.Exam_Id from ExamineeExamSet ee join ExamSet x on x.Id = ee.Exam_Id
+    select ee.Exam_Id, x.ProtocolDate from ExamineeExamSet ee join ExamSet x on x.Id = ee.Exam_Id
     where ee.Examinee_Id = e.Id and ee.IsActive
     order by x.ProtocolDate desc nulls last, x.Id desc limit 1) last on true;
 

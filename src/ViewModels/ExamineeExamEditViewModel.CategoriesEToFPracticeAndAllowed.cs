@@ -432,9 +432,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                 if (this._initialized && (categoryPracticeTM != value))
                 {
                     this._view.SetCategoryTable(this.CategoryAI, this.CategoryAII, this.CategoryAIII, this.CategoryAIV, this.CategoryEP, this.CategoryB, this.CategoryB2, this.CategoryC, this.CategoryC2, this.CategoryD, this.CategoryD2, this.CategoryE, this.CategoryE2, this.CategoryF, this.CategoryF2, this.CategoryTM, this.CategoryPDD, this.CategoryPracticeAI, this.CategoryPracticeAII, this.CategoryPracticeAIII, this.CategoryPracticeAIV, this.CategoryPracticeEP, this.CategoryPracticeB, this.CategoryPracticeC, this.CategoryPracticeD, this.CategoryPracticeE, this.CategoryPracticeF, this.CategoryPracticeTM);
-                    if ((this._showWarningMessages && ((this.ResalePractEP == "Повторно") && (value && !string.IsNullOrEmpty(this.ExamineeLastExamSostString)))) && (this.ExamineeLastExamSostString.IndexOf("Эл.пр.(Пр) - не сдан") != -1))
+                    if ((this._showWarningMessages && ((this.ResalePractTM == "Повторно") && (value && !string.IsNullOrEmpty(this.ExamineeLastExamSostString)))) && (this.ExamineeLastExamSostString.IndexOf("ТМ(Пр) - не сдан") != -1))
                     {
-                        this._view.ShowResaleToolTip("Не сдан в " + this.ExamineeLastExamSostString.Substring(0, this.ExamineeLastExamSostString.IndexOf(", ")), 26L);
+                        this._view.ShowResaleToolTip("Не сдан в " + this.ExamineeLastExamSostString.Substring(0, this.ExamineeLastExamSostString.IndexOf(", ")), 28L);
                     }
                     if (this._showWarningMessages && value)
                     {

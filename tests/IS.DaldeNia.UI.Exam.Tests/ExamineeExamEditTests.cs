@@ -47,7 +47,7 @@ namespace IS.DaldeNia.UI.Exam.Tests
 
             public void ShowResaleToolTip(string text, long typeExamId)
             {
-                Messages.Add(text);
+                Messages.Add(typeExamId + ": " + text);
             }
         }
 
@@ -94,6 +94,28 @@ namespace IS.DaldeNia.UI.Exam.Tests
                 var entry = new ExamineeExamViewDAO(unitOfWork).Get(20, null, null).Single();
                 Assert.Equal("ПДД, B(ЭМ), B(Пр)", entry.TypeExamNamesString);
             }
+        }
+
+        [Fact]
+        public void ARetakeOfAFailedPracticeTMIsHinted()
+        {
+            // Васильева (card 2) took only ТМ(Пр) in protocol 22 of 21.04.2024 and failed; protocol 21 takes her again
+            _database.Execute("insert into ExamSet (Id, ProtocolDate, ProtocolNumber, IsActive, ExamClient_Id, Inspectorate_Id)"
+                + " values (21, '2024-04-22', '3', true, 1, 2), (22, '2024-04-21', '4', true, 1, 2);"
+                + " insert into ExamineeExamSet (Examinee_Id, Exam_Id, TypeExam_Id, Category, IsActive, ExamineePassword, Passed, Allowed)"
+                + " values (2, 22, 28, 'ТМ', true, '63028417', false, true)");
+            Core.Data.Exam exam;
+            using (var unitOfWork = new UnitOfWork())
+            {
+                exam = new ExamDAO(unitOfWork).GetById(21);
+            }
+            var view = new EditView();
+            var viewModel = new ExamineeExamEditViewModel(ExecuteType.New, null, view, new object[] { exam });
+            viewModel.ExamineeView = new ExamineeViewDAO(new UnitOfWork()).GetById(2);
+            Assert.Equal("Повторно", viewModel.ResalePractTM);
+
+            viewModel.CategoryPracticeTM = true;
+            Assert.Contains("28: Не сдан в 21.04.2024", view.Messages);
         }
     }
 }
