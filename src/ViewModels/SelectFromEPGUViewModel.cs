@@ -384,9 +384,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                             ((IView)_view).ShowMessage("Невозможно сохранить запись: " + ExceptionHelper.GetFullMessage(ex2), MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         }
                     }
-                    // Сохранение и закрытие
-                    RaiseExecutionFinishedEvent(Model);
                 }
+                // Сохранение и закрытие
+                RaiseExecutionFinishedEvent(Model);
                 return;
             }
         }
