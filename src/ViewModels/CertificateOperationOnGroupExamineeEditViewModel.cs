@@ -1470,9 +1470,9 @@ namespace IS.DaldeNia.UI.Exam.ViewModels
                                     if (IsIssueLamBag)
                                     {
                                         // listLamBag is indexed by position in the examinee list.
-                                        // SelectExaminee decrements CountLamBag per selection, so
-                                        // the list has at least as many pouches as selected
-                                        // examinees when pouches are issued.
+                                        // SelectExaminee and turning IsIssueLamBag on keep the
+                                        // selection within the pouches on hand, so the list has at
+                                        // least as many pouches as selected examinees.
                                         OperationSpecialDocument pe1 = new OperationSpecialDocument() { Operation = operation, SpecialDocument = listLamBag[i], SpecialDocumentType_Id = PlatformSpecialDocumentTypeConsts.LaminatingBag };
                                         operation.OperationSpecialDocument.Add(pe1);
                                         listOpSpecDoc.Add(pe1);
